@@ -1,0 +1,32 @@
+using System;
+
+namespace Velrara.API
+{
+	/// <summary>
+	/// Managed representation of decode exception
+	/// </summary>
+	public sealed class DecodeException: ApplicationException
+	{
+		#region constructors
+		/// <summary>
+		/// Every constructor passes straight through to ApplicationException. This one only adds a
+		/// default message.
+		/// </summary>
+		public DecodeException() : base("A decoder exception has occured.", null) {}
+		#endregion
+
+		#region constructors
+		public DecodeException(string message)
+			: base(message, null)
+		{
+		}
+		#endregion
+		
+		#region constructors
+		public DecodeException(string message, Exception innerException)
+			: base(message, innerException)
+		{
+		}
+		#endregion
+	}
+}

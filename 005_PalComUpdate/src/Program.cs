@@ -1,0 +1,59 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Runtime.InteropServices;
+using System.Reflection;
+using System.Threading;
+
+namespace PalComUpdate
+{
+    class Program
+    {
+        [DllImport("user32.dll")]
+        public static extern IntPtr FindWindow(string lpClassName, string lpWindowName);
+
+        [DllImport("user32.dll")]
+        static extern bool ShowWindow(IntPtr hWnd, int nCmdShow);
+
+        static void Main(string[] args)
+        {
+
+            var finished = false;
+            var firstInstance = false;
+            Assembly thisAssmbly = Assembly.GetEntryAssembly();
+            String exePath = Path.GetDirectoryName(thisAssmbly.Location);
+            String exeDir = "file:///" + exePath.Replace('\\', '/') + "/";
+            exeDir = exePath.Replace('\\', '/') + "/";
+
+            var handle = Program.FindWindow(null, exeDir);
+            // 0 is SW_HIDE, which hides the console window whose title matched.
+            if (handle != IntPtr.Zero) ShowWindow(handle , 0);
+
+            // The parent of this executable's folder is where PalCom.exe is started from. A path
+            // with no backslash gives -1 here and Substring throws.
+            var index = exePath.LastIndexOf("\\");
+            var newPath = exePath.Substring(0, index);
+            
+
+            while (!finished)
+            {
+                // The application holds the mutex named "PalCommunicator" while it runs, so
+                // firstInstance stays false until it exits. The loop retries with no delay until
+                // then.
+                using (var mutex = new Mutex(true, "PalCommunicator", out firstInstance))
+                {
+                    if (firstInstance)
+                    {
+                        finished = true;
+                        var p = new Process();
+                        p.StartInfo.Arguments = "transfer";
+                        p.StartInfo.FileName = newPath + "\\PalCom.exe";
+                        p.Start();
+                    }
+                }
+            }
+        }
+
+
+    }
+}
