@@ -37,6 +37,17 @@ namespace Velrara.API
 			IntPtr hHandle, //HANDLE
 			uint dwMilliseconds); //DWORD
 
+		[DllImport("coredll.dll", EntryPoint="KernelIoControl", SetLastError=true)]
+		public static extern bool Win32_KernelIoControl(
+			uint dwIoControlCode, //DWORD
+			IntPtr lpInBuf, //LPVOID
+			int nInBufSize, //DWORD
+			byte[] lpOutBuf, //LPVOID
+			int nOutBufSize, //DWORD
+			out int lpBytesReturned); //LPDWORD
+
+		public const uint IOCTL_HAL_GET_DEVICEID = 0x01010054;
+
 		public const long ERROR_SUCCESS = 0;
 		public const int INVALID_HANDLE_VALUE = 0;
 		public const uint WAIT_OBJECT_0 = 0x00000000;

@@ -13,7 +13,7 @@ namespace DLHelperClasses
 	/// </summary>
 	public class CESettings
 	{
-		private Hashtable settings = new Hashtable();
+		public Hashtable settings = new Hashtable();
 		
 		/// <summary>
 		/// Constructor: read the config file 
