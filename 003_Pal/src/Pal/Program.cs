@@ -16,10 +16,9 @@ namespace Pal
         public static AppDomain MyCurrentDomain = AppDomain.CurrentDomain;
         static string FullPath = System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase;
         /// <summary>
-        /// The code base path is cut at its last backslash, so every data file is looked up beside
-        /// the executable.
+        /// The executable's folder, so every data file is looked up beside the executable.
         /// </summary>
-        public static string PathOnly = FullPath.Substring(0, FullPath.LastIndexOf(@"\"));
+        public static string PathOnly = Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location);
         public static CESettings MyCESettings = new CESettings(PathOnly + @"\Pal.xml");
         public static StringWriter log = new StringWriter();
         /// <summary>

@@ -11,6 +11,7 @@ using System.Data;
 using System.Windows.Forms;
 using Microsoft.WindowsCE.Forms;
 using System.Text;
+using Velrara.API;
 
 namespace Pal
 {
@@ -41,6 +42,7 @@ namespace Pal
 		int LoopItm;
 
         private object m_scnObj;
+        private DecodeEvent m_scnEvent;
         private bool m_bLookupApp = false;
 
         private bool m_bLookOverridden = false;
@@ -244,13 +246,17 @@ namespace Pal
 
 				szOutPutFile = System.IO.Path.Combine(Program.MyCESettings.getsetting("OutgoingDirectory"), szSelectFileName);
 			}
-            if (szOutPutFile == null)
+            if (szOutPutFile == "")
             {
                 Close();
             }
             else
             {
                 this.Text = szFrmCollectTitle;
+                // The barcode scanner: each scan goes to the current field (Scanner_Scanned).
+                m_scnObj = new DecodeHandle(DecodeDeviceCap.Barcode);
+                m_scnEvent = new DecodeEvent((DecodeHandle)m_scnObj, DecodeRequest.PostRecurring);
+                m_scnEvent.Scanned += new DecodeScanned(Scanner_Scanned);
                 DataSet ds = new DataSet("config");
                 string filename = Program.PathOnly + "\\Pal.xml";
                 if (System.IO.File.Exists(filename))
@@ -914,6 +920,21 @@ namespace Pal
 		
 
 		/// <summary>
+		/// Runs on the scanner's thread: the read text is kept in scnData, then put in the current
+		/// field and handled on the form's thread.
+		/// </summary>
+		private void Scanner_Scanned(object sender, DecodeEventArgs e)
+		{
+			scnData = ((DecodeHandle)m_scnObj).ReadString(e.RequestID);
+			this.Invoke(new PutDataIn(delegate
+			{
+				if (tmpcontrol is TextBox)
+					tmpcontrol.Text = scnData;
+				laser1_GoodReadEvent();
+			}));
+		}
+
+		/// <summary>
 		/// Handles a scan for the current field by finding its control by name. The value is taken
 		/// from the control's current text.
 		/// </summary>
@@ -937,7 +958,7 @@ namespace Pal
 								try
 								{
 									d = double.Parse(((TextBox)ctrl).Text);
-									if ( d > Convert.ToInt32(drTransFields[CurItmNum]["Default"].ToString()) )
+									if ( d > Convert.ToInt32(drTransFields[CurItmNum]["DefaultValue"].ToString()) )
 									{
 										szItemValues[CurItmNum] = "1";
 										ShowNextFieldCTRL(CurItmNum);
@@ -1403,6 +1424,11 @@ namespace Pal
 				if (components != null) 
 				{
 					components.Dispose();
+				}
+				if (m_scnEvent != null)
+				{
+					m_scnEvent.Dispose();
+					((DecodeHandle)m_scnObj).Dispose();
 				}
 			}
 			base.Dispose( disposing );

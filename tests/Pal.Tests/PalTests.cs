@@ -1,0 +1,159 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Text.RegularExpressions;
+using System.Threading;
+using Xunit;
+
+namespace Pal.Tests
+{
+	[Collection("Device")]
+	public class PalTests : IDisposable
+	{
+		readonly string dir = Desktop.NewFolder();
+		readonly string outgoing;
+		Process pal;
+
+		public PalTests()
+		{
+			Desktop.CopyProgram(dir, "Pal.exe", "DLHelperClasses.dll", "Velrara.API.dll", "Microsoft.WindowsCE.Forms.dll",
+				"Terminal.API.dll", "velrara.device.dll", "Pal.xml", "ApplicationList.xml");
+			string xml = Path.Combine(dir, "Pal.xml");
+			File.WriteAllText(xml, File.ReadAllText(xml).Replace("/tmp/Pal/", dir + "/"));
+			outgoing = Path.Combine(dir, "Outgoing");
+			Directory.CreateDirectory(Path.Combine(dir, "Incoming"));
+			File.Copy("../../../../003_Pal/data/Products.txt", Path.Combine(dir, "Incoming", "Products.txt"));
+		}
+
+		public void Dispose()
+		{
+			if (pal != null)
+				Desktop.Stop(pal);
+		}
+
+		Process Start(string arguments)
+		{
+			return Desktop.Start(Path.Combine(dir, "Pal.exe"), arguments);
+		}
+
+		/// <summary>Gives the entry field the focus back after a message box.</summary>
+		static void ClickField(string title)
+		{
+			int[] form = Desktop.Position(title);
+			Desktop.Click(form[0] + 300, form[1] + 50);
+		}
+
+		string[] Output(string file)
+		{
+			string path = Path.Combine(outgoing, file);
+			return File.Exists(path) ? File.ReadAllLines(path) : new string[0];
+		}
+
+		[Fact]
+		public void StartRefusesNoArgumentUnknownCodeAndSecondInstance()
+		{
+			foreach (string arguments in new[] { "", "NOPE" })
+			{
+				using (Process p = Start(arguments))
+				{
+					Assert.False(p.WaitForExit(3000));
+					Desktop.Type("", "Return");
+					Assert.True(p.WaitForExit(5000));
+				}
+			}
+			Assert.True(File.Exists(Path.Combine(dir, "DeviceId.txt")));
+			Assert.StartsWith(DeviceStandIn.Serial, File.ReadAllText(Path.Combine(dir, "DeviceId.txt")));
+
+			pal = Start("inv");
+			Assert.True(Desktop.WaitForWindows("Output file - INV", 1));
+			using (Process second = Start("INV"))
+			{
+				Assert.True(second.WaitForExit(5000));
+			}
+		}
+
+		[Fact]
+		public void CollectsRecordsFieldByFieldWithChecksLoopAndScan()
+		{
+			pal = Start("INV");
+			Assert.True(Desktop.WaitForWindows("Output file - INV", 1));
+			Desktop.Type("", "Return");
+			Assert.True(Desktop.WaitForWindows("Inventory", 1));
+
+			Desktop.Type("", "Return");
+			Assert.True(Desktop.WaitForWindows("Inventory", 2)); // the field is required
+			Desktop.Type("", "Return");
+			ClickField("Inventory");
+			Desktop.Type("A1", "Return");
+			Desktop.Type("WIDGET", "Return");
+			Desktop.Type("x", "Return");
+			Assert.True(Desktop.WaitForWindows("Invalid Input", 1));
+			Desktop.Type("", "Return");
+			ClickField("Inventory");
+			Desktop.Type("", "BackSpace");
+			Desktop.Type("5", "Return");
+			Thread.Sleep(1000);
+			// Scans take each field's value as it stands: Expiry today, Damaged unchecked; Cases 3.
+			foreach (string scan in new[] { "ANY", "ANY", "3" })
+			{
+				DeviceStandIn.Scan(scan);
+				Thread.Sleep(1500);
+			}
+			Assert.True(DeviceStandIn.WaitFor(() => Output("Inventory.txt").Length == 1));
+			string today = DateTime.Today.ToString("M/d/yyyy");
+			Assert.Matches("^\"A1\",\"WIDGET\",5," + Regex.Escape(today) + ",False,3,[^,]+,\"INV\"$", Output("Inventory.txt")[0]);
+
+			// The loop field comes back with the header field kept.
+			foreach (string scan in new[] { "GADGET", "2", "ANY", "ANY", "4" })
+			{
+				DeviceStandIn.Scan(scan);
+				Thread.Sleep(1500);
+			}
+			Assert.True(DeviceStandIn.WaitFor(() => Output("Inventory.txt").Length == 2));
+			Assert.StartsWith("\"A1\",\"GADGET\",2," + today + ",False,4,", Output("Inventory.txt")[1]);
+		}
+
+		[Fact]
+		public void LookupFillsDisplayFieldsAndChecksReferences()
+		{
+			pal = Start("PRICE");  // DontAsk: straight to the default file
+			Assert.True(Desktop.WaitForWindows("Price Check", 1));
+			Desktop.Type("111", "Return");
+			Assert.True(Desktop.WaitForWindows("Lookup Table", 1));
+			Desktop.Type("", "Return");
+			ClickField("Price Check");
+			Desktop.Type("", "BackSpace", "BackSpace", "BackSpace");
+			Desktop.Type("96385074", "Return");   // Description comes through the keyboard wedge
+			Thread.Sleep(1500);
+			Desktop.Type("9", "Return");          // Price must match the reference file
+			Thread.Sleep(1000);
+			Desktop.Type("", "Return");
+			ClickField("Price Check");
+			Desktop.Type("", "BackSpace");
+			Desktop.Type("3.50", "Return");
+			Desktop.Type("", "Return");           // Count: default 1
+			Assert.True(DeviceStandIn.WaitFor(() => Output("PriceCheck.txt").Length == 1));
+			Assert.Equal("\"96385074\"\t\"Notebook A5\"\t\"3.50\"\t1", Output("PriceCheck.txt")[0]);
+		}
+
+		[Fact]
+		public void ReviewDeletesASavedRecord()
+		{
+			Directory.CreateDirectory(outgoing);
+			File.WriteAllLines(Path.Combine(outgoing, "Inventory.txt"), new[] { "\"A1\",\"ONE\",1", "\"A1\",\"TWO\",2" });
+			pal = Start("INV");
+			Assert.True(Desktop.WaitForWindows("Output file - INV", 1));
+			Desktop.Type("", "Return");
+			Assert.True(Desktop.WaitForWindows("Inventory", 1));
+			int[] form = Desktop.Position("Inventory");
+			Desktop.Click(form[0] + 820, form[1] + 100);  // Review
+			Assert.True(Desktop.WaitForWindows("Review - INV", 1));
+			int[] review = Desktop.Position("Review - INV");
+			Desktop.Click(review[0] + 30, review[1] + 245); // Delete (the first record is selected)
+			Desktop.Type("", "Tab", "space");              // Yes
+			Desktop.Click(review[0] + 100, review[1] + 245); // Save
+			Assert.True(DeviceStandIn.WaitFor(() => Output("Inventory.txt").Length == 1));
+			Assert.Equal("\"A1\",\"TWO\",2", Output("Inventory.txt")[0]);
+		}
+	}
+}
