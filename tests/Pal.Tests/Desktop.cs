@@ -18,14 +18,14 @@ namespace Pal.Tests
 			return dir;
 		}
 
-		/// <summary>Copies the named files from the test's output folder into dir.</summary>
-		public static string CopyProgram(string dir, params string[] files)
+		/// <summary>The repository's top folder, above the test's output folder.</summary>
+		public static readonly string Top = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(Desktop).Assembly.Location), "../../../.."));
+
+		/// <summary>Copies a part's build output (for example "003_Pal") into dir.</summary>
+		public static string CopyProgram(string dir, string part)
 		{
-			string from = Path.GetDirectoryName(typeof(Desktop).Assembly.Location);
-			foreach (string name in files)
-				File.Copy(Path.Combine(from, name), Path.Combine(dir, name), true);
-			foreach (string lib in Directory.GetFiles(from, "*.so"))
-				File.Copy(lib, Path.Combine(dir, Path.GetFileName(lib)), true);
+			foreach (string file in Directory.GetFiles(Path.Combine(Top, part, "bin", "Release")))
+				File.Copy(file, Path.Combine(dir, Path.GetFileName(file)), true);
 			return dir;
 		}
 
