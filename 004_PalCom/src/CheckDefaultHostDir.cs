@@ -25,12 +25,12 @@ namespace PalCom
 
             string warning;
             if (Directory.Exists(
-                ComSettings.settings["HostDirIn"].ToString()) == false)
+                PalCom.ComSettings.settings["HostDirIn"].ToString()) == false)
             {                
-                warning = "Default directory " + ComSettings.settings["HostDirIn"].ToString() + " does not exist \nDirectory will be created now?";
+                warning = "Default directory " + PalCom.ComSettings.settings["HostDirIn"].ToString() + " does not exist \nDirectory will be created now?";
                 try
                 {
-                    Directory.CreateDirectory(ComSettings.settings["HostDirIn"].ToString());
+                    Directory.CreateDirectory(PalCom.ComSettings.settings["HostDirIn"].ToString());
                     recieveDefaultsCreated = true;
                 }
                 catch
@@ -45,25 +45,25 @@ namespace PalCom
   
  
             // And for outbound directory            
-            if (Directory.Exists(ComSettings.settings["HostDirOut"].ToString()) == false)
+            if (Directory.Exists(PalCom.ComSettings.settings["HostDirOut"].ToString()) == false)
             {
                 // Sending disabled - we just create
-                if (ComSettings.settings["SendFilesEnabled"].ToString().ToLower() == "false")
+                if (PalCom.ComSettings.settings["SendFilesEnabled"].ToString().ToLower() == "false")
                 {
-                    Directory.CreateDirectory(ComSettings.settings["HostDirOut"].ToString());
+                    Directory.CreateDirectory(PalCom.ComSettings.settings["HostDirOut"].ToString());
                     sendDefaultsComplete = true;
                 }
                 else
                 {
                     // The user is told only when sending is enabled. With sending disabled the
                     // folder is created without a prompt.
-                    warning = "Default directory " + ComSettings.settings["HostDirOut"].ToString() + " does not exist \nDirectory will be created now?";
+                    warning = "Default directory " + PalCom.ComSettings.settings["HostDirOut"].ToString() + " does not exist \nDirectory will be created now?";
                     // It is a transmit directory - tell the user before creating it
                     if (MessageBox.Show(warning, "Configuration Directory", MessageBoxButtons.OK, MessageBoxIcon.Exclamation) == DialogResult.OK)
                     {
                         try
                         {
-                            Directory.CreateDirectory(ComSettings.settings["HostDirOut"].ToString());
+                            Directory.CreateDirectory(PalCom.ComSettings.settings["HostDirOut"].ToString());
                             sendDefaultsComplete = true;
                         }
                         catch

@@ -271,6 +271,7 @@ namespace PalCom
             this.aboutToolStripMenuItem.Size = new System.Drawing.Size(12, 36);
             this.aboutToolStripMenuItem.Text = "About";
             this.aboutToolStripMenuItem.TextImageRelation = System.Windows.Forms.TextImageRelation.Overlay;
+            this.aboutToolStripMenuItem.Click += new System.EventHandler(this.abToolStripMenuItem_Click);
             // 
             // DeviceInfo
             // 

@@ -1,4 +1,5 @@
 using System;
+using DLHelperClasses;
 using System.Diagnostics;
 using System.Drawing;
 using System.Windows.Forms;
@@ -262,12 +263,12 @@ namespace PalCom
                      */
                     if (ComSettings.settings["SyncTime"].ToString() == "True")
                     {
-                        syncTimeToolStripMenuItem.Image = Image.FromFile(exePath + "\\Images\\Clockx.gif");
+                        syncTimeToolStripMenuItem.Image = Image.FromFile(Path.Combine(exePath, "Images", "Clockx.gif"));
                         syncTimeToolStripMenuItem.ToolTipText = "Stop Syncronizing Time";
                     }
                     else
                     {
-                        syncTimeToolStripMenuItem.Image = Image.FromFile(exePath + "\\Images\\Clock.gif");
+                        syncTimeToolStripMenuItem.Image = Image.FromFile(Path.Combine(exePath, "Images", "Clock.gif"));
                         syncTimeToolStripMenuItem.ToolTipText = "Start Syncronizing Time";
                     }
                     this.Refresh();
@@ -1929,7 +1930,7 @@ namespace PalCom
                 {
                     ComSettings.setsetting("SyncTime", "False");
                     ComSettings.writeSettings(confPath + "\\PalCom.xml");
-                    syncTimeToolStripMenuItem.Image = Image.FromFile(exePath + "\\Images\\Clock.gif");
+                    syncTimeToolStripMenuItem.Image = Image.FromFile(Path.Combine(exePath, "Images", "Clock.gif"));
                     syncTimeToolStripMenuItem.ToolTipText = "Start Syncronizing Time on devices";
                     syncTimeOnDevicesToolStripMenuItem.Text = "Start Syncronizing Time on devices";
                     this.Refresh();
@@ -1938,7 +1939,7 @@ namespace PalCom
                 {
                     ComSettings.setsetting("SyncTime", "True");
                     ComSettings.writeSettings(confPath + "\\PalCom.xml");
-                    syncTimeToolStripMenuItem.Image = Image.FromFile(exePath + "\\Images\\Clockx.gif");
+                    syncTimeToolStripMenuItem.Image = Image.FromFile(Path.Combine(exePath, "Images", "Clockx.gif"));
                     syncTimeToolStripMenuItem.ToolTipText = "Stop Syncronizing Time";
                     syncTimeOnDevicesToolStripMenuItem.Text = "Stop Syncronizing Time on devices";
                     this.Refresh();

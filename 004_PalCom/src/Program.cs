@@ -1,4 +1,5 @@
 using System;
+using DLHelperClasses;
 using System.Windows.Forms;
 using System.IO;
 using System.Reflection;
@@ -100,6 +101,8 @@ namespace PalCom
                             {
                                 case "settings":
                                     param = "settings";
+                                    // SettingsForm reads its files from LocalStorage, which the main forms set.
+                                    PalCom.LocalStorage = settings.settings["LocalStorage"].ToString();
                                     Application.Run(new SettingsForm(param));
                                     mutex.ReleaseMutex();
                                     break;

@@ -1,4 +1,5 @@
 using System;
+using DLHelperClasses;
 using System.Windows.Forms;
 using OpenNETCF.Desktop.Communication;
 using System.Diagnostics;

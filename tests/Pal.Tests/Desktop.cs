@@ -25,7 +25,8 @@ namespace Pal.Tests
 		public static string CopyProgram(string dir, string part)
 		{
 			foreach (string file in Directory.GetFiles(Path.Combine(Top, part, "bin", "Release")))
-				File.Copy(file, Path.Combine(dir, Path.GetFileName(file)), true);
+				if (!file.Contains("\\"))  // not the ActiveSync marker that start.sh leaves
+					File.Copy(file, Path.Combine(dir, Path.GetFileName(file)), true);
 			return dir;
 		}
 
