@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Threading;
 using Xunit;
 
 namespace Pal.Tests
@@ -9,12 +10,13 @@ namespace Pal.Tests
 	public class PalComTests : IDisposable
 	{
 		readonly string dir = Desktop.NewFolder();
+		readonly string device;
 		Process palCom;
 
 		public PalComTests()
 		{
 			Desktop.CopyProgram(dir, "004_PalCom");
-			foreach (string sub in new[] { "Configurations", "Cabs", "Utilities" })
+			foreach (string sub in new[] { "Configurations", "Cabs", "Utilities", "Images", "Documentation" })
 			{
 				Directory.CreateDirectory(Path.Combine(dir, sub));
 				foreach (string file in Directory.GetFiles(Path.Combine(Desktop.Top, "004_PalCom/bin/Release", sub)))
@@ -22,6 +24,67 @@ namespace Pal.Tests
 			}
 			string xml = Path.Combine(dir, "Configurations", "PalCom.xml");
 			File.WriteAllText(xml, File.ReadAllText(xml).Replace("/tmp/PalCom/", dir + "/"));
+			device = Path.Combine(dir, "device");
+			Environment.SetEnvironmentVariable("RAPI_DEVICE_ROOT", device);
+		}
+
+		/// <summary>Changes a setting in the install copy of PalCom.xml, before the first start seeds LocalStorage.</summary>
+		void Set(string name, string value)
+		{
+			string xml = Path.Combine(dir, "Configurations", "PalCom.xml");
+			string text = File.ReadAllText(xml);
+			int at = text.IndexOf("<value>", text.IndexOf("<name>" + name + "</name>")) + 7;
+			File.WriteAllText(xml, text.Substring(0, at) + value + text.Substring(text.IndexOf("</value>", at)));
+		}
+
+		/// <summary>Starts PalCom with the ActiveSync marker in place.</summary>
+		Process StartPalCom(string arguments)
+		{
+			Desktop.Run("touch", "\"" + Path.Combine(dir, "c:\\Windows\\System32\\rapi.dll") + "\"");
+			palCom = Desktop.Start(Path.Combine(dir, "PalCom.exe"), arguments);
+			return palCom;
+		}
+
+		/// <summary>Docks a stand-in handheld: the folder appears at once, as ActiveSync sees it.</summary>
+		void Dock(bool platformFile, bool palFolder)
+		{
+			string staged = device + ".new";
+			string pal = Path.Combine(staged, "Program Files", "Velrara", "Pal");
+			Directory.CreateDirectory(Path.Combine(staged, "Windows"));
+			if (platformFile)
+				File.WriteAllText(Path.Combine(staged, "Windows", "dl_platform_name.txt"), "Velrara Falcon\r\n");
+			if (palFolder)
+			{
+				Directory.CreateDirectory(pal);
+				Directory.CreateDirectory(Path.Combine(staged, "tmp", "Pal", "Outgoing"));  // Pal.xml's folders
+				Directory.CreateDirectory(Path.Combine(staged, "tmp", "Pal", "Incoming"));
+				foreach (string file in new[] { "Pal.xml", "ApplicationList.xml" })
+					File.Copy(Path.Combine(Desktop.Top, "003_Pal", "data", file), Path.Combine(pal, file));
+				File.WriteAllText(Path.Combine(pal, "DeviceId.txt"), "SN4711\r\nBinVersion = 2.5\r\n");
+			}
+			Directory.Move(staged, device);
+		}
+
+		string Log
+		{
+			get
+			{
+				string log = Path.Combine(dir, "Log", "Pal.log");
+				return File.Exists(log) ? File.ReadAllText(log) : "";
+			}
+		}
+
+		string Cached(string file)
+		{
+			return Path.Combine(dir, "LocalStorage", "Configurations", file);
+		}
+
+		/// <summary>Reading a docked unit takes the code's own pauses (more than ten seconds).</summary>
+		static bool WaitLong(Func<bool> condition)
+		{
+			for (int i = 0; i < 600 && !condition(); i++)
+				Thread.Sleep(100);
+			return condition();
 		}
 
 		public void Dispose()
@@ -47,13 +110,70 @@ namespace Pal.Tests
 		[Fact]
 		public void SettingsAndTransferModesOpenTheirWindows()
 		{
-			Desktop.Run("touch", "\"" + Path.Combine(dir, "c:\\Windows\\System32\\rapi.dll") + "\"");
-			palCom = Desktop.Start(Path.Combine(dir, "PalCom.exe"), "settings");
+			StartPalCom("settings");
 			Assert.True(Desktop.WaitForWindows("Data Transfer Settings", 1));
 			Desktop.Stop(palCom);
 
-			palCom = Desktop.Start(Path.Combine(dir, "PalCom.exe"), "transfer");  // QuickStartEnabled
+			StartPalCom("transfer");  // QuickStartEnabled
 			Assert.True(DeviceStandIn.WaitFor(() => Desktop.Run("xdotool", "search --onlyvisible --name \"^Transfer$\"").Length > 0));
+		}
+	
+		[Fact]
+		public void AdvancedWindowReadsAUnitDockedAtStartAndForgetsItOnUndock()
+		{
+			Set("QuickStartEnabled", "False");
+			Dock(true, true);
+			StartPalCom("");
+			Assert.True(WaitLong(() => Log.Contains("Velrara Falcon SN4711 connected")));
+			Assert.True(Desktop.WaitForWindows("Pal Communicator", 1));
+			Assert.Contains("Pal Client Version 2.5", Log);
+			Assert.Contains("OS <WinMobile", Log);
+			foreach (string file in new[] { "Pal.xml", "ApplicationList.xml", "DeviceID.txt", "device.txt" })
+				Assert.True(File.Exists(Cached(file)), file);
+
+			Directory.Delete(device, true);
+			Assert.True(WaitLong(() => !File.Exists(Cached("DeviceID.txt")) && !File.Exists(Cached("device.txt"))));
+		}
+
+		[Fact]
+		public void QuickModeReadsAUnitDockedLaterAndOpensAboutAndTheAdvancedWindow()
+		{
+			StartPalCom("");
+			Assert.True(DeviceStandIn.WaitFor(() => Desktop.Run("xdotool", "search --onlyvisible --name \"^Transfer$\"").Length > 0));
+			Thread.Sleep(2000);
+			Dock(true, true);
+			Assert.True(WaitLong(() => Log.Contains("Velrara Falcon SN4711 connected")));
+
+			int[] at = Desktop.Position(" ");
+			Desktop.Click(at[0] + 160, at[1] + 13);   // Help
+			Desktop.Click(at[0] + 195, at[1] + 58);   // About
+			Assert.True(Desktop.WaitForWindows("About Pal Communicator", 1));
+			Desktop.Type("", "Return");
+			Assert.True(Desktop.WaitForWindows("About Pal Communicator", 0));
+
+			Desktop.Click(at[0] + 30, at[1] + 13);    // File
+			Desktop.Click(at[0] + 110, at[1] + 102);  // Advanced Options
+			Assert.True(WaitLong(() => Desktop.Windows("Pal Communicator") == 1));
+		}
+
+		[Fact]
+		public void UnitWithoutPalIsOfferedTheInstallAndOtherDevicesAreNotRead()
+		{
+			StartPalCom("");
+			Assert.True(DeviceStandIn.WaitFor(() => Desktop.Run("xdotool", "search --onlyvisible --name \"^Transfer$\"").Length > 0));
+			Thread.Sleep(2000);
+			Dock(true, false);
+			Assert.True(WaitLong(() => Desktop.Windows("Application not found") == 1));
+			int[] at = Desktop.Position("Application not found");
+			Desktop.Click(at[0] + 159, at[1] + 65);   // No
+			Assert.True(Desktop.WaitForWindows("Application not found", 0));
+			Directory.Delete(device, true);
+			Thread.Sleep(3000);
+
+			Dock(false, true);
+			Assert.True(WaitLong(() => Desktop.Windows("OK") == 1));   // "Not a Velrara Device"
+			Assert.DoesNotContain("connected", Log);
+			Assert.False(File.Exists(Cached("DeviceID.txt")));
 		}
 	}
 }
