@@ -5,4 +5,10 @@ cd "$(dirname "$0")/bin/Release"
 export MONO_IOMAP=all RAPI_DEVICE_ROOT="${RAPI_DEVICE_ROOT:-/tmp/device}"
 # The ActiveSync stand-in's install step: the marker file that Program checks for.
 touch 'c:\Windows\System32\rapi.dll'
+# The Windows programs that the views start (stubs/windows-programs): excel.exe from the PATH,
+# notepad.exe where the code names it (\Windows\system32, the root of this file system).
+stubs="$(cd ../../../stubs/windows-programs && pwd)"
+export PATH="$stubs:$PATH"
+mkdir -p /Windows/system32 2>/dev/null && cp "$stubs/notepad.exe" /Windows/system32/ 2>/dev/null ||
+  echo "notepad.exe stand-in not installed: /Windows/system32 is not writable" >&2
 exec mono PalCom.exe "$@"

@@ -419,10 +419,10 @@ namespace PalCom
                                     /*
                                      * Get the file name it is required on device
                                      */
-                                    int fileNameIndex = SelectedInfo.Text.ToString().LastIndexOf("\\");
-                                    // The file name is everything after the last backslash. For
+                                    int fileNameIndex = SelectedInfo.Text.ToString().LastIndexOfAny(new char[] { '\\', '/' });
+                                    // The file name is everything after the last backslash or slash. For
                                     // "C:\\in\\a.csv", the index 5 becomes 6 and "a.csv" is taken.
-                                    // A path with no backslash keeps the whole text.
+                                    // A path with neither keeps the whole text.
                                     fileNameIndex = fileNameIndex + 1;
                                     int fileNameLength = SelectedInfo.Text.Length - fileNameIndex;
                                     fileName = SelectedInfo.Text.ToString().Substring(fileNameIndex, fileNameLength);
@@ -1204,7 +1204,7 @@ namespace PalCom
             {
                 // The text is treated as a file path and its parent folder is listed. For example,
                 // "C:\\in\\a.csv" lists "C:\\in".
-                len = SelectedInfo.Text.LastIndexOf("\\");
+                len = SelectedInfo.Text.LastIndexOfAny(new char[] { '\\', '/' });
                 UpdateLocalList(DeviceRapi, SelectedInfo.Text.Substring(0, len));
             }
             UpdateDeviceList(DeviceRapi, DeviceStartDir.Text);
@@ -1891,7 +1891,7 @@ namespace PalCom
                 foreach (string fl in myfiles)
                 {
                     sourcepath = fl;
-                    kchar = sourcepath.LastIndexOf("\\") + 1;
+                    kchar = sourcepath.LastIndexOfAny(new char[] { '\\', '/' }) + 1;
                     kstr = sourcepath.Substring(kchar);
                     if (File.Exists(LocalStorage + "\\Configurations\\Device\\Saved\\" + kstr))   
                     {
@@ -1976,7 +1976,7 @@ namespace PalCom
                             foreach (string newfile in myfiles)
                             {
                                 sourcepath = newfile;
-                                kchar = sourcepath.LastIndexOf("\\") + 1;
+                                kchar = sourcepath.LastIndexOfAny(new char[] { '\\', '/' }) + 1;
                                 kstr = sourcepath.Substring(kchar);
                                 if (DeviceRapi.Connected)
                                 {
@@ -2007,7 +2007,7 @@ namespace PalCom
                             foreach (string newfile in myfiles)
                             {
                                 sourcepath = newfile;
-                                kchar = sourcepath.LastIndexOf("\\") + 1;
+                                kchar = sourcepath.LastIndexOfAny(new char[] { '\\', '/' }) + 1;
                                 kstr = sourcepath.Substring(kchar);
                                 if (DeviceRapi.Connected)
                                 {
@@ -2096,7 +2096,7 @@ namespace PalCom
                             {
                                 string sourcepath = cabf;
                                 string shortfilename = sourcepath;
-                                int kulm = shortfilename.LastIndexOf("\\");
+                                int kulm = shortfilename.LastIndexOfAny(new char[] { '\\', '/' });
                                 kulm = kulm + 1;
                                 int number = shortfilename.Length - kulm;
                                 // Each cab is staged in the device's \temp folder under its own
@@ -2298,7 +2298,7 @@ namespace PalCom
                         {
                             string sourcepath = newfile;
 
-                            kchar = sourcepath.LastIndexOf("\\") + 1;
+                            kchar = sourcepath.LastIndexOfAny(new char[] { '\\', '/' }) + 1;
                             string kstr = sourcepath.Substring(kchar);
                             if (DeviceRapi.Connected)
                             {
@@ -2339,7 +2339,7 @@ namespace PalCom
                     foreach (string newfile in myfiles)
                     {
                         string sourcepath = newfile;
-                        kchar = sourcepath.LastIndexOf("\\") + 1;
+                        kchar = sourcepath.LastIndexOfAny(new char[] { '\\', '/' }) + 1;
                         string kstr = sourcepath.Substring(kchar);
                         if (DeviceRapi.Connected)
                         {
@@ -2617,12 +2617,12 @@ namespace PalCom
                     // but only if the program file exists.
                     string runExe = ComSettings.settings["ExeAuto"].ToString();
                     if (runExe == "True")
-                        if (File.Exists(PalSettings.settings["ExeFileName"].ToString()))
+                        if (File.Exists(ComSettings.settings["ExeFileName"].ToString()))
                         {
                             this.Invoke(new UpdateMisc(UpdateProgress));
                             Process Pal = new Process();
-                            Pal.StartInfo.Arguments = PalSettings.settings["ExeArguments"].ToString();
-                            Pal.StartInfo.FileName =  PalSettings.settings["ExeFileName"].ToString();
+                            Pal.StartInfo.Arguments = ComSettings.settings["ExeArguments"].ToString();
+                            Pal.StartInfo.FileName =  ComSettings.settings["ExeFileName"].ToString();
                             Pal.Start();
                             this.Invoke(new UpdateMisc(UpdateProgress));
                             Pal.Dispose();
@@ -2973,7 +2973,7 @@ namespace PalCom
                     foreach (string newfile in myfiles)
                     {
                         string sourcepath = newfile;
-                        int kchar = sourcepath.LastIndexOf("\\");
+                        int kchar = sourcepath.LastIndexOfAny(new char[] { '\\', '/' });
                         string kstr = sourcepath.Substring(kchar + 1, sourcepath.Length - (kchar + 1));
                         // In append mode, files are copied rather than moved, so they stay in
                         // place to be appended to.
@@ -3000,7 +3000,7 @@ namespace PalCom
                         foreach (string newfile in myfiles)
                         {
                             string sourcepath = newfile;
-                            int kchar = sourcepath.LastIndexOf("\\") + 1;
+                            int kchar = sourcepath.LastIndexOfAny(new char[] { '\\', '/' }) + 1;
                             // The shared backup folder is not emptied. Each file replaces only its
                             // own earlier backup.
                             if (File.Exists(HostBackupDir + "\\" + sourcepath.Substring(kchar)))
@@ -3039,7 +3039,7 @@ namespace PalCom
                                       {
                                           int kchar;
                                           string incomminFile = fileSend;
-                                          kchar = incomminFile.LastIndexOf("\\") + 1;
+                                          kchar = incomminFile.LastIndexOfAny(new char[] { '\\', '/' }) + 1;
                                           string copyFileName = incomminFile.Substring(kchar);
                                           // The device's incoming folder is backed up once per
                                           // outgoing PC file, so with several files the backup

@@ -712,9 +712,9 @@ namespace PalCom
         private void sendRcvToolStripMenuItem_Click(object sender, EventArgs e)
         {
             recieveToolStripMenuItem.Checked = false; sendToolStripMenuItem.Checked = false; sendRcvToolStripMenuItem.Checked = true;
-            // Send/Receive does anything only when HostSendAll is "true". Otherwise the menu
+            // Send/Receive does anything only when HostDirSendAll is "true". Otherwise the menu
             // choice is just recorded for the Transfer button.
-            if (PalCom.ComSettings.settings["HostSendAll"].ToString().ToLower() == "true")
+            if (PalCom.ComSettings.settings["HostDirSendAll"].ToString().ToLower() == "true")
                 SendRcv();
             
          
@@ -732,9 +732,9 @@ namespace PalCom
         private void sendToolStripMenuItem_Click(object sender, EventArgs e)
         {
             ManualSnd = true;
-            // A send runs only when HostSendAll is set. DeviceIsConnected still decides from
+            // A send runs only when HostDirSendAll is set. DeviceIsConnected still decides from
             // SendFilesEnabled and HostDirSendAll.
-            if (PalCom.ComSettings.settings["HostSendAll"].ToString().ToLower() == "true")
+            if (PalCom.ComSettings.settings["HostDirSendAll"].ToString().ToLower() == "true")
             {
                 ProgressStart();
                 RAPI device_RAPI = new RAPI();
@@ -1505,7 +1505,7 @@ namespace PalCom
                     {
                         foreach (String filename in fileList)
                         {
-                            int i = filename.LastIndexOf("\\");
+                            int i = filename.LastIndexOfAny(new char[] { '\\', '/' });
                             string tmp_str = filename.Substring(i + 1, filename.Length - (i + 1));
                             // When appending, the host files are copied rather than moved. The
                             // originals have to stay in place for AppendFiles to extend them.
@@ -1538,7 +1538,7 @@ namespace PalCom
                             // i indexes fileList alongside the foreach, so filename and
                             // fileList[i] are the same entry.
                             String filenamenopath = fileList[i];
-                            int j = filenamenopath.LastIndexOf("\\") + 1;
+                            int j = filenamenopath.LastIndexOfAny(new char[] { '\\', '/' }) + 1;
                             if (File.Exists(HostBackup + "\\" + filenamenopath.Substring(j)))
                             {
                                 File.Delete(HostBackup + "\\" + filenamenopath.Substring(j));
@@ -1577,7 +1577,7 @@ namespace PalCom
                                 FiledisplayOnce = false;
                                 foreach (String filename in fileList)
                                 {
-                                    int i = filename.LastIndexOf("\\") + 1;
+                                    int i = filename.LastIndexOfAny(new char[] { '\\', '/' }) + 1;
                                     String filenamenopath = filename.Substring(i);
                                     // The device backup runs once for each host file being sent.
                                     // Each run reconnects, copies the whole incoming folder again,
@@ -1734,7 +1734,7 @@ namespace PalCom
         {
             try
             {
-                string root = Path.GetFullPath(baseDir).TrimEnd('\\') + "\\";
+                string root = Path.GetFullPath(baseDir.TrimEnd('\\') + "\\");
                 return Path.GetFullPath(path).StartsWith(root, StringComparison.OrdinalIgnoreCase);
             }
             catch
@@ -2196,7 +2196,7 @@ namespace PalCom
                         {
                             foreach (String filename in fileList)
                             {
-                                i = filename.LastIndexOf("\\")+1;
+                                i = filename.LastIndexOfAny(new char[] { '\\', '/' })+1;
                                 String filenamenopath = filename.Substring(i);
                                 if(DeviceRapi.Connected)
                                 {
@@ -2239,7 +2239,7 @@ namespace PalCom
                 {
                     foreach (String filename in fileList)
                     {
-                        i = filename.LastIndexOf("\\") + 1; 
+                        i = filename.LastIndexOfAny(new char[] { '\\', '/' }) + 1; 
                         String filenamenopath = filename.Substring(i);
                         if (DeviceRapi.Connected)
                         {
@@ -2281,7 +2281,7 @@ namespace PalCom
                 string[] fileList = Directory.GetFiles(PalCom.LocalStorage + "\\Configurations\\Device");
                 foreach (String filename in fileList)
                 {
-                    i = filename.LastIndexOf("\\") + 1;
+                    i = filename.LastIndexOfAny(new char[] { '\\', '/' }) + 1;
                     String filenamenopath = filename.Substring(i);
                     // An existing saved copy is replaced only if the user agrees. Answering No
                     // keeps the old copy and moves on.

@@ -26,6 +26,15 @@ namespace Pal.Tests
 			File.WriteAllText(xml, File.ReadAllText(xml).Replace("/tmp/PalCom/", dir + "/"));
 			device = Path.Combine(dir, "device");
 			Environment.SetEnvironmentVariable("RAPI_DEVICE_ROOT", device);
+			// The Windows programs that the views start, placed as start.sh places them.
+			string programs = Path.Combine(Desktop.Top, "stubs", "windows-programs");
+			if (!Environment.GetEnvironmentVariable("PATH").StartsWith(programs))
+				Environment.SetEnvironmentVariable("PATH", programs + ":" + Environment.GetEnvironmentVariable("PATH"));
+			Directory.CreateDirectory("/Windows/system32");
+			File.Copy(Path.Combine(programs, "notepad.exe"), "/Windows/system32/notepad.exe", true);
+			Environment.SetEnvironmentVariable("WINDOWS_PROGRAMS_LOG", Path.Combine(dir, "programs.log"));
+			Directory.CreateDirectory(Path.Combine(dir, "In"));
+			Directory.CreateDirectory(Path.Combine(dir, "Out"));
 		}
 
 		/// <summary>Changes a setting in the install copy of PalCom.xml, before the first start seeds LocalStorage.</summary>
@@ -46,7 +55,7 @@ namespace Pal.Tests
 		}
 
 		/// <summary>Docks a stand-in handheld: the folder appears at once, as ActiveSync sees it.</summary>
-		void Dock(bool platformFile, bool palFolder)
+		void Dock(bool platformFile, bool palFolder, params string[] files)
 		{
 			string staged = device + ".new";
 			string pal = Path.Combine(staged, "Program Files", "Velrara", "Pal");
@@ -62,6 +71,8 @@ namespace Pal.Tests
 					File.Copy(Path.Combine(Desktop.Top, "003_Pal", "data", file), Path.Combine(pal, file));
 				File.WriteAllText(Path.Combine(pal, "DeviceId.txt"), "SN4711\r\nBinVersion = 2.5\r\n");
 			}
+			for (int i = 0; i < files.Length; i += 2)   // device path, text
+				File.WriteAllText(Path.Combine(staged, files[i]), files[i + 1]);
 			Directory.Move(staged, device);
 		}
 
@@ -72,6 +83,26 @@ namespace Pal.Tests
 				string log = Path.Combine(dir, "Log", "Pal.log");
 				return File.Exists(log) ? File.ReadAllText(log) : "";
 			}
+		}
+
+		string Text(string path)
+		{
+			return File.Exists(path) ? File.ReadAllText(path) : null;
+		}
+
+		string Programs
+		{
+			get { return Text(Path.Combine(dir, "programs.log")) ?? ""; }
+		}
+
+		/// <summary>Presses the OK button of a message box (in the middle of its bottom edge).</summary>
+		void Dismiss(string title)
+		{
+			Assert.True(WaitLong(() => Desktop.Windows(title) == 1), title);
+			string[] geometry = Desktop.Run("xdotool", "search --onlyvisible --name \"^" + title + "$\" getwindowgeometry --shell").Split('\n');
+			Func<string, int> value = name => int.Parse(Array.Find(geometry, line => line.StartsWith(name + "=")).Substring(name.Length + 1));
+			Desktop.Click(value("X") + value("WIDTH") / 2, value("Y") + value("HEIGHT") - 23);
+			Assert.True(Desktop.WaitForWindows(title, 0), title);
 		}
 
 		string Cached(string file)
@@ -174,6 +205,80 @@ namespace Pal.Tests
 			Assert.True(WaitLong(() => Desktop.Windows("OK") == 1));   // "Not a Velrara Device"
 			Assert.DoesNotContain("connected", Log);
 			Assert.False(File.Exists(Cached("DeviceID.txt")));
+		}
+	
+		[Fact]
+		public void QuickModeDockDownloadsReplacesUploadsAndOpensExcel()
+		{
+			foreach (string name in new[] { "SendFilesEnabled", "HostDirSendAll", "DeviceBkFile", "DisplayExcel" })
+				Set(name, "True");
+			File.WriteAllText(Path.Combine(dir, "In", "Inventory.txt"), "old\r\n");
+			File.WriteAllText(Path.Combine(dir, "Out", "Prices.txt"), "pc\r\n");
+			StartPalCom("");
+			Assert.True(DeviceStandIn.WaitFor(() => Desktop.Windows("Transfer") == 1));
+			Thread.Sleep(2000);
+			Dock(true, true, "tmp/Pal/Outgoing/Inventory.txt", "new\r\n", "tmp/Pal/Outgoing/Count.txt", "c\r\n",
+				"tmp/Pal/Incoming/Prices.txt", "device\r\n");
+			Assert.True(WaitLong(() => Programs.Contains("excel.exe")));
+
+			Assert.Equal("new\r\n", Text(Path.Combine(dir, "In", "Inventory.txt")));   // HostReplace
+			Assert.Equal("c\r\n", Text(Path.Combine(dir, "In", "Count.txt")));
+			Assert.Equal("new\r\n", Text(Path.Combine(device, "tmp/Pal/Outgoing/Backup/Inventory.txt")));   // DeviceBkFile
+			Assert.Equal("pc\r\n", Text(Path.Combine(device, "tmp/Pal/Incoming/Prices.txt")));   // DeviceRmDup
+			Assert.Contains("Inventory.txt", Programs);
+			Assert.Contains("Count.txt", Programs);
+			Assert.Contains("Automatically copied from /tmp/Pal/Outgoing\\Count.txt", Log);
+		}
+
+		[Fact]
+		public void AdvancedWindowDockAppendsPerSerialBacksUpAndReportsDuplicates()
+		{
+			Set("QuickStartEnabled", "False");
+			foreach (string name in new[] { "SendFilesEnabled", "HostDirSendAll", "HostUseDir", "HostBackupDup", "HostAppend", "DeviceRmFile" })
+				Set(name, "True");
+			Set("HostReplace", "False");
+			Set("DeviceRmDup", "False");
+			string serial = Path.Combine(dir, "In", "SN4711");
+			Directory.CreateDirectory(serial);
+			File.WriteAllText(Path.Combine(serial, "Inventory.txt"), "old\r\n");
+			File.WriteAllText(Path.Combine(dir, "Out", "Prices.txt"), "pc\r\n");
+			File.WriteAllText(Path.Combine(dir, "Out", "Stock.txt"), "stock\r\n");
+			StartPalCom("");
+			Assert.True(WaitLong(() => Desktop.Windows("Pal Communicator") == 1));
+			Dock(true, true, "tmp/Pal/Outgoing/Inventory.txt", "new\r\n", "tmp/Pal/Incoming/Prices.txt", "device\r\n");
+
+			Dismiss("Device Error");   // Prices.txt is already on the device
+			Assert.True(WaitLong(() => File.Exists(Path.Combine(device, "tmp/Pal/Incoming/Stock.txt"))));
+			Assert.Equal("device\r\n", Text(Path.Combine(device, "tmp/Pal/Incoming/Prices.txt")));
+			Assert.Contains("Duplicate files", Log);
+			Assert.Equal("old\r\nnew\r\n", Text(Path.Combine(serial, "Inventory.txt")));   // HostAppend
+			Assert.Equal("old\r\n", Text(Path.Combine(serial, "Backup", "Inventory.txt")));   // HostBackupDup
+			Assert.False(File.Exists(Path.Combine(device, "tmp/Pal/Outgoing/Inventory.txt")));   // DeviceRmFile
+		}
+	
+		[Fact]
+		public void QuickModeTransferReceivesRunsTheViewsAndCancelDropsTheCheckBoxes()
+		{
+			Set("AutoMode", "False");
+			Set("ExeAuto", "True");
+			Set("ExeFileName", "/Windows/system32/notepad.exe");
+			Set("ExeArguments", "post-process");
+			Dock(true, true, "tmp/Pal/Outgoing/Inventory.txt", "new\r\n");
+			StartPalCom("");
+			Assert.True(WaitLong(() => Desktop.Windows("Transfer") == 1));
+			Thread.Sleep(1000);
+			Assert.False(File.Exists(Path.Combine(dir, "In", "Inventory.txt")));   // not AutoMode
+
+			int[] at = Desktop.Position(" ");
+			Desktop.Click(at[0] + 21, at[1] + 77);    // Display in NotePad
+			Desktop.Click(at[0] + 256, at[1] + 218);  // Transfer (Receive is ticked)
+			Assert.True(WaitLong(() => Programs.Contains("notepad.exe /")));
+			Assert.Equal("new\r\n", Text(Path.Combine(dir, "In", "Inventory.txt")));
+			Assert.Contains("notepad.exe post-process", Programs);   // ExeAuto
+
+			Desktop.Click(at[0] + 336, at[1] + 218);  // Cancel
+			Assert.True(palCom.WaitForExit(10000));
+			Assert.Contains("<name>DisplayNotePad</name><value>False</value>", Text(Cached("PalCom.xml")).Replace("\n", "").Replace(" ", ""));
 		}
 	}
 }
