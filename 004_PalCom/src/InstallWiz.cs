@@ -184,7 +184,7 @@ namespace PalCom
                     {
                         // Only the top level of the folder is searched. An empty folder goes to
                         // the "No files found to install" branch, and nothing is copied.
-                        string[] files = System.IO.Directory.GetFiles(@"c:\\Pal\\Cabs", @"*.cab");
+                        string[] files = System.IO.Directory.GetFiles(PalCom.exePath + "\\Cabs\\", @"*.cab");
                         if (files.Length > 0)
                         {
                             System.Windows.Forms.Cursor.Current = Cursors.WaitCursor;
@@ -192,11 +192,11 @@ namespace PalCom
                             {
                                 string sExecutAble = sFile;
                                 string sDeviceExecutAble = sFile;
-                                // Keeps only the file name after the last backslash. For
+                                // Keeps only the file name after the last backslash or slash. For
                                 // "c:\Pal\Cabs\app.cab" the last backslash is at 11, so slen is 12
                                 // and length is 7, giving "app.cab". It is copied to
                                 // "\temp\app.cab" on the device.
-                                int slen = sDeviceExecutAble.LastIndexOf("\\");
+                                int slen = sDeviceExecutAble.LastIndexOfAny(new char[] { '\\', '/' });
                                 slen++;
                                 int length = sDeviceExecutAble.Length - slen;
 

@@ -2247,8 +2247,8 @@ namespace PalCom
                             // the device.
                             if (filenamenopath != "PalCom.xml")
                             {
-                                DeviceRapi.DeleteDeviceFile(PalCom.exePath + "\\" + filenamenopath);
-                                String DeviceName = PalCom.exePath + "\\" + filenamenopath;
+                                DeviceRapi.DeleteDeviceFile(PalCom.PalPath + "\\" + filenamenopath);
+                                String DeviceName = PalCom.PalPath + "\\" + filenamenopath;
                                 DeviceRapi.CopyFileToDevice(filename, DeviceName);
                                 PalCom.LogActivity(true, "copyto", filename, DeviceName);
                                 ProgressLbl.BackColor = System.Drawing.Color.Green;

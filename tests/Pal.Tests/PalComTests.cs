@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using Xunit;
 
@@ -60,6 +61,7 @@ namespace Pal.Tests
 			string staged = device + ".new";
 			string pal = Path.Combine(staged, "Program Files", "Velrara", "Pal");
 			Directory.CreateDirectory(Path.Combine(staged, "Windows"));
+			Directory.CreateDirectory(Path.Combine(staged, "temp"));
 			if (platformFile)
 				File.WriteAllText(Path.Combine(staged, "Windows", "dl_platform_name.txt"), "Velrara Falcon\r\n");
 			if (palFolder)
@@ -95,14 +97,27 @@ namespace Pal.Tests
 			get { return Text(Path.Combine(dir, "programs.log")) ?? ""; }
 		}
 
-		/// <summary>Presses the OK button of a message box (in the middle of its bottom edge).</summary>
-		void Dismiss(string title)
+		/// <summary>Opens QuickMode's File menu and moves through the items at these points of its window, clicking the last.</summary>
+		void Menu(params int[] points)
 		{
-			Assert.True(WaitLong(() => Desktop.Windows(title) == 1), title);
-			string[] geometry = Desktop.Run("xdotool", "search --onlyvisible --name \"^" + title + "$\" getwindowgeometry --shell").Split('\n');
-			Func<string, int> value = name => int.Parse(Array.Find(geometry, line => line.StartsWith(name + "=")).Substring(name.Length + 1));
-			Desktop.Click(value("X") + value("WIDTH") / 2, value("Y") + value("HEIGHT") - 23);
-			Assert.True(Desktop.WaitForWindows(title, 0), title);
+			int[] at = Desktop.Position(" ");
+			Desktop.Click(at[0] + 30, at[1] + 13);
+			for (int i = 0; i < points.Length; i += 2)
+			{
+				Desktop.Run("xdotool", "mousemove " + (at[0] + points[i]) + " " + (at[1] + points[i + 1]));
+				Thread.Sleep(800);
+			}
+			Desktop.Click(at[0] + points[points.Length - 2], at[1] + points[points.Length - 1]);
+		}
+
+		/// <summary>Presses a visible button, found by its text (the first of them).</summary>
+		void Press(string button)
+		{
+			string search = "search --onlyvisible --name \"^" + button + "$\"";
+			Assert.True(WaitLong(() => Desktop.Run("xdotool", search).Length > 0), button);
+			string id = Desktop.Run("xdotool", search).Split('\n')[0];
+			Desktop.Run("xdotool", "mousemove --window " + id + " 10 10 click 1");
+			Assert.True(DeviceStandIn.WaitFor(() => !Desktop.Run("xdotool", search).Split('\n').Contains(id)), button);
 		}
 
 		string Cached(string file)
@@ -195,8 +210,7 @@ namespace Pal.Tests
 			Thread.Sleep(2000);
 			Dock(true, false);
 			Assert.True(WaitLong(() => Desktop.Windows("Application not found") == 1));
-			int[] at = Desktop.Position("Application not found");
-			Desktop.Click(at[0] + 159, at[1] + 65);   // No
+			Press("No");
 			Assert.True(Desktop.WaitForWindows("Application not found", 0));
 			Directory.Delete(device, true);
 			Thread.Sleep(3000);
@@ -247,7 +261,7 @@ namespace Pal.Tests
 			Assert.True(WaitLong(() => Desktop.Windows("Pal Communicator") == 1));
 			Dock(true, true, "tmp/Pal/Outgoing/Inventory.txt", "new\r\n", "tmp/Pal/Incoming/Prices.txt", "device\r\n");
 
-			Dismiss("Device Error");   // Prices.txt is already on the device
+			Press("OK");   // Prices.txt is already on the device
 			Assert.True(WaitLong(() => File.Exists(Path.Combine(device, "tmp/Pal/Incoming/Stock.txt"))));
 			Assert.Equal("device\r\n", Text(Path.Combine(device, "tmp/Pal/Incoming/Prices.txt")));
 			Assert.Contains("Duplicate files", Log);
@@ -279,6 +293,79 @@ namespace Pal.Tests
 			Desktop.Click(at[0] + 336, at[1] + 218);  // Cancel
 			Assert.True(palCom.WaitForExit(10000));
 			Assert.Contains("<name>DisplayNotePad</name><value>False</value>", Text(Cached("PalCom.xml")).Replace("\n", "").Replace(" ", ""));
+		}
+	
+		[Fact]
+		public void QuickModeSavesTheDeviceConfigurationAndUpdatesTheDeviceFromItAndFromTheDefault()
+		{
+			Dock(true, true);
+			StartPalCom("");
+			Assert.True(WaitLong(() => Desktop.Windows("Transfer") == 1));
+			Thread.Sleep(1000);
+			string pal = Path.Combine(device, "Program Files", "Velrara", "Pal", "Pal.xml");
+			string original = Text(pal);
+			Menu(73, 80, 308, 126, 628, 128);   // Device, Pal Client configuration files, Save device configuration
+			Assert.True(WaitLong(() => Text(Cached("Device/Saved/Pal.xml")) == original));
+			Press("OK");   // "Save configuration files complete"
+			Menu(73, 80, 308, 126, 628, 128);
+			Press("No");   // "Duplicate File": the saved copy stays
+			Press("No");
+			Press("OK");
+
+			File.WriteAllText(pal, "changed");
+			Menu(73, 80, 308, 126, 628, 150, 858, 152);   // Update device, Saved configuration
+			Assert.True(WaitLong(() => Text(pal) == original));
+			File.WriteAllText(pal, "changed");
+			Menu(73, 80, 308, 126, 628, 150, 858, 174);   // Update device, Default configuration
+			Assert.True(WaitLong(() => Text(pal) == Text(Path.Combine(dir, "Configurations", "Pal.xml"))));
+			Assert.False(File.Exists(Path.Combine(device, "Program Files", "Velrara", "Pal", "PalCom.xml")));
+		}
+
+		[Fact]
+		public void QuickModeInstallsPalFromTheProgramsCabsFolder()
+		{
+			Dock(true, false);
+			StartPalCom("");
+			Press("No");   // "Application not found", asked twice at start; then Device, Install
+			Press("No");
+			Assert.True(WaitLong(() => Desktop.Windows("Transfer") == 1));
+			string processes = Path.Combine(device, "rapi-processes.log");
+			Menu(73, 80, 308, 82);
+			Assert.True(WaitLong(() => (Text(processes) ?? "").Contains("wceload.exe")));
+			// The cab's own work on the handheld: it lays out the Pal folder.
+			string pal = Path.Combine(device, "Program Files", "Velrara", "Pal");
+			Directory.CreateDirectory(pal);
+			foreach (string file in new[] { "Pal.xml", "ApplicationList.xml" })
+				File.Copy(Path.Combine(Desktop.Top, "003_Pal", "data", file), Path.Combine(pal, file));
+			File.WriteAllText(Path.Combine(pal, "DeviceId.txt"), "SN4711\r\n");
+			File.WriteAllText(Path.Combine(pal, "PalConfig.exe"), "");
+			File.WriteAllText(Path.Combine(pal, "..", "Setup.log"), "");   // the wizard waits for two entries
+			Assert.True(WaitLong(() => Text(processes).Contains("PalConfig.exe")));
+			Press("OK");   // "Wait for Pal Client to be displayed then Press OK"
+			Assert.True(WaitLong(() => File.Exists(Cached("DeviceID.txt"))));
+			Assert.Contains("\\temp\\Pal.cab", Text(processes));
+			Assert.True(File.Exists(Path.Combine(device, "temp", "Pal.cab")));
+		}
+
+		[Fact]
+		public void QuickModeSyncTimeIsSavedAndSetsTheDeviceClockNowAndAfterEachDock()
+		{
+			Dock(true, true);
+			StartPalCom("");
+			Assert.True(WaitLong(() => Desktop.Windows("Transfer") == 1));
+			Thread.Sleep(1000);
+			string processes = Path.Combine(device, "rapi-processes.log");
+			Menu(73, 80, 308, 104);   // Device, Sync time on device
+			Assert.True(WaitLong(() => (Text(processes) ?? "").Contains("DLMSetTime.exe " + DateTime.Now.ToString("M/d/yyyy"))));
+			Assert.True(File.Exists(Path.Combine(device, "Program Files", "Velrara", "Pal", "DLMSetTime.exe")));
+			Assert.Contains("<name>SyncTime</name><value>True</value>", Text(Cached("PalCom.xml")).Replace("\n", "").Replace(" ", ""));
+
+			string moved = device + ".away";
+			Directory.Move(device, moved);
+			Thread.Sleep(3000);
+			File.Delete(Path.Combine(moved, "rapi-processes.log"));
+			Directory.Move(moved, device);
+			Assert.True(WaitLong(() => (Text(processes) ?? "").Contains("DLMSetTime.exe")));
 		}
 	}
 }
