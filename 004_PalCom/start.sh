@@ -11,4 +11,8 @@ stubs="$(cd ../../../stubs/windows-programs && pwd)"
 export PATH="$stubs:$PATH"
 mkdir -p /Windows/system32 2>/dev/null && cp "$stubs/notepad.exe" /Windows/system32/ 2>/dev/null ||
   echo "notepad.exe stand-in not installed: /Windows/system32 is not writable" >&2
+# A printer for View Log's print preview: cups with a default PDF queue (printer-driver-cups-pdf).
+pgrep -x cupsd >/dev/null || cupsd 2>/dev/null
+lpstat -d 2>/dev/null | grep -q PDF ||
+  { lpadmin -p PDF -E -v cups-pdf:/ -P /usr/share/ppd/cups-pdf/CUPS-PDF_opt.ppd && lpadmin -d PDF; } 2>/dev/null
 exec mono PalCom.exe "$@"

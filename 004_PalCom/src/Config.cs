@@ -48,7 +48,7 @@ namespace PalCom
 
                 // These two globals are assigned here from ComSettings. Every later save in this
                 // form builds its path from the LocalStorage value set here.
-                PalCom.LogLocation = PalCom.ComSettings.settings["LogLocations"].ToString();
+                PalCom.LogLocation = PalCom.ComSettings.settings["LogLocation"].ToString();
                 PalCom.LocalStorage = PalCom.ComSettings.settings["LocalStorage"].ToString();
 
                 LocDirIn.Text = PalCom.ComSettings.settings["HostDirIn"].ToString();

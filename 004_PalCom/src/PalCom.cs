@@ -2052,13 +2052,13 @@ namespace PalCom
                 ComSettings = null;
                 // The settings are reloaded from disk after the dialog saved them, so later reads
                 // see the new values.
-                ComSettings = ComSettings = new CESettings(confPath + "\\PalCom.xml");
+                ComSettings = ComSettings = new CESettings(LocalStorage + "\\Configurations\\PalCom.xml");
                 if (SettingsBox.UpdatedModes)
                 {
                     // When the dialog reports changed modes, the updater utility is started and
                     // this program exits, so the new mode takes effect on its next start.
                     Process butilp = new Process();
-                    butilp.StartInfo.FileName = exePath + "\\Utilities\\PalComUpdate.exe";
+                    butilp.StartInfo.FileName = Path.Combine(exePath, "Utilities", "PalComUpdate.exe");
                     butilp.StartInfo.CreateNoWindow = true;
                     butilp.Start();
                     Application.Exit();

@@ -46,6 +46,8 @@ namespace PalCom
                 File.Copy(appDirectory + @"\Utilities\" + "DLMSetTime.exe", settings.settings["LocalStorage"].ToString() + @"\Utilities\" + "DLMSetTime.exe");
                 File.Copy(appDirectory + @"\Utilities\" + "PalComUpdate.exe", settings.settings["LocalStorage"].ToString() + @"\Utilities\" + "PalComUpdate.exe");
             }
+            // The working settings (the start mode among them) are the per-user copy that Settings saves.
+            settings = new CESettings(settings.settings["LocalStorage"].ToString() + @"\Configurations\PalCom.xml");
 
 
             bool createdNew = true;

@@ -535,7 +535,7 @@ namespace PalCom
             if (New.UpdatedModes)
             {
                 Process p = new Process();
-                p.StartInfo.FileName = PalCom.exePath + "\\Utilities\\PalComUpdate.exe";
+                p.StartInfo.FileName = Path.Combine(PalCom.exePath, "Utilities", "PalComUpdate.exe");
                 p.StartInfo.CreateNoWindow = true;
                 p.Start();
                 Application.Exit();

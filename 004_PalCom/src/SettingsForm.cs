@@ -492,8 +492,8 @@ namespace PalCom
 
         private void ChkGetAll_CheckedChanged(object sender, System.EventArgs e)
         {
-            if (ChkGetAll.Checked) EditCfg.setsetting("HostGetAll", "True");
-            else EditCfg.setsetting("HostGetAll", "False");
+            if (ChkGetAll.Checked) EditCfg.setsetting("HostDirGetAll", "True");
+            else EditCfg.setsetting("HostDirGetAll", "False");
             FileChanged = true;
         }
 

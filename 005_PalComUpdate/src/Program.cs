@@ -31,7 +31,7 @@ namespace PalComUpdate
 
             // The parent of this executable's folder is where PalCom.exe is started from. A path
             // with no backslash gives -1 here and Substring throws.
-            var index = exePath.LastIndexOf("\\");
+            var index = exePath.LastIndexOfAny(new char[] { '\\', '/' });
             var newPath = exePath.Substring(0, index);
             
 
@@ -47,7 +47,7 @@ namespace PalComUpdate
                         finished = true;
                         var p = new Process();
                         p.StartInfo.Arguments = "transfer";
-                        p.StartInfo.FileName = newPath + "\\PalCom.exe";
+                        p.StartInfo.FileName = Path.Combine(newPath, "PalCom.exe");
                         p.Start();
                     }
                 }

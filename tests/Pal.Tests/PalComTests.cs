@@ -367,5 +367,61 @@ namespace Pal.Tests
 			Directory.Move(moved, device);
 			Assert.True(WaitLong(() => (Text(processes) ?? "").Contains("DLMSetTime.exe")));
 		}
+	
+		[Fact]
+		public void SettingsSavesItsOptionsAndAModeChangeTakesEffectAtTheNextStart()
+		{
+			StartPalCom("settings");
+			Assert.True(Desktop.WaitForWindows("Data Transfer Settings", 1));
+			int[] at = Desktop.Position("Data Transfer Settings");
+			Desktop.Click(at[0] + 21, at[1] + 298);   // Use separate directory for each device
+			Desktop.Click(at[0] + 353, at[1] + 347);  // Cancel asks first
+			Press("No");   // "Cancel Edits"
+			Desktop.Click(at[0] + 276, at[1] + 41);   // Advanced
+			Desktop.Click(at[0] + 270, at[1] + 347);  // OK
+			Assert.True(palCom.WaitForExit(10000));   // Settings was the main window; Restart only flashes
+			string saved = Text(Cached("PalCom.xml")).Replace("\n", "").Replace(" ", "");
+			Assert.Contains("<name>HostUseDir</name><value>True</value>", saved);
+			Assert.Contains("<name>QuickStartEnabled</name><value>False</value>", saved);
+
+			StartPalCom("");
+			Assert.True(WaitLong(() => Desktop.Windows("Pal Communicator") == 1));
+		}
+
+		[Fact]
+		public void ModeChangeInTheAdvancedWindowRestartsPalComThroughPalComUpdate()
+		{
+			Set("QuickStartEnabled", "False");
+			StartPalCom("");
+			Assert.True(WaitLong(() => Desktop.Windows("Pal Communicator") == 1));
+			Thread.Sleep(2000);
+			int[] at = Desktop.Position("Pal Communicator");
+			Desktop.Click(at[0] + 92, at[1] + 13);   // Settings
+			Assert.True(Desktop.WaitForWindows("Data Transfer Settings", 1));
+			at = Desktop.Position("Data Transfer Settings");
+			Desktop.Click(at[0] + 276, at[1] + 20);   // Quick Start
+			Desktop.Click(at[0] + 270, at[1] + 347);  // OK
+			Assert.True(palCom.WaitForExit(10000));
+			// PalComUpdate starts "PalCom.exe transfer", which now opens QuickMode.
+			Assert.True(WaitLong(() => Desktop.Windows("Transfer") == 1));
+			Desktop.Run("pkill", "-f \"" + dir + "/PalCom.exe\"");
+		}
+
+		[Fact]
+		public void ViewLogPreviewsTheLogClearLogStartsANewOneAndHelpOpensTheHelpFile()
+		{
+			StartPalCom("");
+			Assert.True(WaitLong(() => Desktop.Windows("Transfer") == 1));
+			Menu(63, 36, 288, 38);   // Log, View
+			Press("Close");          // the print preview
+			Menu(63, 36, 288, 60);   // Log, Clear
+			Press("Yes");            // "Remove Log"
+			Assert.True(WaitLong(() => Log.StartsWith("Velrara Pal Activity Log") && !Log.Contains("Started")));
+
+			int[] at = Desktop.Position(" ");
+			Desktop.Click(at[0] + 160, at[1] + 13);   // Help
+			Desktop.Click(at[0] + 190, at[1] + 36);   // Help
+			Assert.True(WaitLong(() => Programs.Contains("help " + dir + "/Documentation/Pal.chm")));
+		}
 	}
 }
