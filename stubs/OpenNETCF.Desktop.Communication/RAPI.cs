@@ -123,9 +123,10 @@ namespace OpenNETCF.Desktop.Communication
 			Connected = false;
 		}
 
+		/// <summary>The RAPI session is the process's, as CeRapiInit's is, so a docked device answers any instance.</summary>
 		private void CheckConnected()
 		{
-			if (!Connected || !DevicePresent)
+			if (!DevicePresent)
 				throw new RAPIException("Device not connected");
 		}
 

@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
@@ -17,6 +18,22 @@ namespace Pal.Tests
 		[Fact]
 		public void ConfigLoadsTheOptionsAndDeviceFoldersAndSavesEachChange()
 		{
+			// Windows Forms runs in a test run of its own: a display connection in this process keeps
+			// the keyboard focus from the programs that later tests type into.
+			if (Environment.GetEnvironmentVariable("PAL_TESTS_CONFIG") == null)
+			{
+				ProcessStartInfo info = new ProcessStartInfo("mono", "\"" + Environment.GetCommandLineArgs()[0] + "\" \"" +
+					typeof(PalComConfigTests).Assembly.Location + "\" -noshadow -method " + typeof(PalComConfigTests).FullName +
+					".ConfigLoadsTheOptionsAndDeviceFoldersAndSavesEachChange");
+				info.UseShellExecute = false;
+				info.EnvironmentVariables["PAL_TESTS_CONFIG"] = "1";
+				using (Process run = Process.Start(info))
+				{
+					run.WaitForExit();
+					Assert.Equal(0, run.ExitCode);
+				}
+				return;
+			}
 			string dir = Desktop.NewFolder();
 			string xml = Path.Combine(dir, "Configurations", "PalCom.xml");
 			Directory.CreateDirectory(Path.GetDirectoryName(xml));
@@ -27,7 +44,7 @@ namespace Pal.Tests
 
 			using (global::PalCom.Config config = new global::PalCom.Config())
 			{
-				config.Show();   // Load
+				Invoke(config, "Utils_Load");
 				Func<string, Control> control = name => config.Controls.Find(name, true)[0];
 				Assert.Equal("/tmp/Pal/Outgoing", control("DeviceDirIn").Text);
 				Assert.Equal(dir + "/In", control("LocDirIn").Text);
@@ -39,10 +56,15 @@ namespace Pal.Tests
 				string other = Path.Combine(dir, "Other");
 				Directory.CreateDirectory(other);
 				control("LocDirIn").Text = other;
-				typeof(global::PalCom.Config).GetMethod("LocDirIn_TextChanged", BindingFlags.NonPublic | BindingFlags.Instance)
-					.Invoke(config, new object[] { null, EventArgs.Empty });   // leaving the box
+				Invoke(config, "LocDirIn_TextChanged");   // leaving the box
 				Assert.Contains(other, Setting(xml, "HostDirIn"));
 			}
+		}
+
+		static void Invoke(global::PalCom.Config config, string handler)
+		{
+			typeof(global::PalCom.Config).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance)
+				.Invoke(config, new object[] { null, EventArgs.Empty });
 		}
 
 		static string Setting(string xml, string name)

@@ -145,7 +145,7 @@ namespace Pal.Tests
 			using (Process p = Desktop.Start(Path.Combine(dir, "PalCom.exe"), ""))
 			{
 				Assert.False(p.WaitForExit(3000));   // the ActiveSync message
-				Desktop.Type("", "Return");
+				Press("OK");
 				Assert.True(p.WaitForExit(5000));
 			}
 			Assert.True(File.Exists(Path.Combine(dir, "LocalStorage", "Configurations", "PalCom.xml")));
@@ -422,6 +422,54 @@ namespace Pal.Tests
 			Desktop.Click(at[0] + 160, at[1] + 13);   // Help
 			Desktop.Click(at[0] + 190, at[1] + 36);   // Help
 			Assert.True(WaitLong(() => Programs.Contains("help " + dir + "/Documentation/Pal.chm")));
+		}
+	
+		[Fact]
+		public void AdvancedWindowViewsAndSendsAPcFileAndGetsADeviceFileReplacingAfterAsking()
+		{
+			Set("QuickStartEnabled", "False");
+			Set("AutoMode", "False");
+			string pc = Path.Combine(dir, "In", "Inventory.txt");
+			string onDevice = Path.Combine(device, "tmp/Pal/Outgoing/Inventory.txt");
+			File.WriteAllText(pc, "pc\r\n");
+			Dock(true, true, "tmp/Pal/Outgoing/Inventory.txt", "device\r\n");
+			StartPalCom("");
+			Assert.True(WaitLong(() => Log.Contains("connected")));
+			Assert.True(WaitLong(() => Desktop.Windows("Pal Communicator") == 1));
+			Thread.Sleep(1000);
+			int[] at = Desktop.Position("Pal Communicator");
+
+			Desktop.Click(at[0] + 26, at[1] + 144);    // expand the PC tree
+			Desktop.Click(at[0] + 148, at[1] + 160);   // Inventory.txt
+			Desktop.Click(at[0] + 418, at[1] + 331);   // View
+			Desktop.Click(at[0] + 478, at[1] + 370);   // View in Excel
+			Assert.True(WaitLong(() => Programs.Contains("excel.exe " + pc)));
+			Desktop.Click(at[0] + 418, at[1] + 246);   // send the file to the device folder
+			Press("Yes");   // "Duplicate File"
+			Assert.True(WaitLong(() => Text(onDevice) == "pc\r\n"));
+
+			File.WriteAllText(onDevice, "device\r\n");
+			Desktop.Click(at[0] + 102, at[1] + 144);   // the PC folder
+			Desktop.Click(at[0] + 505, at[1] + 146);   // expand the device tree
+			Desktop.Click(at[0] + 590, at[1] + 162);   // Inventory.txt
+			Desktop.Click(at[0] + 418, at[1] + 168);   // get the file into the PC folder
+			Press("Yes");   // "Duplicate File"
+			Assert.True(WaitLong(() => Text(pc) == "device\r\n"));
+		}
+	
+		[Fact]
+		public void QuickModeDataSendSendsThePcFilesWhenSendAllIsSet()
+		{
+			Set("AutoMode", "False");
+			Set("SendFilesEnabled", "True");
+			Set("HostDirSendAll", "True");
+			File.WriteAllText(Path.Combine(dir, "Out", "Prices.txt"), "pc\r\n");
+			Dock(true, true);
+			StartPalCom("");
+			Assert.True(WaitLong(() => Desktop.Windows("Transfer") == 1));
+			Thread.Sleep(1000);
+			Menu(65, 58, 288, 80);   // Data, Send
+			Assert.True(WaitLong(() => Text(Path.Combine(device, "tmp/Pal/Incoming/Prices.txt")) == "pc\r\n"));
 		}
 	}
 }
