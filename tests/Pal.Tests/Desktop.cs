@@ -1,7 +1,9 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Threading;
+using Xunit;
 
 namespace Pal.Tests
 {
@@ -94,6 +96,16 @@ namespace Pal.Tests
 				if (line.StartsWith("Y=")) y = int.Parse(line.Substring(2));
 			}
 			return new int[] { x, y };
+		}
+
+		/// <summary>Presses a visible button, found by its text (the first of them), without the keyboard.</summary>
+		public static void Press(string button)
+		{
+			string search = "search --onlyvisible --name \"^" + button + "$\"";
+			Assert.True(DeviceStandIn.WaitFor(() => Run("xdotool", search).Length > 0, 60), button);
+			string id = Run("xdotool", search).Split('\n')[0];
+			Run("xdotool", "mousemove --window " + id + " 10 10 click 1");
+			Assert.True(DeviceStandIn.WaitFor(() => !Run("xdotool", search).Split('\n').Contains(id)), button);
 		}
 
 		public static void Stop(Process p)

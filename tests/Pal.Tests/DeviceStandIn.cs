@@ -28,10 +28,10 @@ namespace Pal.Tests
 			File.AppendAllText(ScanFile, text + "\n");
 		}
 
-		/// <summary>Waits up to five seconds for the condition.</summary>
-		public static bool WaitFor(Func<bool> condition)
+		/// <summary>Waits up to five seconds (or the seconds given) for the condition.</summary>
+		public static bool WaitFor(Func<bool> condition, int seconds = 5)
 		{
-			for (int i = 0; i < 100 && !condition(); i++)
+			for (int i = 0; i < seconds * 20 && !condition(); i++)
 				Thread.Sleep(50);
 			return condition();
 		}

@@ -51,13 +51,13 @@ namespace Pal.Tests
 				Assert.True(((CheckBox)control("GetAll")).Checked);
 
 				((CheckBox)control("GetAll")).Checked = false;
-				Assert.Contains("<value>False</value>", Setting(xml, "HostDirGetAll"));
+				Assert.Equal("False", new CESettings(xml).getsetting("HostDirGetAll"));
 
 				string other = Path.Combine(dir, "Other");
 				Directory.CreateDirectory(other);
 				control("LocDirIn").Text = other;
 				Invoke(config, "LocDirIn_TextChanged");   // leaving the box
-				Assert.Contains(other, Setting(xml, "HostDirIn"));
+				Assert.Equal(other, new CESettings(xml).getsetting("HostDirIn"));
 			}
 		}
 
@@ -67,11 +67,5 @@ namespace Pal.Tests
 				.Invoke(config, new object[] { null, EventArgs.Empty });
 		}
 
-		static string Setting(string xml, string name)
-		{
-			string text = File.ReadAllText(xml);
-			int at = text.IndexOf("<name>" + name + "</name>");
-			return text.Substring(at, text.IndexOf("</CESetting>", at) - at);
-		}
 	}
 }

@@ -1,8 +1,8 @@
 using System;
 using System.Diagnostics;
 using System.IO;
-using System.Linq;
 using System.Threading;
+using DLHelperClasses;
 using Xunit;
 
 namespace Pal.Tests
@@ -42,9 +42,15 @@ namespace Pal.Tests
 		void Set(string name, string value)
 		{
 			string xml = Path.Combine(dir, "Configurations", "PalCom.xml");
-			string text = File.ReadAllText(xml);
-			int at = text.IndexOf("<value>", text.IndexOf("<name>" + name + "</name>")) + 7;
-			File.WriteAllText(xml, text.Substring(0, at) + value + text.Substring(text.IndexOf("</value>", at)));
+			CESettings settings = new CESettings(xml);
+			settings.setsetting(name, value);
+			settings.writeSettings(xml);
+		}
+
+		/// <summary>A setting as PalCom saved it in LocalStorage.</summary>
+		string Saved(string name)
+		{
+			return new CESettings(Cached("PalCom.xml")).getsetting(name);
 		}
 
 		/// <summary>Starts PalCom with the ActiveSync marker in place.</summary>
@@ -110,16 +116,6 @@ namespace Pal.Tests
 			Desktop.Click(at[0] + points[points.Length - 2], at[1] + points[points.Length - 1]);
 		}
 
-		/// <summary>Presses a visible button, found by its text (the first of them).</summary>
-		void Press(string button)
-		{
-			string search = "search --onlyvisible --name \"^" + button + "$\"";
-			Assert.True(WaitLong(() => Desktop.Run("xdotool", search).Length > 0), button);
-			string id = Desktop.Run("xdotool", search).Split('\n')[0];
-			Desktop.Run("xdotool", "mousemove --window " + id + " 10 10 click 1");
-			Assert.True(DeviceStandIn.WaitFor(() => !Desktop.Run("xdotool", search).Split('\n').Contains(id)), button);
-		}
-
 		string Cached(string file)
 		{
 			return Path.Combine(dir, "LocalStorage", "Configurations", file);
@@ -128,9 +124,7 @@ namespace Pal.Tests
 		/// <summary>Reading a docked unit takes the code's own pauses (more than ten seconds).</summary>
 		static bool WaitLong(Func<bool> condition)
 		{
-			for (int i = 0; i < 600 && !condition(); i++)
-				Thread.Sleep(100);
-			return condition();
+			return DeviceStandIn.WaitFor(condition, 60);
 		}
 
 		public void Dispose()
@@ -145,7 +139,7 @@ namespace Pal.Tests
 			using (Process p = Desktop.Start(Path.Combine(dir, "PalCom.exe"), ""))
 			{
 				Assert.False(p.WaitForExit(3000));   // the ActiveSync message
-				Press("OK");
+				Desktop.Press("OK");
 				Assert.True(p.WaitForExit(5000));
 			}
 			Assert.True(File.Exists(Path.Combine(dir, "LocalStorage", "Configurations", "PalCom.xml")));
@@ -161,7 +155,7 @@ namespace Pal.Tests
 			Desktop.Stop(palCom);
 
 			StartPalCom("transfer");  // QuickStartEnabled
-			Assert.True(DeviceStandIn.WaitFor(() => Desktop.Run("xdotool", "search --onlyvisible --name \"^Transfer$\"").Length > 0));
+			Assert.True(Desktop.WaitForWindows("Transfer", 1));
 		}
 	
 		[Fact]
@@ -185,16 +179,17 @@ namespace Pal.Tests
 		public void QuickModeReadsAUnitDockedLaterAndOpensAboutAndTheAdvancedWindow()
 		{
 			StartPalCom("");
-			Assert.True(DeviceStandIn.WaitFor(() => Desktop.Run("xdotool", "search --onlyvisible --name \"^Transfer$\"").Length > 0));
+			Assert.True(Desktop.WaitForWindows("Transfer", 1));
 			Thread.Sleep(2000);
 			Dock(true, true);
 			Assert.True(WaitLong(() => Log.Contains("Velrara Falcon SN4711 connected")));
+			Thread.Sleep(3000);   // the automatic transfer after the connect entry keeps the menus disabled
 
 			int[] at = Desktop.Position(" ");
 			Desktop.Click(at[0] + 160, at[1] + 13);   // Help
 			Desktop.Click(at[0] + 195, at[1] + 58);   // About
 			Assert.True(Desktop.WaitForWindows("About Pal Communicator", 1));
-			Desktop.Type("", "Return");
+			Desktop.Press("OK");
 			Assert.True(Desktop.WaitForWindows("About Pal Communicator", 0));
 
 			Desktop.Click(at[0] + 30, at[1] + 13);    // File
@@ -206,11 +201,11 @@ namespace Pal.Tests
 		public void UnitWithoutPalIsOfferedTheInstallAndOtherDevicesAreNotRead()
 		{
 			StartPalCom("");
-			Assert.True(DeviceStandIn.WaitFor(() => Desktop.Run("xdotool", "search --onlyvisible --name \"^Transfer$\"").Length > 0));
+			Assert.True(Desktop.WaitForWindows("Transfer", 1));
 			Thread.Sleep(2000);
 			Dock(true, false);
 			Assert.True(WaitLong(() => Desktop.Windows("Application not found") == 1));
-			Press("No");
+			Desktop.Press("No");
 			Assert.True(Desktop.WaitForWindows("Application not found", 0));
 			Directory.Delete(device, true);
 			Thread.Sleep(3000);
@@ -261,7 +256,7 @@ namespace Pal.Tests
 			Assert.True(WaitLong(() => Desktop.Windows("Pal Communicator") == 1));
 			Dock(true, true, "tmp/Pal/Outgoing/Inventory.txt", "new\r\n", "tmp/Pal/Incoming/Prices.txt", "device\r\n");
 
-			Press("OK");   // Prices.txt is already on the device
+			Desktop.Press("OK");   // Prices.txt is already on the device
 			Assert.True(WaitLong(() => File.Exists(Path.Combine(device, "tmp/Pal/Incoming/Stock.txt"))));
 			Assert.Equal("device\r\n", Text(Path.Combine(device, "tmp/Pal/Incoming/Prices.txt")));
 			Assert.Contains("Duplicate files", Log);
@@ -292,7 +287,7 @@ namespace Pal.Tests
 
 			Desktop.Click(at[0] + 336, at[1] + 218);  // Cancel
 			Assert.True(palCom.WaitForExit(10000));
-			Assert.Contains("<name>DisplayNotePad</name><value>False</value>", Text(Cached("PalCom.xml")).Replace("\n", "").Replace(" ", ""));
+			Assert.Equal("False", Saved("DisplayNotePad"));
 		}
 	
 		[Fact]
@@ -306,11 +301,11 @@ namespace Pal.Tests
 			string original = Text(pal);
 			Menu(73, 80, 308, 126, 628, 128);   // Device, Pal Client configuration files, Save device configuration
 			Assert.True(WaitLong(() => Text(Cached("Device/Saved/Pal.xml")) == original));
-			Press("OK");   // "Save configuration files complete"
+			Desktop.Press("OK");   // "Save configuration files complete"
 			Menu(73, 80, 308, 126, 628, 128);
-			Press("No");   // "Duplicate File": the saved copy stays
-			Press("No");
-			Press("OK");
+			Desktop.Press("No");   // "Duplicate File": the saved copy stays
+			Desktop.Press("No");
+			Desktop.Press("OK");
 
 			File.WriteAllText(pal, "changed");
 			Menu(73, 80, 308, 126, 628, 150, 858, 152);   // Update device, Saved configuration
@@ -326,8 +321,8 @@ namespace Pal.Tests
 		{
 			Dock(true, false);
 			StartPalCom("");
-			Press("No");   // "Application not found", asked twice at start; then Device, Install
-			Press("No");
+			Desktop.Press("No");   // "Application not found", asked twice at start; then Device, Install
+			Desktop.Press("No");
 			Assert.True(WaitLong(() => Desktop.Windows("Transfer") == 1));
 			string processes = Path.Combine(device, "rapi-processes.log");
 			Menu(73, 80, 308, 82);
@@ -341,7 +336,7 @@ namespace Pal.Tests
 			File.WriteAllText(Path.Combine(pal, "PalConfig.exe"), "");
 			File.WriteAllText(Path.Combine(pal, "..", "Setup.log"), "");   // the wizard waits for two entries
 			Assert.True(WaitLong(() => Text(processes).Contains("PalConfig.exe")));
-			Press("OK");   // "Wait for Pal Client to be displayed then Press OK"
+			Desktop.Press("OK");   // "Wait for Pal Client to be displayed then Press OK"
 			Assert.True(WaitLong(() => File.Exists(Cached("DeviceID.txt"))));
 			Assert.Contains("\\temp\\Pal.cab", Text(processes));
 			Assert.True(File.Exists(Path.Combine(device, "temp", "Pal.cab")));
@@ -358,7 +353,7 @@ namespace Pal.Tests
 			Menu(73, 80, 308, 104);   // Device, Sync time on device
 			Assert.True(WaitLong(() => (Text(processes) ?? "").Contains("DLMSetTime.exe " + DateTime.Now.ToString("M/d/yyyy"))));
 			Assert.True(File.Exists(Path.Combine(device, "Program Files", "Velrara", "Pal", "DLMSetTime.exe")));
-			Assert.Contains("<name>SyncTime</name><value>True</value>", Text(Cached("PalCom.xml")).Replace("\n", "").Replace(" ", ""));
+			Assert.Equal("True", Saved("SyncTime"));
 
 			string moved = device + ".away";
 			Directory.Move(device, moved);
@@ -376,13 +371,12 @@ namespace Pal.Tests
 			int[] at = Desktop.Position("Data Transfer Settings");
 			Desktop.Click(at[0] + 21, at[1] + 298);   // Use separate directory for each device
 			Desktop.Click(at[0] + 353, at[1] + 347);  // Cancel asks first
-			Press("No");   // "Cancel Edits"
+			Desktop.Press("No");   // "Cancel Edits"
 			Desktop.Click(at[0] + 276, at[1] + 41);   // Advanced
 			Desktop.Click(at[0] + 270, at[1] + 347);  // OK
 			Assert.True(palCom.WaitForExit(10000));   // Settings was the main window; Restart only flashes
-			string saved = Text(Cached("PalCom.xml")).Replace("\n", "").Replace(" ", "");
-			Assert.Contains("<name>HostUseDir</name><value>True</value>", saved);
-			Assert.Contains("<name>QuickStartEnabled</name><value>False</value>", saved);
+			Assert.Equal("True", Saved("HostUseDir"));
+			Assert.Equal("False", Saved("QuickStartEnabled"));
 
 			StartPalCom("");
 			Assert.True(WaitLong(() => Desktop.Windows("Pal Communicator") == 1));
@@ -413,9 +407,9 @@ namespace Pal.Tests
 			StartPalCom("");
 			Assert.True(WaitLong(() => Desktop.Windows("Transfer") == 1));
 			Menu(63, 36, 288, 38);   // Log, View
-			Press("Close");          // the print preview
+			Desktop.Press("Close");          // the print preview
 			Menu(63, 36, 288, 60);   // Log, Clear
-			Press("Yes");            // "Remove Log"
+			Desktop.Press("Yes");            // "Remove Log"
 			Assert.True(WaitLong(() => Log.StartsWith("Velrara Pal Activity Log") && !Log.Contains("Started")));
 
 			int[] at = Desktop.Position(" ");
@@ -445,7 +439,7 @@ namespace Pal.Tests
 			Desktop.Click(at[0] + 478, at[1] + 370);   // View in Excel
 			Assert.True(WaitLong(() => Programs.Contains("excel.exe " + pc)));
 			Desktop.Click(at[0] + 418, at[1] + 246);   // send the file to the device folder
-			Press("Yes");   // "Duplicate File"
+			Desktop.Press("Yes");   // "Duplicate File"
 			Assert.True(WaitLong(() => Text(onDevice) == "pc\r\n"));
 
 			File.WriteAllText(onDevice, "device\r\n");
@@ -453,7 +447,7 @@ namespace Pal.Tests
 			Desktop.Click(at[0] + 505, at[1] + 146);   // expand the device tree
 			Desktop.Click(at[0] + 590, at[1] + 162);   // Inventory.txt
 			Desktop.Click(at[0] + 418, at[1] + 168);   // get the file into the PC folder
-			Press("Yes");   // "Duplicate File"
+			Desktop.Press("Yes");   // "Duplicate File"
 			Assert.True(WaitLong(() => Text(pc) == "device\r\n"));
 		}
 	

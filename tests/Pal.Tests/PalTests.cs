@@ -56,7 +56,7 @@ namespace Pal.Tests
 				using (Process p = Start(arguments))
 				{
 					Assert.False(p.WaitForExit(3000));
-					Desktop.Type("", "Return");
+					Desktop.Press("OK");
 					Assert.True(p.WaitForExit(5000));
 				}
 			}
