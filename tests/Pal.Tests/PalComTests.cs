@@ -155,7 +155,7 @@ namespace Pal.Tests
 			Desktop.Stop(palCom);
 
 			StartPalCom("transfer");  // QuickStartEnabled
-			Assert.True(Desktop.WaitForWindows("Transfer", 1));
+			Assert.True(WaitLong(() => Desktop.Windows("Transfer") == 1));   // Load pauses 5 s with no unit docked
 		}
 	
 		[Fact]
@@ -179,7 +179,7 @@ namespace Pal.Tests
 		public void QuickModeReadsAUnitDockedLaterAndOpensAboutAndTheAdvancedWindow()
 		{
 			StartPalCom("");
-			Assert.True(Desktop.WaitForWindows("Transfer", 1));
+			Assert.True(WaitLong(() => Desktop.Windows("Transfer") == 1));   // Load pauses 5 s with no unit docked
 			Thread.Sleep(2000);
 			Dock(true, true);
 			Assert.True(WaitLong(() => Log.Contains("Velrara Falcon SN4711 connected")));
@@ -201,7 +201,7 @@ namespace Pal.Tests
 		public void UnitWithoutPalIsOfferedTheInstallAndOtherDevicesAreNotRead()
 		{
 			StartPalCom("");
-			Assert.True(Desktop.WaitForWindows("Transfer", 1));
+			Assert.True(WaitLong(() => Desktop.Windows("Transfer") == 1));   // Load pauses 5 s with no unit docked
 			Thread.Sleep(2000);
 			Dock(true, false);
 			Assert.True(WaitLong(() => Desktop.Windows("Application not found") == 1));
@@ -224,7 +224,7 @@ namespace Pal.Tests
 			File.WriteAllText(Path.Combine(dir, "In", "Inventory.txt"), "old\r\n");
 			File.WriteAllText(Path.Combine(dir, "Out", "Prices.txt"), "pc\r\n");
 			StartPalCom("");
-			Assert.True(DeviceStandIn.WaitFor(() => Desktop.Windows("Transfer") == 1));
+			Assert.True(WaitLong(() => Desktop.Windows("Transfer") == 1));   // Load pauses 5 s with no unit docked
 			Thread.Sleep(2000);
 			Dock(true, true, "tmp/Pal/Outgoing/Inventory.txt", "new\r\n", "tmp/Pal/Outgoing/Count.txt", "c\r\n",
 				"tmp/Pal/Incoming/Prices.txt", "device\r\n");
