@@ -322,6 +322,9 @@ static int send_key(unsigned vk, int release)
 	int code = key_code(vk);
 	if (!code)
 		return 0;
+	char down[32];   /* the X server drops a press of a key that is still down: release it first */
+	if (!release && XQueryKeymap(display, down) && (down[code / 8] >> (code % 8) & 1))
+		XTestFakeKeyEvent(display, code, False, CurrentTime);
 	XTestFakeKeyEvent(display, code, !release, CurrentTime);
 	XFlush(display);
 	return 1;

@@ -92,8 +92,9 @@ namespace Pal.Tests
 			Desktop.Type("", "BackSpace");
 			Desktop.Type("5", "Return");
 			Thread.Sleep(1000);
-			// Scans take each field's value as it stands: Expiry today, Damaged unchecked; Cases 3.
-			foreach (string scan in new[] { "ANY", "ANY", "3" })
+			Desktop.Type("", "Return");   // Expiry by the keyboard: today
+			// Scans take each field's value as it stands: Damaged unchecked; Cases 3.
+			foreach (string scan in new[] { "ANY", "3" })
 			{
 				DeviceStandIn.Scan(scan);
 				Thread.Sleep(1500);
@@ -122,7 +123,7 @@ namespace Pal.Tests
 			Desktop.Type("", "Return");
 			ClickField("Price Check");
 			Desktop.Type("", "BackSpace", "BackSpace", "BackSpace");
-			Desktop.Type("96385074", "Return");   // Description comes through the keyboard wedge
+			DeviceStandIn.Scan("96385074");   // looked up as a typed code is; Description comes through the keyboard wedge
 			Thread.Sleep(1500);
 			Desktop.Type("9", "Return");          // Price must match the reference file
 			Thread.Sleep(1000);

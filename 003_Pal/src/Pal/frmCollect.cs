@@ -628,8 +628,8 @@ namespace Pal
 							}
 							tmpcontrol.TabStop = true;
 							tmpcontrol.TabIndex = 50;
-                            tmpcontrol.Focus();
 							((DateTimePicker)tmpcontrol).Format = DateTimePickerFormat.Short;
+                            tmpcontrol.Focus();
 							break;
 						case "Number":
 							tmpcontrol = new TextBox();
@@ -748,8 +748,8 @@ namespace Pal
 							}
 							tmpcontrol.TabStop = true;
 							tmpcontrol.TabIndex = 50;
-                            tmpcontrol.Focus();
 							((DateTimePicker)tmpcontrol).Format = DateTimePickerFormat.Short;
+                            tmpcontrol.Focus();
 							break;
 						case "Number":
 							tmpcontrol = new TextBox();
@@ -930,7 +930,8 @@ namespace Pal
 			{
 				if (tmpcontrol is TextBox)
 					tmpcontrol.Text = scnData;
-				laser1_GoodReadEvent();
+				if (CheckRefFile(tmpcontrol.Text))   // the reference-file checks of a typed Enter
+					laser1_GoodReadEvent();
 			}));
 		}
 

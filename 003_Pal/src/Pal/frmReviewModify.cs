@@ -48,6 +48,10 @@ namespace Pal
 		{
 			InfoFontSize = size;
 			gridRecords.Font = new Font(gridRecords.Font.Name, size, gridRecords.Font.Style);
+			// Mono draws the cells with the cell style's font, in rows that it does not size to it.
+			gridRecords.DefaultCellStyle.Font = gridRecords.Font;
+			foreach (DataGridViewRow row in gridRecords.Rows)
+				row.Height = gridRecords.Font.Height + 9;
 		}
 
 		private void BtnDelete_Click(object sender, EventArgs e)
