@@ -278,6 +278,7 @@ namespace PalConfig
             | System.Windows.Forms.AnchorStyles.Left)));
 			this.lvPalAppFields.CheckBoxes = true;
 			this.lvPalAppFields.FullRowSelect = true;
+			this.lvPalAppFields.MultiSelect = false;
 			this.lvPalAppFields.HeaderStyle = System.Windows.Forms.ColumnHeaderStyle.None;
 			this.lvPalAppFields.Location = new System.Drawing.Point(6, 11);
 			this.lvPalAppFields.Name = "lvPalAppFields";
@@ -334,7 +335,7 @@ namespace PalConfig
 			this.chkFldOutput.TabIndex = 20;
 			this.chkFldOutput.Text = "Output";
 			this.chkFldOutput.Visible = false;
-			this.chkFldOutput.CheckStateChanged += new System.EventHandler(this.chkFldOutput_CheckStateChanged);
+			this.chkFldOutput.CheckedChanged += new System.EventHandler(this.chkFldOutput_CheckStateChanged);
 			// 
 			// chkFldReqired
 			// 
@@ -344,7 +345,7 @@ namespace PalConfig
 			this.chkFldReqired.Size = new System.Drawing.Size(82, 20);
 			this.chkFldReqired.TabIndex = 16;
 			this.chkFldReqired.Text = "Required";
-			this.chkFldReqired.CheckStateChanged += new System.EventHandler(this.CBReq_CheckStateChanged);
+			this.chkFldReqired.CheckedChanged += new System.EventHandler(this.CBReq_CheckStateChanged);
 			// 
 			// chkFldLoop
 			// 
@@ -426,6 +427,7 @@ namespace PalConfig
 			this.lvApplicationsList.Columns.Add(this.columnHeader1);
 			this.lvApplicationsList.Columns.Add(this.columnHeader2);
 			this.lvApplicationsList.FullRowSelect = true;
+			this.lvApplicationsList.MultiSelect = false;
 			this.lvApplicationsList.HeaderStyle = System.Windows.Forms.ColumnHeaderStyle.Nonclickable;
 			this.lvApplicationsList.Location = new System.Drawing.Point(3, 3);
 			this.lvApplicationsList.Name = "lvApplicationsList";
@@ -955,6 +957,7 @@ namespace PalConfig
 
 				dsMenuAppData.Tables["Application"].Rows.RemoveAt(lvApplicationsList.SelectedIndices[0]);
 				writeAppInfo();
+				displayApps();
 			}
 		}
 		#endregion

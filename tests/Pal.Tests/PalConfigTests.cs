@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Threading;
+using System.Xml;
 using DLHelperClasses;
 using Xunit;
 
@@ -45,6 +46,14 @@ namespace Pal.Tests
 			return File.ReadAllText(Path.Combine(dir, "ApplicationList.xml"));
 		}
 
+		/// <summary>A value in one of the XML files beside PalConfig, found by an XPath.</summary>
+		string Saved(string file, string xpath)
+		{
+			XmlDocument doc = new XmlDocument();
+			doc.Load(Path.Combine(dir, file));
+			return doc.SelectSingleNode(xpath).InnerText;
+		}
+
 		[Fact]
 		public void GeneralSavesTitleAndPasswordWhenTheyLeaveFocus()
 		{
@@ -62,15 +71,16 @@ namespace Pal.Tests
 		[Fact]
 		public void ApplicationsAddDeleteAndDisplayCheck()
 		{
-			Click(91, 11);                 // Apps List
+			Click(91, 11);                 // Apps List, Inventory selected
+			Click(17, 69);                 // Price Check's Display check box
+			Assert.True(DeviceStandIn.WaitFor(() => Saved("ApplicationList.xml", "//Application[Name='Price Check']/Display") == "False"));
+			Assert.Equal("True", Saved("ApplicationList.xml", "//Application[Name='Inventory']/Display"));
+
 			Click(60, 69);                 // Price Check, a Pal application
 			Click(193, 711);               // Delete
 			Thread.Sleep(500);
 			Desktop.Type("", "Return");
 			Assert.Contains("Price Check", Applications());
-
-			Click(17, 52);                 // Inventory's Display check box
-			Assert.True(DeviceStandIn.WaitFor(() => Applications().Contains("<Display>False</Display>")));
 
 			Click(43, 711);                // Add
 			Assert.True(Desktop.WaitForWindows("Application", 1));
@@ -85,6 +95,25 @@ namespace Pal.Tests
 			Thread.Sleep(500);
 			Desktop.Type("", "Return");
 			Assert.True(DeviceStandIn.WaitFor(() => !Applications().Contains("Notes")));
+			Click(60, 52);                 // Inventory, then where Notes stood: the list was redrawn
+			Click(60, 85);
+			Thread.Sleep(1000);
+			Assert.False(config.HasExited);
+		}
+
+		[Fact]
+		public void FieldEditorSavesRequiredAndOutputThatTheCodeChanges()
+		{
+			Click(154, 11);                // Pal Apps: Inventory
+			Click(70, 547);                // Fields: Location selected, Required
+			Click(993, 646);               // Type
+			Click(148, 709);               // Yes/No clears Required
+			string location = "//CollectField[Transaction='INV' and Name='Location']/";
+			Assert.True(DeviceStandIn.WaitFor(() => Saved("Pal.xml", location + "Type") == "Yes/No"));
+			Assert.Equal("False", Saved("Pal.xml", location + "Required"));
+
+			Click(23, 595);                // Item's Display check box clears Output
+			Assert.True(DeviceStandIn.WaitFor(() => Saved("Pal.xml", "//CollectField[Transaction='INV' and Name='Item']/Output") == "False"));
 		}
 
 		[Fact]
