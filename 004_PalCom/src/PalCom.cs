@@ -87,7 +87,8 @@ namespace PalCom
             ComSettings = new CESettings(confPath+"PalCom.xml");
             CollectSettings = new CESettings(confPath+"Pal.xml");
             // The first run seeds LocalStorage\Configurations with Pal.xml and PalCom.xml from the
-            // install folder. Later runs find PalCom.xml there and copy nothing.
+            // install folder. Later runs find PalCom.xml there and copy nothing. Either way the
+            // settings are then read from there.
             if (File.Exists(ComSettings.settings["LocalStorage"].ToString() + "\\Configurations\\PalCom.xml"))
             { LocalStorage = ComSettings.settings["LocalStorage"].ToString(); }
             else
@@ -98,6 +99,7 @@ namespace PalCom
                 File.Copy(confPath+ "Pal.xml", LocalStorage + "\\Configurations\\Pal.xml");
                 File.Copy(confPath+ "PalCom.xml", LocalStorage + "\\Configurations\\PalCom.xml");
             }
+            ComSettings = new CESettings(LocalStorage + "\\Configurations\\PalCom.xml");
             InitializeComponent();
             BtnUpdate.Visible = false;
             BtnUpdate.Enabled = false;
@@ -1929,7 +1931,7 @@ namespace PalCom
                 if (ComSettings.settings["SyncTime"].ToString() == "True")
                 {
                     ComSettings.setsetting("SyncTime", "False");
-                    ComSettings.writeSettings(confPath + "\\PalCom.xml");
+                    ComSettings.writeSettings(LocalStorage + "\\Configurations\\PalCom.xml");
                     syncTimeToolStripMenuItem.Image = Image.FromFile(Path.Combine(exePath, "Images", "Clock.gif"));
                     syncTimeToolStripMenuItem.ToolTipText = "Start Syncronizing Time on devices";
                     syncTimeOnDevicesToolStripMenuItem.Text = "Start Syncronizing Time on devices";
@@ -1938,7 +1940,7 @@ namespace PalCom
                 else
                 {
                     ComSettings.setsetting("SyncTime", "True");
-                    ComSettings.writeSettings(confPath + "\\PalCom.xml");
+                    ComSettings.writeSettings(LocalStorage + "\\Configurations\\PalCom.xml");
                     syncTimeToolStripMenuItem.Image = Image.FromFile(Path.Combine(exePath, "Images", "Clockx.gif"));
                     syncTimeToolStripMenuItem.ToolTipText = "Stop Syncronizing Time";
                     syncTimeOnDevicesToolStripMenuItem.Text = "Stop Syncronizing Time on devices";
@@ -3192,7 +3194,7 @@ namespace PalCom
                     // Minimizing is remembered in PalCom.xml as RunState "1". The next start then
                     // goes straight to the tray, as handled at the end of Form1_Load.
                     ComSettings.setsetting("RunState", "1");
-                    ComSettings.writeSettings(confPath + "\\PalCom.xml");
+                    ComSettings.writeSettings(LocalStorage + "\\Configurations\\PalCom.xml");
                     this.Hide();
                 }
                 else
@@ -3200,7 +3202,7 @@ namespace PalCom
                     {
                         ProcessNotification.Visible = false;
                         ComSettings.setsetting("RunState", "0");
-                        ComSettings.writeSettings(confPath + "\\PalCom.xml");
+                        ComSettings.writeSettings(LocalStorage + "\\Configurations\\PalCom.xml");
                     }
             }
         }

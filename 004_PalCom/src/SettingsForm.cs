@@ -345,6 +345,12 @@ namespace PalCom
 
                     errorFind = true;
                 }
+                else if (HostGetDir.Text != EditCfg.settings["HostDirOut"].ToString())
+                {
+                    // A typed folder is saved as its Browse button saves it.
+                    EditCfg.setsetting("HostDirOut", HostGetDir.Text);
+                    FileChanged = true;
+                }
 
             }
             else
@@ -396,7 +402,7 @@ namespace PalCom
                         }
 
                         Restart restartDlg = new Restart();
-                        restartDlg.Show();
+                        restartDlg.ShowDialog();
                         
                     }
                     // The live settings are reread from the file just written, so the rest of the
@@ -1256,8 +1262,6 @@ namespace PalCom
             this.AutoScaleDimensions = new System.Drawing.SizeF(120F, 120F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Dpi;
             this.AutoScroll = true;
-            this.AutoSize = true;
-            this.AutoSizeMode = System.Windows.Forms.AutoSizeMode.GrowAndShrink;
             this.BackgroundImageLayout = System.Windows.Forms.ImageLayout.None;
             this.ClientSize = new System.Drawing.Size(482, 577);
             this.Controls.Add(this.SaveStatus);

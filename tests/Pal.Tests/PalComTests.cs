@@ -370,16 +370,27 @@ namespace Pal.Tests
 			Assert.True(Desktop.WaitForWindows("Data Transfer Settings", 1));
 			int[] at = Desktop.Position("Data Transfer Settings");
 			Desktop.Click(at[0] + 21, at[1] + 298);   // Use separate directory for each device
-			Desktop.Click(at[0] + 353, at[1] + 347);  // Cancel asks first
+			Desktop.Click(at[0] + 448, at[1] + 436);  // Cancel asks first
 			Desktop.Press("No");   // "Cancel Edits"
 			Desktop.Click(at[0] + 276, at[1] + 41);   // Advanced
-			Desktop.Click(at[0] + 270, at[1] + 347);  // OK
-			Assert.True(palCom.WaitForExit(10000));   // Settings was the main window; Restart only flashes
+			Desktop.Click(at[0] + 364, at[1] + 436);  // OK
+			CloseRestartNotice();
+			Assert.True(palCom.WaitForExit(10000));   // Settings was the main window
 			Assert.Equal("True", Saved("HostUseDir"));
 			Assert.Equal("False", Saved("QuickStartEnabled"));
 
 			StartPalCom("");
 			Assert.True(WaitLong(() => Desktop.Windows("Pal Communicator") == 1));
+			Dock(true, true, "tmp/Pal/Outgoing/Inventory.txt", "new\r\n");   // downloaded with the saved HostUseDir
+			Assert.True(WaitLong(() => File.Exists(Path.Combine(dir, "In", "SN4711", "Inventory.txt"))));
+		}
+
+		/// <summary>Reads the modal notice that Settings shows after a mode change and presses its OK.</summary>
+		void CloseRestartNotice()
+		{
+			Assert.True(WaitLong(() => Desktop.Windows("Restart") == 1));
+			int[] at = Desktop.Position("Restart");
+			Desktop.Click(at[0] + 250, at[1] + 69);
 		}
 
 		[Fact]
@@ -394,7 +405,8 @@ namespace Pal.Tests
 			Assert.True(Desktop.WaitForWindows("Data Transfer Settings", 1));
 			at = Desktop.Position("Data Transfer Settings");
 			Desktop.Click(at[0] + 276, at[1] + 20);   // Quick Start
-			Desktop.Click(at[0] + 270, at[1] + 347);  // OK
+			Desktop.Click(at[0] + 364, at[1] + 436);  // OK
+			CloseRestartNotice();
 			Assert.True(palCom.WaitForExit(10000));
 			// PalComUpdate starts "PalCom.exe transfer", which now opens QuickMode.
 			Assert.True(WaitLong(() => Desktop.Windows("Transfer") == 1));
