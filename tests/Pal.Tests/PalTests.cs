@@ -104,13 +104,26 @@ namespace Pal.Tests
 			Assert.Matches("^\"A1\",\"WIDGET\",5," + Regex.Escape(today) + ",False,3,[^,]+,\"INV\"$", Output("Inventory.txt")[0]);
 
 			// The loop field comes back with the header field kept.
-			foreach (string scan in new[] { "GADGET", "2", "ANY", "ANY", "4" })
+			foreach (string item in new[] { "GADGET", "GIZMO" })
+				foreach (string scan in new[] { item, "2", "ANY", "ANY", "4" })
+				{
+					DeviceStandIn.Scan(scan);
+					Thread.Sleep(1500);
+				}
+			Assert.True(DeviceStandIn.WaitFor(() => Output("Inventory.txt").Length == 3));
+			Assert.StartsWith("\"A1\",\"GADGET\",2," + today + ",False,4,", Output("Inventory.txt")[1]);
+
+			// After three records Back is still where the designer put it, and returns to the header field.
+			int[] form = Desktop.Position("Inventory");
+			Desktop.Click(form[0] + 950, form[1] + 100);
+			Desktop.Type("B2", "Return");
+			foreach (string scan in new[] { "BOLT", "1", "ANY", "ANY", "1" })
 			{
 				DeviceStandIn.Scan(scan);
 				Thread.Sleep(1500);
 			}
-			Assert.True(DeviceStandIn.WaitFor(() => Output("Inventory.txt").Length == 2));
-			Assert.StartsWith("\"A1\",\"GADGET\",2," + today + ",False,4,", Output("Inventory.txt")[1]);
+			Assert.True(DeviceStandIn.WaitFor(() => Output("Inventory.txt").Length == 4));
+			Assert.StartsWith("\"B2\",\"BOLT\",1,", Output("Inventory.txt")[3]);
 		}
 
 		[Fact]

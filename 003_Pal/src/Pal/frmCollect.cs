@@ -575,7 +575,7 @@ namespace Pal
 							tmpcontrol.Font = new Font("Tahoma", 16.0f, FontStyle.Regular );
 							tmpcontrol.Location = new Point(3, LblLoop.Top + LblLoop.Height + 7);
 							tmpcontrol.Height = LblLoop.Height;
-                            tmpcontrol.Width = Screen.PrimaryScreen.Bounds.Width - 8;
+                            tmpcontrol.Width = this.ClientSize.Width - 8;
 							tmpcontrol.Text = szItemValues[crtlnum];
                             if (tmpcontrol.Text == "")
                             {
@@ -594,7 +594,7 @@ namespace Pal
 							tmpcontrol.Font = new Font("Tahoma", 16.0f, FontStyle.Regular );
 							tmpcontrol.Location = new Point(3, LblLoop.Top + LblLoop.Height + 7);
 							tmpcontrol.Height = LblLoop.Height;
-                            tmpcontrol.Width = Screen.PrimaryScreen.Bounds.Width - 8;
+                            tmpcontrol.Width = this.ClientSize.Width - 8;
 							tmpcontrol.Text = szItemValues[crtlnum];
 							((TextBox)tmpcontrol).SelectAll();
 							tmpcontrol.TabStop = true;
@@ -609,7 +609,7 @@ namespace Pal
 							tmpcontrol.Font = new Font("Tahoma", 14.0f, FontStyle.Regular );
 							tmpcontrol.Location = new Point(3, LblLoop.Top + LblLoop.Height + 7);
 							tmpcontrol.Height = LblLoop.Height;
-                            tmpcontrol.Width = Screen.PrimaryScreen.Bounds.Width - 8;
+                            tmpcontrol.Width = this.ClientSize.Width - 8;
 							if(szItemValues[crtlnum] == null)
 							{
 								if(drTransFields[crtlnum]["DefaultValue"].ToString() != "")
@@ -639,7 +639,7 @@ namespace Pal
 							tmpcontrol.Font = new Font("Tahoma", 16.0f, FontStyle.Regular );
 							tmpcontrol.Location = new Point(3, LblLoop.Top + LblLoop.Height + 7);
 							tmpcontrol.Height = LblLoop.Height;
-                            tmpcontrol.Width = Screen.PrimaryScreen.Bounds.Width - 8;
+                            tmpcontrol.Width = this.ClientSize.Width - 8;
 							tmpcontrol.Text = szItemValues[crtlnum];
                             if (tmpcontrol.Text == "")
                             {
@@ -656,9 +656,9 @@ namespace Pal
 							((CheckBox)tmpcontrol).KeyPress +=new KeyPressEventHandler(ctrlT_KeyPress);
 							tmpcontrol.Parent = this;
 							tmpcontrol.Font = new Font("Tahoma", 16.0f, FontStyle.Regular );
-                            tmpcontrol.Location = new Point((Screen.PrimaryScreen.Bounds.Width / 2), LblLoop.Top + LblLoop.Height + 7);
+                            tmpcontrol.Location = new Point((this.ClientSize.Width / 2), LblLoop.Top + LblLoop.Height + 7);
                             tmpcontrol.Height = LblLoop.Height;
-                            tmpcontrol.Width = (Screen.PrimaryScreen.Bounds.Width / 2) - 6;
+                            tmpcontrol.Width = (this.ClientSize.Width / 2) - 6;
 							if(szItemValues[crtlnum] == "True")
 							{
 								((CheckBox)tmpcontrol).Checked = true;
@@ -695,7 +695,7 @@ namespace Pal
 							tmpcontrol.Font = new Font("Tahoma", 16.0f, FontStyle.Regular );
 							tmpcontrol.Location = new Point(3, LblColF.Top + LblColF.Height + 7);
 							tmpcontrol.Height = LblColF.Height;
-                            tmpcontrol.Width = Screen.PrimaryScreen.Bounds.Width - 8;
+                            tmpcontrol.Width = this.ClientSize.Width - 8;
 							tmpcontrol.Text = szItemValues[crtlnum];
                             if (tmpcontrol.Text == "")
                             {
@@ -714,7 +714,7 @@ namespace Pal
 							tmpcontrol.Font = new Font("Tahoma", 16.0f, FontStyle.Regular );
 							tmpcontrol.Location = new Point(3, LblLoop.Top + LblLoop.Height + 7);
 							tmpcontrol.Height = LblLoop.Height;
-                            tmpcontrol.Width = Screen.PrimaryScreen.Bounds.Width - 8;
+                            tmpcontrol.Width = this.ClientSize.Width - 8;
 							tmpcontrol.Text = szItemValues[crtlnum];
 							tmpcontrol.TabStop = true;
 							tmpcontrol.TabIndex = 50;
@@ -729,7 +729,7 @@ namespace Pal
 							tmpcontrol.Font = new Font("Tahoma", 14.0f, FontStyle.Regular );
 							tmpcontrol.Location = new Point(3, LblColF.Top + LblColF.Height + 7);
 							tmpcontrol.Height = LblColF.Height;
-                            tmpcontrol.Width = Screen.PrimaryScreen.Bounds.Width - 8;
+                            tmpcontrol.Width = this.ClientSize.Width - 8;
 							if(szItemValues[crtlnum] == null)
 							{
 								if(drTransFields[crtlnum]["DefaultValue"].ToString() != "")
@@ -759,7 +759,7 @@ namespace Pal
 							tmpcontrol.Font = new Font("Tahoma", 16.0f, FontStyle.Regular );
 							tmpcontrol.Location = new Point(3, LblColF.Top + LblColF.Height + 7);
 							tmpcontrol.Height = LblColF.Height;
-                            tmpcontrol.Width = Screen.PrimaryScreen.Bounds.Width - 8;
+                            tmpcontrol.Width = this.ClientSize.Width - 8;
 							tmpcontrol.Text = szItemValues[crtlnum];
                             if (tmpcontrol.Text == "")
                             {
@@ -776,9 +776,9 @@ namespace Pal
 							((CheckBox)tmpcontrol).KeyPress +=new KeyPressEventHandler(ctrlT_KeyPress);
 							tmpcontrol.Parent = this;
 							tmpcontrol.Font = new Font("Tahoma", 16.0f, FontStyle.Regular );
-                            tmpcontrol.Location = new Point((Screen.PrimaryScreen.Bounds.Width / 2), LblColF.Top + LblColF.Height + 7);
+                            tmpcontrol.Location = new Point((this.ClientSize.Width / 2), LblColF.Top + LblColF.Height + 7);
                             tmpcontrol.Height = LblColF.Height;
-                            tmpcontrol.Width = (Screen.PrimaryScreen.Bounds.Width / 2) - 6;
+                            tmpcontrol.Width = (this.ClientSize.Width / 2) - 6;
 							if(szItemValues[crtlnum] == "True")
 							{
 								((CheckBox)tmpcontrol).Checked = true;
