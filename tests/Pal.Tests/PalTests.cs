@@ -42,6 +42,16 @@ namespace Pal.Tests
 			Desktop.Click(form[0] + 300, form[1] + 50);
 		}
 
+		/// <summary>Scans each code into the current field, giving the form time to move on.</summary>
+		static void Scan(params string[] codes)
+		{
+			foreach (string code in codes)
+			{
+				DeviceStandIn.Scan(code);
+				Thread.Sleep(1500);
+			}
+		}
+
 		string[] Output(string file)
 		{
 			string path = Path.Combine(outgoing, file);
@@ -94,22 +104,14 @@ namespace Pal.Tests
 			Thread.Sleep(1000);
 			Desktop.Type("", "Return");   // Expiry by the keyboard: today
 			// Scans take each field's value as it stands: Damaged unchecked; Cases 3.
-			foreach (string scan in new[] { "ANY", "3" })
-			{
-				DeviceStandIn.Scan(scan);
-				Thread.Sleep(1500);
-			}
+			Scan("ANY", "3");
 			Assert.True(DeviceStandIn.WaitFor(() => Output("Inventory.txt").Length == 1));
 			string today = DateTime.Today.ToString("M/d/yyyy");
 			Assert.Matches("^\"A1\",\"WIDGET\",5," + Regex.Escape(today) + ",False,3,[^,]+,\"INV\"$", Output("Inventory.txt")[0]);
 
 			// The loop field comes back with the header field kept.
 			foreach (string item in new[] { "GADGET", "GIZMO" })
-				foreach (string scan in new[] { item, "2", "ANY", "ANY", "4" })
-				{
-					DeviceStandIn.Scan(scan);
-					Thread.Sleep(1500);
-				}
+				Scan(item, "2", "ANY", "ANY", "4");
 			Assert.True(DeviceStandIn.WaitFor(() => Output("Inventory.txt").Length == 3));
 			Assert.StartsWith("\"A1\",\"GADGET\",2," + today + ",False,4,", Output("Inventory.txt")[1]);
 
@@ -117,11 +119,7 @@ namespace Pal.Tests
 			int[] form = Desktop.Position("Inventory");
 			Desktop.Click(form[0] + 950, form[1] + 100);
 			Desktop.Type("B2", "Return");
-			foreach (string scan in new[] { "BOLT", "1", "ANY", "ANY", "1" })
-			{
-				DeviceStandIn.Scan(scan);
-				Thread.Sleep(1500);
-			}
+			Scan("BOLT", "1", "ANY", "ANY", "1");
 			Assert.True(DeviceStandIn.WaitFor(() => Output("Inventory.txt").Length == 4));
 			Assert.StartsWith("\"B2\",\"BOLT\",1,", Output("Inventory.txt")[3]);
 		}
@@ -136,8 +134,7 @@ namespace Pal.Tests
 			Desktop.Type("", "Return");
 			ClickField("Price Check");
 			Desktop.Type("", "BackSpace", "BackSpace", "BackSpace");
-			DeviceStandIn.Scan("96385074");   // looked up as a typed code is; Description comes through the keyboard wedge
-			Thread.Sleep(1500);
+			Scan("96385074");   // looked up as a typed code is; Description comes through the keyboard wedge
 			Desktop.Type("9", "Return");          // Price must match the reference file
 			Thread.Sleep(1000);
 			Desktop.Type("", "Return");
