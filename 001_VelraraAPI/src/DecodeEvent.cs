@@ -118,6 +118,13 @@ namespace Velrara.API
 		{
 			if (!bWait)
 			{
+				// A thread runs once: after a stop, or after a one-time request, the old thread is
+				// left to finish and a new one listens.
+				if (dcdThread.ThreadState != ThreadState.Unstarted)
+				{
+					dcdThread.Join();
+					dcdThread = new Thread(dcdThreadStart);
+				}
 				bWait=true;
 				dcdThread.Start();
 			}
@@ -193,6 +200,14 @@ namespace Velrara.API
 				WinCEApi.Win32_CloseHandle(hEvent);
 				hEvent = IntPtr.Zero;
 			}
+			else
+			{
+				// The request was refused: the event is closed and the listener reports stopped.
+				if (hEvent != IntPtr.Zero)
+					WinCEApi.Win32_CloseHandle(hEvent);
+				hEvent = IntPtr.Zero;
+				bWait = false;
+			}
 		}
 
 		private void InvokeScan(object sender, System.EventArgs e)
@@ -215,20 +230,12 @@ namespace Velrara.API
 
 		protected virtual void Dispose(bool disposing)
 		{		
-			// A nonzero hEvent means the listener still holds a live request, which is flushed,
-			// cancelled and closed here.
+			// A nonzero hEvent means the listener still holds a live request. The listener is
+			// stopped, and its thread flushes, cancels and closes the request as it leaves.
 			if (hEvent != IntPtr.Zero)
 			{
-				bWait = false;
-				// Unlock the event wait
-				WinCEApi.SetEvent(hEvent);
-				// Recommended methods for canceling an async request
-				// Required since the .NET lasterror is not returned for the event thru the dcd.dll wrapper
-				// Cleanup when changing state or set bWait to 0 to escape loop
-				DecodeWrapApi.Unmanaged_DecodeFlushData(hFile.Handle);
-				DecodeWrapApi.Unmanaged_DecodeCancelRequest(hFile.Handle, requestID);
-				WinCEApi.Win32_CloseHandle(hEvent);
-				hEvent = IntPtr.Zero;
+				StopScanListener();
+				dcdThread.Join();
 			}
 		}
 

@@ -173,9 +173,9 @@ namespace Velrara.API
 					break;
 				default:
 				{
-					//If you don't want the trailing 0
+					//If you don't want the trailing 0 (the marshaled text already ends before it)
 					returnStr = strBuild.ToString();
-					if (returnStr[strLen-1] == 0)
+					if (returnStr.Length >= strLen && returnStr[strLen-1] == 0)
 					{
 						returnStr = returnStr.Substring(0,strLen-1);
 					}

@@ -154,10 +154,15 @@ namespace Pal.Tests
 				Assert.True(DeviceStandIn.WaitFor(() => reads.Count == 2));
 				Assert.Equal(new[] { "A1", "A2" }, reads);
 				Assert.False(listener.StopScanListener());
-				listener.Dispose();
+				Assert.True(listener.StartScanListener());   // listens again after a stop
+				System.Threading.Thread.Sleep(200);
 				DeviceStandIn.Scan("A3");
+				Assert.True(DeviceStandIn.WaitFor(() => reads.Count == 3));
+				listener.Dispose();
+				Assert.False(listener.IsListening);
+				DeviceStandIn.Scan("A4");
 				System.Threading.Thread.Sleep(300);
-				Assert.Equal(2, reads.Count);
+				Assert.Equal(3, reads.Count);
 
 				int once = 0;
 				DecodeEvent single = new DecodeEvent(decoder, 0);
