@@ -127,6 +127,8 @@ namespace Pal.Tests
 		[Fact]
 		public void LookupFillsDisplayFieldsAndChecksReferences()
 		{
+			// Lines with fewer fields than the first: their last columns are empty.
+			File.AppendAllText(Path.Combine(dir, "Incoming", "Products.txt"), "555,Eraser\r\n777\r\n");
 			pal = Start("PRICE");  // DontAsk: straight to the default file
 			Assert.True(Desktop.WaitForWindows("Price Check", 1));
 			Desktop.Type("111", "Return");
@@ -144,6 +146,28 @@ namespace Pal.Tests
 			Desktop.Type("", "Return");           // Count: default 1
 			Assert.True(DeviceStandIn.WaitFor(() => Output("PriceCheck.txt").Length == 1));
 			Assert.Equal("\"96385074\"\t\"Notebook A5\"\t\"3.50\"\t1", Output("PriceCheck.txt")[0]);
+
+			Scan("555");                          // Description typed by the wedge
+			Desktop.Type("", "Return");           // Price: empty in the reference file
+			Desktop.Type("", "Return");
+			Assert.True(DeviceStandIn.WaitFor(() => Output("PriceCheck.txt").Length == 2));
+			Assert.Equal("\"555\"\t\"Eraser\"\t\"\"\t1", Output("PriceCheck.txt")[1]);
+		}
+
+		[Fact]
+		public void MissingReferenceFileIsReportedAndEntryGoesOnWithoutLookups()
+		{
+			File.Delete(Path.Combine(dir, "Incoming", "Products.txt"));
+			pal = Start("PRICE");
+			Desktop.Press("OK");   // "... Products.txt not Found"
+			Assert.True(Desktop.WaitForWindows("Price Check", 1));
+			ClickField("Price Check");
+			Desktop.Type("111", "Return");
+			Desktop.Type("Pencil", "Return");
+			Desktop.Type("0.80", "Return");
+			Desktop.Type("", "Return");
+			Assert.True(DeviceStandIn.WaitFor(() => Output("PriceCheck.txt").Length == 1));
+			Assert.Equal("\"111\"\t\"Pencil\"\t\"0.80\"\t1", Output("PriceCheck.txt")[0]);
 		}
 
 		[Fact]

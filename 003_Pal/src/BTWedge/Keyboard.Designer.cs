@@ -78,7 +78,7 @@ namespace BTWedge
             }
             else //release
             {
-                input[0].scanCode = (ushort)(scanCode);
+                input[0].scanCode = (ushort)(scanCode & 0xff);
                 input[0].flags |= KEY_UP;
             }
 
@@ -296,6 +296,7 @@ namespace BTWedge
 			{VK_SLASH,  0x35}, // /
 			{VK_GRAVE,  0x29},  // `
 			{VK_SPACE,  0x39},  // SPACE
+			{VK_DELETE, 0x53},  // DELETE
 			{0, 0}  // END MARKER
 		};
 
@@ -375,6 +376,7 @@ namespace BTWedge
             keybd_event((byte)VK_CONTROL, (byte)MapVirtualKey(VK_CONTROL, 0), (int)KEY_SILENT, 0);
             keybd_event((byte)VK_V, (byte)MapVirtualKey(VK_V, 0), (int)KEY_SILENT, 0);
             System.Threading.Thread.Sleep(100);
+            keybd_event((byte)VK_V, (byte)MapVirtualKey(VK_V, 0), (int)KEY_UP, 0);
             keybd_event((byte)VK_CONTROL, (byte)MapVirtualKey(VK_CONTROL, 0), (int)KEY_UP, 0);
         }
     }

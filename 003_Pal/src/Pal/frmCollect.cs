@@ -279,7 +279,8 @@ namespace Pal
                 {
                     DataRow[] drCEFile = ds.Tables["CESetting"].Select("Name = 'IncommingDirectory'");
                     LoadRefFile(drCEFile[0].ItemArray[1] + "\\" + RefFile);
-                    m_bLookupApp = true;
+                    // Lookups need the Records table, which a missing reference file never gets.
+                    m_bLookupApp = dsRefDataset.Tables.Contains("Records");
                     drRefColumns = ds.Tables["RefColumn"].Select("Transaction = '" + EscapeFilterValue(szTransaction) + "'");
                 }
             }
@@ -1165,10 +1166,16 @@ namespace Pal
                         }
                         else
                         {
+                            // A line with fewer fields leaves its last columns empty.
+                            if (startpos > strFileData.Length)
+                            {
+                                break;
+                            }
                             endpos = strFileData.IndexOf(',', startpos);
                             if (endpos < 0)
                             {
                                 length = strFileData.Length - startpos;
+                                endpos = strFileData.Length;
                             }
                             else
                             {
