@@ -374,6 +374,9 @@ namespace DLHelperClasses
 		
 		[DllImport("coredll.dll", SetLastError = true)]
 		public static extern bool ReleaseMutex(IntPtr hMutex);
+
+		[DllImport("coredll.dll", SetLastError = true)]
+		private static extern bool CloseHandle(IntPtr hObject);
 		
 		private static IntPtr gMutex = IntPtr.Zero;
 
@@ -392,6 +395,7 @@ namespace DLHelperClasses
 			if (Marshal.GetLastWin32Error() == NATIVE_ERROR_ALREADY_EXISTS)
 			{
 				// A previously opened instance of this application was running
+				CloseHandle(MutexHandle);
 				return true;
 			}
 			// First instance of this process

@@ -45,6 +45,9 @@ namespace PalComUpdate
                     if (firstInstance)
                     {
                         finished = true;
+                        // Let go of the mutex first, so the new PalCom can create it as its own.
+                        mutex.ReleaseMutex();
+                        mutex.Close();
                         var p = new Process();
                         p.StartInfo.Arguments = "transfer";
                         p.StartInfo.FileName = Path.Combine(newPath, "PalCom.exe");
