@@ -214,15 +214,15 @@ namespace PalCom
                                 }
 
                                 // A false return from CallWCeLoad does not stop the loop. An
-                                // exception ends Load at once, so the Disconnect and Close at the
-                                // end of this method run only on the normal path.
+                                // exception goes on to the "Install Failed" status below, and
+                                // the Disconnect and Close at the end of this method still run.
                                 try
                                 {
                                     CallWCeLoad(DeviceRapi, sExecutAble, sDevicePath, sDeviceExecutAble.Substring(slen, length));
                                 }
                                 catch
                                 {
-                                    return;
+                                    throw;
                                 }
                                 // CreateProcess only starts wceload. This fixed pause is all the
                                 // time each cab gets before the next one is copied.
@@ -241,7 +241,7 @@ namespace PalCom
                             }
                             catch
                             {
-                                return;
+                                throw;
                             }
 
 
@@ -629,7 +629,7 @@ namespace PalCom
                         {
                             localPath = PalCom.LocalStorage + "\\Configurations\\Device\\Pal.xml";
                             DeviceRapi.CopyFileFromDevice(localPath, filepathin + "\\Pal.xml", true);
-                            if (DeviceRapi.DeviceFileExists(filepathin + @"\Configurations\PalCollect.xml"))
+                            if (DeviceRapi.DeviceFileExists(filepathin + "\\PalCollect.xml"))
                                 DeviceRapi.CopyFileFromDevice(PalCom.LocalStorage + "\\Configurations\\Device\\PalCollect.xml", filepathin + "\\PalCollect.xml", true);
                             DeviceRapi.CopyFileFromDevice(PalCom.LocalStorage + "\\Configurations\\Device\\ApplicationList.xml", filepathin + "\\ApplicationList.xml", true);
                             // Built only after every copy above succeeded. After a failed copy,
@@ -683,9 +683,9 @@ namespace PalCom
 
                             // Takes the text starting two characters after the last '='. For
                             // "Version = 1.2", '=' is at 8, so index is 10 and length is 3, giving
-                            // "1.2". With no '=', index is 1. A line ending in '=' gives a
-                            // negative length, and Substring throws into the catch below.
-                            int index = sBinVersion.LastIndexOf("=") + 2;
+                            // "1.2". With no '=', index is 1. A line ending in '=' gives an
+                            // empty version.
+                            int index = Math.Min(sBinVersion.LastIndexOf("=") + 2, sBinVersion.Length);
                             int length = sBinVersion.Length - index;
                             PalCom.BinVersion = sBinVersion.Substring(index, length);
                         }

@@ -675,11 +675,11 @@ namespace PalCom
                                     DeviceStartDirIsDir = true;
                                     LocalRqDir = false;
                                     // Moving the selection to the first child fires AfterSelect
-                                    // again. AfterCollapse is set right after so that event is
+                                    // again. AfterCollapse is set just before so that event is
                                     // ignored. If the directory has no children, FirstNode is
                                     // null.
-                                    DeviceTree.SelectedNode = DeviceTree.SelectedNode.FirstNode;
                                     AfterCollapse = true;
+                                    DeviceTree.SelectedNode = DeviceTree.SelectedNode.FirstNode;
                                     BtnSendFile.Enabled = true;
                                     ChangeStatusColor("Green");
                                     BtnView.Enabled = true;
@@ -693,7 +693,10 @@ namespace PalCom
                     }
                     catch
                     {
+                        MessageBox.Show("Active Sync or WMDC Error\nTry again");
                     }
+                    if (DeviceRapi.Connected)
+                        DeviceRapi.Disconnect();
                 }
                 else
                 {
@@ -1420,7 +1423,7 @@ namespace PalCom
                             // When the root listing is empty, the Pal search is skipped and the
                             // user is asked to re-dock. Neither the PalDirFound nor the not-found
                             // status lines are updated on this path.
-                            if (fileslist.Count > 0)
+                            if (fileslist != null && fileslist.Count > 0)
                             {
                                 for (int f = 0; f < fileslist.Count; f++)
                                 {
@@ -1698,7 +1701,7 @@ namespace PalCom
                               // For "Version = 1.2", LastIndexOf returns 8, so the start is 10 and
                               // "1.2" is taken. When the line has no "=", the start is 1 and
                               // everything but the first character is taken.
-                              int tempbeg = temp.LastIndexOf("=") + 2;
+                              int tempbeg = Math.Min(temp.LastIndexOf("=") + 2, temp.Length);
                              int templen = temp.Length - tempbeg;
                               BinVersion = temp.Substring(tempbeg, templen);
                           }
@@ -2270,7 +2273,7 @@ namespace PalCom
         private void viewToolStripMenuItem_Click(object sender, EventArgs e)
         {
             ViewLog vLog = new ViewLog();
-            vLog.Show();
+            vLog.ShowDialog();
             vLog.Dispose();
         }
 
@@ -3012,7 +3015,12 @@ namespace PalCom
                             }
                             // myfiles[numf] is the same path as newfile, because numf advances
                             // once per loop pass.
-                            File.Move(myfiles[numf], HostBackupDir + "\\" + sourcepath.Substring(kchar));
+                            // In append mode the file is copied, so it stays in place to be
+                            // appended to.
+                            if (!appendType)
+                                File.Move(myfiles[numf], HostBackupDir + "\\" + sourcepath.Substring(kchar));
+                            else
+                                File.Copy(myfiles[numf], HostBackupDir + "\\" + sourcepath.Substring(kchar));
                             LogActivity(ManualProcess, "hostmove", hloc + sourcepath.Substring(kchar), HostBackupDir + "\\" + sourcepath.Substring(kchar));
                             numf++;
                         }
@@ -3045,9 +3053,13 @@ namespace PalCom
                                           string copyFileName = incomminFile.Substring(kchar);
                                           // The device's incoming folder is backed up once per
                                           // outgoing PC file, so with several files the backup
-                                          // copy is refreshed repeatedly during one send.
+                                          // copy is refreshed repeatedly during one send. The
+                                          // backup disconnects, so the send connects again.
                                           if (ComSettings.settings["DeviceRcvBkup"].ToString() == "True")
+                                          {
                                               DeviceCopytoBackup();
+                                              VelraraDevice.Connect(true);
+                                          }
                                           if (VelraraDevice.Connected)
                                           {
                                               IncommingFilePath = DeviceSettings.settings["IncommingDirectory"].ToString();
@@ -3079,11 +3091,11 @@ namespace PalCom
                                                       // remaining files are still sent.
                                                       if (VelraraDevice.DeviceFileExists(IncommingFilePath + "\\" + copyFileName))
                                                       {
-                                                          MessageBox.Show(this, "Automatic Upload Failed\nCheck log for errors", "Device Error");
+                                                          LogActivity(ManualProcess, "status", "Duplicate files " + IncommingFilePath + "\\" + copyFileName, "");
+                                                          LogActivity(ManualProcess, "error", "Automatic Upload Failed", "Device Error");
                                                           if (WindowState == FormWindowState.Normal)
                                                           {
-                                                              LogActivity(ManualProcess, "status", "Duplicate files " + IncommingFilePath + "\\" + copyFileName, "");
-                                                              LogActivity(ManualProcess, "error", "Automatic Upload Failed", "Device Error");
+                                                              MessageBox.Show(this, "Automatic Upload Failed\nCheck log for errors", "Device Error");
                                                           }
                                                           else
                                                           {

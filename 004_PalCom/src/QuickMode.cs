@@ -244,8 +244,8 @@ namespace PalCom
                 PalCom.LocalStorage = PalCom.ComSettings.settings["LocalStorage"].ToString();
             else
             {
-                if (!Directory.Exists(PalCom.ComSettings.settings["LocalStorage"].ToString()))
-                    Directory.CreateDirectory(PalCom.ComSettings.settings["LocalStorage"].ToString());
+                if (!Directory.Exists(PalCom.ComSettings.settings["LocalStorage"].ToString() + "\\Configurations"))
+                    Directory.CreateDirectory(PalCom.ComSettings.settings["LocalStorage"].ToString() + "\\Configurations");
                 File.Copy(PalCom.confPath + "\\Pal.xml", PalCom.ComSettings.settings["LocalStorage"].ToString() + "\\Configurations\\Pal.xml");
                 File.Copy(PalCom.confPath + "\\PalCom.xml", PalCom.ComSettings.settings["LocalStorage"].ToString() + "\\Configurations\\PalCom.xml");
                 PalCom.LocalStorage = PalCom.ComSettings.settings["LocalStorage"].ToString();
@@ -974,7 +974,7 @@ namespace PalCom
                     if (MessageBox.Show("Pal application not found on Device\nDo you wish to install?", "Application not found", MessageBoxButtons.YesNo) == DialogResult.Yes)
                     {
                         InstallWiz wiz = new InstallWiz();
-                        wiz.Show();
+                        wiz.ShowDialog();
                         if (InstalledOK)
                         {
                             UpdateTextCallBack newDesc17 = new UpdateTextCallBack(StatusColor);
@@ -1035,10 +1035,9 @@ namespace PalCom
                         if (PalCom.ComSettings.settings["SendFilesEnabled"].ToString().ToLower() == "true")
                             if (PalCom.ComSettings.settings["HostDirSendAll"].ToString() == "True")
                             {
-                                // In the receive path, sending happens only when there was no
-                                // manual receive. A manual send/receive therefore sends through
-                                // the else branch only if ManualRcv is already cleared.
-                                if(!ManualRcv)
+                                // In the receive path, a manual receive alone sends nothing. A
+                                // manual send/receive sends here.
+                                if(!ManualRcv || ManualSnd)
                                 {
                                     this.Invoke(new UpdateMisc(RefreshScreen));
                                     SendAutomatic(DeviceRapi);
@@ -1522,7 +1521,8 @@ namespace PalCom
             else
             {
                 // In the shared-folder mode, the Backup folder is not emptied. Instead, each
-                // same-named backup is deleted just before its replacement is moved in.
+                // same-named backup is deleted just before its replacement is moved (or, when
+                // appending, copied) in.
                 HostBackup = PalCom.ComSettings.settings["HostDirIn"].ToString() + "\\" + "Backup";
                 HostOut = PalCom.ComSettings.settings["HostDirIn"].ToString();
                 if (!Directory.Exists(HostBackup)) Directory.CreateDirectory(HostBackup);
@@ -1544,7 +1544,11 @@ namespace PalCom
                                 File.Delete(HostBackup + "\\" + filenamenopath.Substring(j));
                                 PalCom.LogActivity(false, "deletedevice", "", HostBackup + "\\" + filenamenopath.Substring(j));
                             }
-                            File.Move(fileList[i], HostBackup + "\\" + filenamenopath.Substring(j));
+                            // When appending, the host file stays in place to be appended to.
+                            if (!HostAppend)
+                                File.Move(fileList[i], HostBackup + "\\" + filenamenopath.Substring(j));
+                            else
+                                File.Copy(fileList[i], HostBackup + "\\" + filenamenopath.Substring(j));
                             PalCom.LogActivity(false, "hostmove", HostOut + filenamenopath.Substring(j) , HostBackup + "\\" + filenamenopath.Substring(j));
                             i++;
 
@@ -1581,10 +1585,12 @@ namespace PalCom
                                     String filenamenopath = filename.Substring(i);
                                     // The device backup runs once for each host file being sent.
                                     // Each run reconnects, copies the whole incoming folder again,
-                                    // and then disconnects, so the check below reads the
-                                    // connection state after that.
+                                    // and then disconnects, so the send connects once more.
                                     if (PalCom.ComSettings.settings["DeviceRcvBkup"].ToString() == "True")
+                                    {
                                         DeviceCopytoBackup(DeviceRapi);
+                                        DeviceRapi.Connect(true);
+                                    }
 
                                     if (DeviceRapi.Connected)
                                     {
@@ -1798,7 +1804,7 @@ namespace PalCom
                                     try
                                     {
                                         rootDirList = DeviceRapi.EnumFiles("\\*.*");
-                                        if (rootDirList.Count > 0)
+                                        if (rootDirList != null && rootDirList.Count > 0)
                                     {
                                         for (int i=0;i < rootDirList.Count;i++)
                                         {
@@ -1944,7 +1950,9 @@ namespace PalCom
                                     }
                                     catch
                                     {
-                                        // some folders are not readable
+                                        // The device could not be read: no install offer follows.
+                                        MessageBox.Show(this, "Active Sync or WMDC Error\nTry again");
+                                        DeviceError = true;
                                     }
                                 }
 
@@ -1994,10 +2002,10 @@ namespace PalCom
                         try
                         {
                             DeviceRapi.CopyFileFromDevice(PalCom.LocalStorage + "\\Configurations\\Device\\Pal.xml", filepathin + "\\Pal.xml", true);
-                            // PalCollect.xml is fetched only when it exists under Configurations
+                            // PalCollect.xml is fetched only when it exists in the Pal folder
                             // on the device. ApplicationList.xml is fetched every time, and an
                             // exception from that skips loading the device settings.
-                            if(DeviceRapi.DeviceFileExists(filepathin+"\\Configurations\\PalCollect.xml"))
+                            if(DeviceRapi.DeviceFileExists(filepathin+"\\PalCollect.xml"))
                                     DeviceRapi.CopyFileFromDevice(PalCom.LocalStorage + "\\Configurations\\Device\\PalCollect.xml", filepathin + "\\PalCollect.xml", true);
                             DeviceRapi.CopyFileFromDevice(PalCom.LocalStorage + "\\Configurations\\Device\\ApplicationList.xml", filepathin + "\\ApplicationList.xml", true);
                             // Read Device Xml

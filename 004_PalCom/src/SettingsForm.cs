@@ -401,17 +401,18 @@ namespace PalCom
                                 break;
                         }
 
-                        Restart restartDlg = new Restart();
-                        restartDlg.ShowDialog();
-                        
+                        if (UpdatedModes)
+                        {
+                            Restart restartDlg = new Restart();
+                            restartDlg.ShowDialog();
+                        }
                     }
                     // The live settings are reread from the file just written, so the rest of the
                     // program sees the saved values.
                     PalCom.ComSettings = null;
                     PalCom.ComSettings = new CESettings(PalCom.LocalStorage + "\\Configurations\\PalCom.xml");
-                    
-                    this.Close();
                 }
+                this.Close();
             }
         }
 

@@ -93,6 +93,7 @@ namespace PalCom
             ViewLogDlg.Width = 640;
             ViewLogDlg.PrintPreviewControl.AutoZoom = false;
             ViewLogDlg.ShowDialog();
+            ViewLogDlg.Dispose();
             Close();
         }
 

@@ -265,6 +265,48 @@ namespace Pal.Tests
 			Assert.False(File.Exists(Path.Combine(device, "tmp/Pal/Outgoing/Inventory.txt")));   // DeviceRmFile
 		}
 	
+		/// <summary>Shared PC folder with backup and append; the device's incoming folder is backed up before each send.</summary>
+		void SetSharedAppendAndDeviceBackup()
+		{
+			foreach (string name in new[] { "SendFilesEnabled", "HostDirSendAll", "HostBackupDup", "HostAppend", "DeviceRcvBkup" })
+				Set(name, "True");
+			Set("HostReplace", "False");
+			File.WriteAllText(Path.Combine(dir, "In", "Inventory.txt"), "old\r\n");
+			File.WriteAllText(Path.Combine(dir, "Out", "Prices.txt"), "pc\r\n");
+		}
+
+		void AssertAppendedWithBackupAndSentAfterTheDeviceBackup()
+		{
+			Assert.True(WaitLong(() => Text(Path.Combine(device, "tmp/Pal/Incoming/Prices.txt")) == "pc\r\n"));
+			Assert.Equal("o\r\n", Text(Path.Combine(device, "tmp/Pal/Incoming/Backup/Old.txt")));
+			Assert.Equal("old\r\nnew\r\n", Text(Path.Combine(dir, "In", "Inventory.txt")));
+			Assert.Equal("old\r\n", Text(Path.Combine(dir, "In", "Backup", "Inventory.txt")));
+		}
+
+		[Fact]
+		public void AdvancedWindowDockAppendsInTheSharedFolderAndSendsAfterTheDeviceBackup()
+		{
+			Set("QuickStartEnabled", "False");
+			SetSharedAppendAndDeviceBackup();
+			StartPalCom("");
+			Assert.True(WaitLong(() => Desktop.Windows("Pal Communicator") == 1));
+			Dock(true, true, "tmp/Pal/Outgoing/Inventory.txt", "new\r\n", "tmp/Pal/Incoming/Old.txt", "o\r\n");
+			AssertAppendedWithBackupAndSentAfterTheDeviceBackup();
+		}
+
+		[Fact]
+		public void QuickModeSendReceiveAppendsInTheSharedFolderAndSendsAfterTheDeviceBackup()
+		{
+			Set("AutoMode", "False");
+			SetSharedAppendAndDeviceBackup();
+			Dock(true, true, "tmp/Pal/Outgoing/Inventory.txt", "new\r\n", "tmp/Pal/Incoming/Old.txt", "o\r\n");
+			StartPalCom("");
+			Assert.True(WaitLong(() => Desktop.Windows("Transfer") == 1));
+			Thread.Sleep(1000);
+			Menu(65, 58, 288, 102);   // Data, Send/Receive
+			AssertAppendedWithBackupAndSentAfterTheDeviceBackup();
+		}
+
 		[Fact]
 		public void QuickModeTransferReceivesRunsTheViewsAndCancelDropsTheCheckBoxes()
 		{
@@ -401,6 +443,14 @@ namespace Pal.Tests
 			Assert.True(WaitLong(() => Desktop.Windows("Pal Communicator") == 1));
 			Thread.Sleep(2000);
 			int[] at = Desktop.Position("Pal Communicator");
+			Desktop.Click(at[0] + 92, at[1] + 13);   // Settings
+			Assert.True(Desktop.WaitForWindows("Data Transfer Settings", 1));
+			int[] settings = Desktop.Position("Data Transfer Settings");
+			Desktop.Click(settings[0] + 364, settings[1] + 436);  // OK, the mode unchanged: no Restart notice
+			Assert.True(Desktop.WaitForWindows("Data Transfer Settings", 0));
+			Assert.Equal(0, Desktop.Windows("Restart"));
+			Assert.False(palCom.HasExited);
+
 			Desktop.Click(at[0] + 92, at[1] + 13);   // Settings
 			Assert.True(Desktop.WaitForWindows("Data Transfer Settings", 1));
 			at = Desktop.Position("Data Transfer Settings");
