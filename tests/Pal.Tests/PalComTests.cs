@@ -181,8 +181,9 @@ namespace Pal.Tests
 			StartPalCom("");
 			Assert.True(WaitLong(() => Desktop.Windows("Transfer") == 1));   // Load pauses 5 s with no unit docked
 			Thread.Sleep(2000);
-			Dock(true, true);
+			Dock(true, true, "Program Files/Velrara/Pal/PalCollect.xml", "<config />");
 			Assert.True(WaitLong(() => Log.Contains("Velrara Falcon SN4711 connected")));
+			Assert.Equal("<config />", Text(Cached("Device/PalCollect.xml")));
 			Thread.Sleep(3000);   // the automatic transfer after the connect entry keeps the menus disabled
 
 			int[] at = Desktop.Position(" ");
