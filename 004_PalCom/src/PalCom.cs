@@ -2273,7 +2273,7 @@ namespace PalCom
         private void viewToolStripMenuItem_Click(object sender, EventArgs e)
         {
             ViewLog vLog = new ViewLog();
-            vLog.ShowDialog();
+            vLog.Show();
             vLog.Dispose();
         }
 

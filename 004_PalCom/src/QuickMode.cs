@@ -974,7 +974,7 @@ namespace PalCom
                     if (MessageBox.Show("Pal application not found on Device\nDo you wish to install?", "Application not found", MessageBoxButtons.YesNo) == DialogResult.Yes)
                     {
                         InstallWiz wiz = new InstallWiz();
-                        wiz.ShowDialog();
+                        wiz.Show();
                         if (InstalledOK)
                         {
                             UpdateTextCallBack newDesc17 = new UpdateTextCallBack(StatusColor);
