@@ -447,10 +447,20 @@ namespace Pal.Tests
 			Desktop.Click(at[0] + 92, at[1] + 13);   // Settings
 			Assert.True(Desktop.WaitForWindows("Data Transfer Settings", 1));
 			int[] settings = Desktop.Position("Data Transfer Settings");
+			Desktop.Click(settings[0] + 364, settings[1] + 436);  // OK with nothing changed closes
+			Assert.True(Desktop.WaitForWindows("Data Transfer Settings", 0));
+			Thread.Sleep(1000);
+
+			Desktop.Click(at[0] + 92, at[1] + 13);   // Settings
+			Assert.True(Desktop.WaitForWindows("Data Transfer Settings", 1));
+			settings = Desktop.Position("Data Transfer Settings");
+			Desktop.Click(settings[0] + 276, settings[1] + 20);   // Quick Start
+			Desktop.Click(settings[0] + 276, settings[1] + 41);   // and back to Advanced
 			Desktop.Click(settings[0] + 364, settings[1] + 436);  // OK, the mode unchanged: no Restart notice
 			Assert.True(Desktop.WaitForWindows("Data Transfer Settings", 0));
 			Assert.Equal(0, Desktop.Windows("Restart"));
 			Assert.False(palCom.HasExited);
+			Thread.Sleep(1000);
 
 			Desktop.Click(at[0] + 92, at[1] + 13);   // Settings
 			Assert.True(Desktop.WaitForWindows("Data Transfer Settings", 1));
