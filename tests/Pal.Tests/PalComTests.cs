@@ -525,6 +525,28 @@ namespace Pal.Tests
 		}
 	
 		[Fact]
+		public void AdvancedWindowTakesADeviceFolderForAWaitingPcFileAndHandlesTheNextDeviceClick()
+		{
+			Set("QuickStartEnabled", "False");
+			Set("AutoMode", "False");
+			File.WriteAllText(Path.Combine(dir, "In", "Inventory.txt"), "pc\r\n");
+			Dock(true, true, "tmp/Pal/Outgoing/Inventory.txt", "device\r\n");
+			StartPalCom("");
+			Assert.True(WaitLong(() => Log.Contains("connected")));
+			Assert.True(WaitLong(() => Desktop.Windows("Pal Communicator") == 1));
+			Thread.Sleep(1000);
+			int[] at = Desktop.Position("Pal Communicator");
+			Desktop.Click(at[0] + 505, at[1] + 146);   // expand the device tree
+			Desktop.Click(at[0] + 590, at[1] + 162);   // its Inventory.txt
+			Desktop.Click(at[0] + 26, at[1] + 144);    // expand the PC tree
+			Desktop.Click(at[0] + 148, at[1] + 160);   // its Inventory.txt: "Select a device directory"
+			Desktop.Click(at[0] + 587, at[1] + 146);   // the device folder; the selection moves to its first file
+			Assert.True(Desktop.WaitForWindows("Ready to send file", 1));
+			Desktop.Click(at[0] + 587, at[1] + 146);   // the next device click is handled
+			Assert.True(Desktop.WaitForWindows("Select a PC directory to copy to ", 1));
+		}
+
+		[Fact]
 		public void QuickModeDataSendSendsThePcFilesWhenSendAllIsSet()
 		{
 			Set("AutoMode", "False");
