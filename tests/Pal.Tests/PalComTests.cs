@@ -491,20 +491,26 @@ namespace Pal.Tests
 			Assert.True(WaitLong(() => Programs.Contains("help " + dir + "/Documentation/Pal.chm")));
 		}
 	
-		[Fact]
-		public void AdvancedWindowViewsAndSendsAPcFileAndGetsADeviceFileReplacingAfterAsking()
+		/// <summary>Starts the advanced window, no AutoMode, with Inventory.txt in the PC folder and on the docked unit; gives the window's corner.</summary>
+		int[] StartAdvancedWithInventoryOnEachSide()
 		{
 			Set("QuickStartEnabled", "False");
 			Set("AutoMode", "False");
-			string pc = Path.Combine(dir, "In", "Inventory.txt");
-			string onDevice = Path.Combine(device, "tmp/Pal/Outgoing/Inventory.txt");
-			File.WriteAllText(pc, "pc\r\n");
+			File.WriteAllText(Path.Combine(dir, "In", "Inventory.txt"), "pc\r\n");
 			Dock(true, true, "tmp/Pal/Outgoing/Inventory.txt", "device\r\n");
 			StartPalCom("");
 			Assert.True(WaitLong(() => Log.Contains("connected")));
 			Assert.True(WaitLong(() => Desktop.Windows("Pal Communicator") == 1));
 			Thread.Sleep(1000);
-			int[] at = Desktop.Position("Pal Communicator");
+			return Desktop.Position("Pal Communicator");
+		}
+
+		[Fact]
+		public void AdvancedWindowViewsAndSendsAPcFileAndGetsADeviceFileReplacingAfterAsking()
+		{
+			string pc = Path.Combine(dir, "In", "Inventory.txt");
+			string onDevice = Path.Combine(device, "tmp/Pal/Outgoing/Inventory.txt");
+			int[] at = StartAdvancedWithInventoryOnEachSide();
 
 			Desktop.Click(at[0] + 26, at[1] + 144);    // expand the PC tree
 			Desktop.Click(at[0] + 148, at[1] + 160);   // Inventory.txt
@@ -527,15 +533,7 @@ namespace Pal.Tests
 		[Fact]
 		public void AdvancedWindowTakesADeviceFolderForAWaitingPcFileAndHandlesTheNextDeviceClick()
 		{
-			Set("QuickStartEnabled", "False");
-			Set("AutoMode", "False");
-			File.WriteAllText(Path.Combine(dir, "In", "Inventory.txt"), "pc\r\n");
-			Dock(true, true, "tmp/Pal/Outgoing/Inventory.txt", "device\r\n");
-			StartPalCom("");
-			Assert.True(WaitLong(() => Log.Contains("connected")));
-			Assert.True(WaitLong(() => Desktop.Windows("Pal Communicator") == 1));
-			Thread.Sleep(1000);
-			int[] at = Desktop.Position("Pal Communicator");
+			int[] at = StartAdvancedWithInventoryOnEachSide();
 			Desktop.Click(at[0] + 505, at[1] + 146);   // expand the device tree
 			Desktop.Click(at[0] + 590, at[1] + 162);   // its Inventory.txt
 			Desktop.Click(at[0] + 26, at[1] + 144);    // expand the PC tree
