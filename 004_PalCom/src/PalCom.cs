@@ -1420,9 +1420,9 @@ namespace PalCom
                         {
                             OpenNETCF.Desktop.Communication.FileList fileslist = DeviceRapi.EnumFiles("\\*.*");
                             
-                            // When the root listing is empty, the Pal search is skipped and the
-                            // user is asked to re-dock. Neither the PalDirFound nor the not-found
-                            // status lines are updated on this path.
+                            // When the root listing is empty or missing, the Pal search is
+                            // skipped and the user is asked to re-dock. Neither the PalDirFound
+                            // nor the not-found status lines are updated on this path.
                             if (fileslist != null && fileslist.Count > 0)
                             {
                                 for (int f = 0; f < fileslist.Count; f++)
