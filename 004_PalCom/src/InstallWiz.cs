@@ -216,14 +216,7 @@ namespace PalCom
                                 // A false return from CallWCeLoad does not stop the loop. An
                                 // exception goes on to the "Install Failed" status below, and
                                 // the Disconnect and Close at the end of this method still run.
-                                try
-                                {
-                                    CallWCeLoad(DeviceRapi, sExecutAble, sDevicePath, sDeviceExecutAble.Substring(slen, length));
-                                }
-                                catch
-                                {
-                                    throw;
-                                }
+                                CallWCeLoad(DeviceRapi, sExecutAble, sDevicePath, sDeviceExecutAble.Substring(slen, length));
                                 // CreateProcess only starts wceload. This fixed pause is all the
                                 // time each cab gets before the next one is copied.
                                 System.Threading.Thread.Sleep(5000);
@@ -233,16 +226,10 @@ namespace PalCom
                                 else
                                     UpdateProgress(5);
                             }
-                            try
-                            {
-                                // Sets PalCom.PalDirFound and PalCom.PalPath, which decide whether
-                                // PalConfig is started below.
-                                ActSyncFindGetXml(DeviceRapi);
-                            }
-                            catch
-                            {
-                                throw;
-                            }
+                            // Sets PalCom.PalDirFound and PalCom.PalPath, which decide whether
+                            // PalConfig is started below. An exception goes to the same
+                            // "Install Failed" status.
+                            ActSyncFindGetXml(DeviceRapi);
 
 
                             if (QuickMode.InvokeCalled)
