@@ -117,8 +117,7 @@ namespace Velrara.API
 	{
 		public static int GetParam(int index)
 		{
-			int val = DecodeWrapApi.Unmanaged_GetParam(index);
-			return val;
+			return DecodeWrapApi.Unmanaged_GetParam(index);
 		}
 
 		/// <summary>
@@ -145,10 +144,7 @@ namespace Velrara.API
 		/// </summary>
 		public static long TestParams(DecodeParam[] paramArray)
 		{
-			IntPtr intPtr;
-			intPtr = DecodeWrapApi.Unmanaged_DecodeTestParams(paramArray, paramArray.Length);
-			Int64 paramBuf = intPtr.ToInt64();
-			return paramBuf;
+			return DecodeWrapApi.Unmanaged_DecodeTestParams(paramArray, paramArray.Length).ToInt64();
 		}
 
 		public static bool GetParamLimits(DecodeParamLimit[] paramArray)

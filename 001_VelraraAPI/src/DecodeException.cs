@@ -13,16 +13,12 @@ namespace Velrara.API
 		/// default message.
 		/// </summary>
 		public DecodeException() : base("A decoder exception has occured.", null) {}
-		#endregion
 
-		#region constructors
 		public DecodeException(string message)
 			: base(message, null)
 		{
 		}
-		#endregion
 		
-		#region constructors
 		public DecodeException(string message, Exception innerException)
 			: base(message, innerException)
 		{

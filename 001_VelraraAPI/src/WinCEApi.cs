@@ -128,8 +128,7 @@ namespace Velrara.API
 		/// </summary>
 		public static IntPtr AllocHLocal(int cb)
 		{
-			IntPtr pv = Win32_LocalAlloc(LPTR, cb);
-			return pv;
+			return Win32_LocalAlloc(LPTR, cb);
 		}
 
 		/// <summary>
@@ -185,8 +184,7 @@ namespace Velrara.API
 		/// </summary>
 		public static int MakeDWord(Int16 loValue, Int16 hiValue)
 		{
-			int dWord = ((hiValue * 65536) | (loValue & 0x0000FFFF));
-			return dWord;
+			return (hiValue * 65536) | (loValue & 0x0000FFFF);
 		}
 
 		#endregion Memory methods
