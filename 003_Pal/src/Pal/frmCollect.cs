@@ -7,7 +7,6 @@ using System.IO;
 using System.IO.Ports;
 using BTWedge;
 using System.Data;
-using System.Data;
 using System.Windows.Forms;
 using Microsoft.WindowsCE.Forms;
 using System.Text;
@@ -41,7 +40,7 @@ namespace Pal
 		int CurItmNum;
 		int LoopItm;
 
-        private object m_scnObj;
+        private DecodeHandle m_scnObj;
         private DecodeEvent m_scnEvent;
         private bool m_bLookupApp = false;
 
@@ -255,7 +254,7 @@ namespace Pal
                 this.Text = szFrmCollectTitle;
                 // The barcode scanner: each scan goes to the current field (Scanner_Scanned).
                 m_scnObj = new DecodeHandle(DecodeDeviceCap.Barcode);
-                m_scnEvent = new DecodeEvent((DecodeHandle)m_scnObj, DecodeRequest.PostRecurring);
+                m_scnEvent = new DecodeEvent(m_scnObj, DecodeRequest.PostRecurring);
                 m_scnEvent.Scanned += new DecodeScanned(Scanner_Scanned);
                 DataSet ds = new DataSet("config");
                 string filename = Program.PathOnly + "\\Pal.xml";
@@ -926,7 +925,7 @@ namespace Pal
 		/// </summary>
 		private void Scanner_Scanned(object sender, DecodeEventArgs e)
 		{
-			scnData = ((DecodeHandle)m_scnObj).ReadString(e.RequestID);
+			scnData = m_scnObj.ReadString(e.RequestID);
 			this.Invoke(new PutDataIn(delegate
 			{
 				if (tmpcontrol is TextBox)
@@ -1436,7 +1435,7 @@ namespace Pal
 				if (m_scnEvent != null)
 				{
 					m_scnEvent.Dispose();
-					((DecodeHandle)m_scnObj).Dispose();
+					m_scnObj.Dispose();
 				}
 			}
 			base.Dispose( disposing );
