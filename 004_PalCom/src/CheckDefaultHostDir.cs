@@ -20,8 +20,8 @@ namespace PalCom
 
             bool sendDefaultsComplete = false; // Wait for Out Directory to be complete as well
             // Set only at the end, once both folder flags are true.
-            bool recieveDefaultsComplete = false;
-            bool recieveDefaultsCreated = false;
+            bool receiveDefaultsComplete = false;
+            bool receiveDefaultsCreated = false;
 
             string warning;
             if (Directory.Exists(
@@ -31,16 +31,16 @@ namespace PalCom
                 try
                 {
                     Directory.CreateDirectory(PalCom.ComSettings.settings["HostDirIn"].ToString());
-                    recieveDefaultsCreated = true;
+                    receiveDefaultsCreated = true;
                 }
                 catch
                 {
                     MessageBox.Show("Can't Create Directory", "Create Directory Error");
-                    recieveDefaultsCreated = false;
+                    receiveDefaultsCreated = false;
                 }
             }
             else
-                recieveDefaultsCreated = true;
+                receiveDefaultsCreated = true;
  
   
  
@@ -79,10 +79,10 @@ namespace PalCom
                 sendDefaultsComplete = true;
  
             // A ready inbound folder alone is not enough. The outbound folder must also be ready.
-            if (sendDefaultsComplete == true && recieveDefaultsCreated)
-                recieveDefaultsComplete = true;
+            if (sendDefaultsComplete == true && receiveDefaultsCreated)
+                receiveDefaultsComplete = true;
 
-            return recieveDefaultsComplete;
+            return receiveDefaultsComplete;
 
  
         }//end of function

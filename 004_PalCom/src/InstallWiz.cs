@@ -429,7 +429,7 @@ namespace PalCom
                                     for (int j = 0; j < PalFile2.Count; j++)
                                     {
 
-                                        string sFilename = PalFile2[j].FileName.ToString().ToLower();
+                                        string sFilename = PalFile2[j].FileName.ToLower();
                                         // Each second-level entry moves the bar by 2, clamped at
                                         // Maximum.
                                         InstallProg.Value = Math.Min(InstallProg.Maximum, InstallProg.Value + 2);
@@ -496,7 +496,7 @@ namespace PalCom
                                                         if (PalFile3 != null)
                                                             for (int k = 0; k < PalFile3.Count; k++)
                                                             {
-                                                                string sINFile = PalFile3[k].FileName.ToString().ToLower();
+                                                                string sINFile = PalFile3[k].FileName.ToLower();
 
                                                                 // Any name containing "pal" qualifies, but the
                                                                 // attributes must equal Directory exactly. A

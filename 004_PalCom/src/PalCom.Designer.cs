@@ -65,7 +65,7 @@ namespace PalCom
             this.sendReceiveFilesToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.exitToolStripMenuItem1 = new System.Windows.Forms.ToolStripMenuItem();
             this.saveCurrentDeviceSettingsToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-            this.updateCurrendDeviceSettingsToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.updateCurrentDeviceSettingsToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.fromPreviouslySavedToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.fromDefaultToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.installPalProgramOnDeviceToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
@@ -526,7 +526,7 @@ namespace PalCom
             // 
             this.exitToolStripMenuItem1.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.saveCurrentDeviceSettingsToolStripMenuItem,
-            this.updateCurrendDeviceSettingsToolStripMenuItem,
+            this.updateCurrentDeviceSettingsToolStripMenuItem,
             this.installPalProgramOnDeviceToolStripMenuItem,
             this.syncTimeOnDevicesToolStripMenuItem});
             this.exitToolStripMenuItem1.Name = "exitToolStripMenuItem1";
@@ -540,14 +540,14 @@ namespace PalCom
             this.saveCurrentDeviceSettingsToolStripMenuItem.Text = "Save Current device settings";
             this.saveCurrentDeviceSettingsToolStripMenuItem.Click += new System.EventHandler(this.saveDeviceConfigurationsToolStripMenuItem_Click);
             // 
-            // updateCurrendDeviceSettingsToolStripMenuItem
+            // updateCurrentDeviceSettingsToolStripMenuItem
             // 
-            this.updateCurrendDeviceSettingsToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.updateCurrentDeviceSettingsToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.fromPreviouslySavedToolStripMenuItem,
             this.fromDefaultToolStripMenuItem});
-            this.updateCurrendDeviceSettingsToolStripMenuItem.Name = "updateCurrendDeviceSettingsToolStripMenuItem";
-            this.updateCurrendDeviceSettingsToolStripMenuItem.Size = new System.Drawing.Size(330, 26);
-            this.updateCurrendDeviceSettingsToolStripMenuItem.Text = "Update Current Device Settings";
+            this.updateCurrentDeviceSettingsToolStripMenuItem.Name = "updateCurrentDeviceSettingsToolStripMenuItem";
+            this.updateCurrentDeviceSettingsToolStripMenuItem.Size = new System.Drawing.Size(330, 26);
+            this.updateCurrentDeviceSettingsToolStripMenuItem.Text = "Update Current Device Settings";
             // 
             // fromPreviouslySavedToolStripMenuItem
             // 
@@ -737,7 +737,7 @@ namespace PalCom
         private System.Windows.Forms.ToolStripMenuItem sendToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem exitToolStripMenuItem1;
         private System.Windows.Forms.ToolStripMenuItem saveCurrentDeviceSettingsToolStripMenuItem;
-        private System.Windows.Forms.ToolStripMenuItem updateCurrendDeviceSettingsToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem updateCurrentDeviceSettingsToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem fromDefaultToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem installPalProgramOnDeviceToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem syncTimeOnDevicesToolStripMenuItem;

@@ -54,9 +54,9 @@ namespace PalCom
         public static bool installingPal = false;
         public static bool exeFileTxtChanged = false;
         /// <summary>
-        /// This index into IconList selects the folder icon for the Pal directory root node.
+        /// The index of the folder icon in IconList; image 2 is the file icon.
         /// </summary>
-        private int SALESIMAGE = 1;  
+        private int FolderImage = 1;  
         public static string StartState;
         public bool GuestModeSet = false;
 
@@ -411,7 +411,7 @@ namespace PalCom
 
                                 StatusLbl.ForeColor = Color.Green;
                                 StatusLbl.Text = "Sending file to Velrara Device Please Wait...";
-                                string OutName = SelectedInfo.Text.ToString();
+                                string OutName = SelectedInfo.Text;
                                 if (Directory.Exists(OutName))
                                 {
                                     MessageBox.Show("Cant Copy a directory");
@@ -421,21 +421,21 @@ namespace PalCom
                                     /*
                                      * Get the file name it is required on device
                                      */
-                                    int fileNameIndex = SelectedInfo.Text.ToString().LastIndexOfAny(new char[] { '\\', '/' });
+                                    int fileNameIndex = SelectedInfo.Text.LastIndexOfAny(new char[] { '\\', '/' });
                                     // The file name is everything after the last backslash or slash. For
                                     // "C:\\in\\a.csv", the index 5 becomes 6 and "a.csv" is taken.
                                     // A path with neither keeps the whole text.
                                     fileNameIndex = fileNameIndex + 1;
                                     int fileNameLength = SelectedInfo.Text.Length - fileNameIndex;
-                                    fileName = SelectedInfo.Text.ToString().Substring(fileNameIndex, fileNameLength);
-                                    filePath = DeviceStartDir.Text.ToString()+"\\"+ SelectedInfo.Text.Substring(fileNameIndex, fileNameLength);
+                                    fileName = SelectedInfo.Text.Substring(fileNameIndex, fileNameLength);
+                                    filePath = DeviceStartDir.Text+"\\"+ SelectedInfo.Text.Substring(fileNameIndex, fileNameLength);
                                     if (DeviceRapi.DeviceFileExists(filePath))
                                        {
                                         if (MessageBox.Show("File already exists on the device\nDo you to replace the file?", "Duplicate File", MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1) == DialogResult.Yes)
                                             {
                                                 DeviceRapi.DeleteDeviceFile(filePath);
                                                 LogActivity(true, "deletedevice", "", filePath);
-                                                DeviceRapi.CopyFileToDevice(SelectedInfo.Text.ToString(), DeviceStartDir.Text.ToString() + "\\" + fileName);
+                                                DeviceRapi.CopyFileToDevice(SelectedInfo.Text, DeviceStartDir.Text + "\\" + fileName);
                                                 StatusLbl.Text = "File Copied to Velrara device Complete .....";
                                                 LogActivity(true, "copyto", SelectedInfo.Text, filePath);
                                                 this.Refresh();
@@ -446,7 +446,7 @@ namespace PalCom
                                         }
                                     else
                                     {
-                                        DeviceRapi.CopyFileToDevice(SelectedInfo.Text.ToString(), DeviceStartDir.Text.ToString() + "\\" + fileName);
+                                        DeviceRapi.CopyFileToDevice(SelectedInfo.Text, DeviceStartDir.Text + "\\" + fileName);
                                         StatusLbl.Text = "File Copied to Velrara device Complete .....";
                                         LogActivity(true, "copyto", SelectedInfo.Text, filePath);
                                         this.Refresh();
@@ -469,7 +469,7 @@ namespace PalCom
                             MessageBox.Show("Send File Failed", "Copy Error");
                         }
                         // Update list of files
-                        UpdateDeviceList(DeviceRapi, DeviceStartDir.Text.ToString());
+                        UpdateDeviceList(DeviceRapi, DeviceStartDir.Text);
                     }
                 }
                 else
@@ -500,7 +500,7 @@ namespace PalCom
 
                     StatusLbl.ForeColor = Color.Green;
                     StatusLbl.Text = "Getting file from Velrara Device Please Wait...";
-                    string InName = DeviceStartDir.Text.ToString();
+                    string InName = DeviceStartDir.Text;
                     try
                     {
                         if (DeviceRapi.GetDeviceFileAttributes(InName) == OpenNETCF.Desktop.Communication.RAPI.RAPIFileAttributes.Directory)
@@ -511,11 +511,11 @@ namespace PalCom
                         {
                         if (Directory.Exists(SelectedInfo.Text))
                         {
-                            int fileNameIndex = DeviceStartDir.Text.ToString().LastIndexOf("\\");
+                            int fileNameIndex = DeviceStartDir.Text.LastIndexOf("\\");
                             fileNameIndex = fileNameIndex + 1;
                             int fileNameLength = DeviceStartDir.Text.Length - fileNameIndex;
-                            moveFileName = DeviceStartDir.Text.ToString().Substring(fileNameIndex, fileNameLength);
-                            moveFilePath = SelectedInfo.Text.ToString()+"\\"+ DeviceStartDir.Text.ToString().Substring(fileNameIndex, fileNameLength);
+                            moveFileName = DeviceStartDir.Text.Substring(fileNameIndex, fileNameLength);
+                            moveFilePath = SelectedInfo.Text+"\\"+ DeviceStartDir.Text.Substring(fileNameIndex, fileNameLength);
                             if (File.Exists(moveFilePath))
                                 {
                                 if (MessageBox.Show("File already exists on the PC\nDo you to replace the file?", "Duplicate File", MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1) == DialogResult.Yes)
@@ -524,11 +524,11 @@ namespace PalCom
                                      LogActivity(true, "deletedevice", "", moveFilePath);
                                      // RAPI copy calls take the PC path first and the device path
                                      // second in both directions.
-                                     DeviceRapi.CopyFileFromDevice(moveFilePath, DeviceStartDir.Text.ToString());
+                                     DeviceRapi.CopyFileFromDevice(moveFilePath, DeviceStartDir.Text);
                                         StatusLbl.Text = "File Copied from Velrara device Complete .....";
                                         // The log records the full device path as the source, not
                                         // only the file name.
-                                        moveFileName = DeviceStartDir.Text.ToString();
+                                        moveFileName = DeviceStartDir.Text;
                                         LogActivity(true, "copyfrom", moveFileName, moveFilePath);
                                         this.Refresh();
                                         Thread.Sleep(3000);
@@ -536,9 +536,9 @@ namespace PalCom
                                 }
                                 else
                                 {
-                                    DeviceRapi.CopyFileFromDevice(moveFilePath, DeviceStartDir.Text.ToString());
+                                    DeviceRapi.CopyFileFromDevice(moveFilePath, DeviceStartDir.Text);
                                     StatusLbl.Text = "File Copied from Velrara device Complete .....";
-                                    moveFileName = DeviceStartDir.Text.ToString();
+                                    moveFileName = DeviceStartDir.Text;
                                     LogActivity(true, "copyfrom", moveFileName, moveFilePath);
                                     this.Refresh();
                                     Thread.Sleep(3000);
@@ -570,7 +570,7 @@ namespace PalCom
                 }
                 if (!moveFileError)
                 {
-                    UpdateLocalList(DeviceRapi, SelectedInfo.Text.ToString());
+                    UpdateLocalList(DeviceRapi, SelectedInfo.Text);
                     UpdateDeviceList(DeviceRapi, DeviceStartDir.Text);
                 }
             }
@@ -1043,7 +1043,7 @@ namespace PalCom
                         fileslist = DeviceRapi.EnumFiles(DirectoryIn + "\\*.*");
                         if (fileslist != null)
                         {
-                            tn = new TreeNode(DeviceStartDir.Text.ToString(), 1, 1);
+                            tn = new TreeNode(DeviceStartDir.Text, FolderImage, FolderImage);
                             fn = null;
 
                             DeviceTree.Nodes.Add(tn);
@@ -1054,9 +1054,9 @@ namespace PalCom
                                     // Tree image 1 is the folder icon and image 2 is the file
                                     // icon. Every entry costs one attribute query to the device.
                                     if (DeviceRapi.GetDeviceFileAttributes(DirectoryIn + "\\" + fileslist[f].FileName) == OpenNETCF.Desktop.Communication.RAPI.RAPIFileAttributes.Directory)
-                                        fn = new TreeNode(fileslist[f].FileName.ToString(), 1, 1);
+                                        fn = new TreeNode(fileslist[f].FileName, FolderImage, FolderImage);
                                     else
-                                        fn = new TreeNode(fileslist[f].FileName.ToString(), 2, 2);
+                                        fn = new TreeNode(fileslist[f].FileName, 2, 2);
                                     tn.Nodes.Add(fn);
                                 }
                                 catch
@@ -1075,7 +1075,7 @@ namespace PalCom
                             DeviceStartDir.Text = PalPath;
                             if (fileslist != null)
                             {
-                                tn = new TreeNode(DeviceStartDir.Text.ToString(), SALESIMAGE, SALESIMAGE);
+                                tn = new TreeNode(DeviceStartDir.Text, FolderImage, FolderImage);
                                 fn = null;
 
                                 DeviceTree.Nodes.Add(tn);
@@ -1084,9 +1084,9 @@ namespace PalCom
                                     try
                                     {
                                         if (DeviceRapi.GetDeviceFileAttributes(PalPath + "\\" + fileslist[f].FileName) == OpenNETCF.Desktop.Communication.RAPI.RAPIFileAttributes.Directory)
-                                            fn = new TreeNode(fileslist[f].FileName.ToString(), 1, 1);
+                                            fn = new TreeNode(fileslist[f].FileName, FolderImage, FolderImage);
                                         else
-                                            fn = new TreeNode(fileslist[f].FileName.ToString(), 2, 2);
+                                            fn = new TreeNode(fileslist[f].FileName, 2, 2);
                                         tn.Nodes.Add(fn);
                                     }
                                     catch
@@ -1137,31 +1137,28 @@ namespace PalCom
             }
             dn = null;
             fn = null;
-            tn = new TreeNode(DirectoryIn, 1, 1);
+            tn = new TreeNode(DirectoryIn, FolderImage, FolderImage);
             LocalTree.Nodes.Add(tn);
             string[] PCfiles = null;
             if (Directory.Exists(DirectoryIn))
             {
                 // Only two levels are shown: files and folders of the chosen directory, and the
                 // files inside each of those folders.
-                PCfiles = Directory.GetFiles(DirectoryIn.ToString());
-                foreach (string k in PCfiles)
+                PCfiles = Directory.GetFiles(DirectoryIn);
+                foreach (string hostFile in PCfiles)
                 {
-                    string hostFile = k;
                     fn = new TreeNode(hostFile, 2, 2);
                     tn.Nodes.Add(fn);
                 }
                 string[] PCdir = Directory.GetDirectories(DirectoryIn);
-                foreach (string j in PCdir)
+                foreach (string hostDirs in PCdir)
                 {
-                    string hostDirs = j;
-                    dn = new TreeNode(hostDirs, 1, 1);
+                    dn = new TreeNode(hostDirs, FolderImage, FolderImage);
                     tn.Nodes.Add(dn);
 
                     string[] PCfile = Directory.GetFiles(hostDirs, "*.*");
-                    foreach (string k in PCfile)
+                    foreach (string hostFile in PCfile)
                     {
-                        string hostFile = k;
                         fn = new TreeNode(hostFile, 2, 2);
                         dn.Nodes.Add(fn);
                     }
@@ -1300,7 +1297,7 @@ namespace PalCom
             catch (IOException err)
             {
                 /* open failed */
-                string MsgText = err.Message.ToString().ToLower();
+                string MsgText = err.Message.ToLower();
                 // Only the sharing-violation message counts as "in use". Any other IOException,
                 // such as a missing directory, returns false, so the caller goes on to delete and
                 // copy.
@@ -1469,7 +1466,7 @@ namespace PalCom
                                         for (int c = 0; c < sourcelist.Count; c++)
                                         {
 
-                                            string FolderName = sourcelist[c].FileName.ToString().ToLower();
+                                            string FolderName = sourcelist[c].FileName.ToLower();
                                             if (!PalDirFound)
                                             {
                                                 if (FolderName == "velrara")
@@ -1479,7 +1476,7 @@ namespace PalCom
                                                    {
                                                         for (int k = 0; k < secondlist.Count; k++)
                                                         {
-                                                            string SecondLevelName = secondlist[k].FileName.ToString().ToLower();
+                                                            string SecondLevelName = secondlist[k].FileName.ToLower();
                                                             // This is a substring test, not an equality test, so
                                                             // any entry under the "velrara" folder whose
                                                             // lowercased name contains "pal" qualifies, for
@@ -2687,14 +2684,14 @@ namespace PalCom
                                     // A "backup" entry in the outgoing folder is skipped in any
                                     // letter case. It is where copied files are mirrored on the
                                     // device when DeviceBkFile is on.
-                                    if (source[f].FileName.ToString().ToLower() != "backup")
+                                    if (source[f].FileName.ToLower() != "backup")
                                     {
                                         if (ComSettings.settings["HostUseDir"].ToString() == "True")
                                         {
                                             // With HostUseDir, each unit's files go under
                                             // HostDirIn\<serial>. The folder is created on first
                                             // use, so SerNum must have been read before this runs.
-                                            IncommingFilePath = ComSettings.settings["HostDirIn"].ToString() + "\\" + SerNum + "\\" + source[f].FileName.ToString();     // used for PC move
+                                            IncommingFilePath = ComSettings.settings["HostDirIn"].ToString() + "\\" + SerNum + "\\" + source[f].FileName;     // used for PC move
                                             if (!Directory.Exists(ComSettings.settings["HostDirIn"].ToString() + "\\" + SerNum))
                                             {
                                                 Directory.CreateDirectory(ComSettings.settings["HostDirIn"].ToString() + "\\" + SerNum);
@@ -2702,9 +2699,9 @@ namespace PalCom
                                         }
                                         else
                                         {
-                                            IncommingFilePath = ComSettings.settings["HostDirIn"].ToString() + "\\" + source[f].FileName.ToString();		// used for PC move
+                                            IncommingFilePath = ComSettings.settings["HostDirIn"].ToString() + "\\" + source[f].FileName;		// used for PC move
                                         }
-                                        OutgoingFilePath = DeviceSettings.settings["OutgoingDirectory"].ToString() + "\\" + source[f].FileName.ToString();      // used for device move
+                                        OutgoingFilePath = DeviceSettings.settings["OutgoingDirectory"].ToString() + "\\" + source[f].FileName;      // used for device move
                                         // Rules for a file already on the PC: HostReplace
                                         // overwrites it, HostAppend (without replace) appends to
                                         // it, and with neither set it is left alone. A file not
@@ -3075,7 +3072,7 @@ namespace PalCom
                                                       {
                                                           for (int k = 0; k < files.Count; k++)
                                                           {
-                                                              string checkFileName = files[k].FileName.ToString();
+                                                              string checkFileName = files[k].FileName;
                                                               if (checkFileName == copyFileName)
                                                               {
                                                                   VelraraDevice.DeleteDeviceFile(IncommingFilePath + "\\" + checkFileName);
@@ -3157,21 +3154,21 @@ namespace PalCom
                         {
                             // The Backup folder itself appears in the listing and is skipped so it
                             // is never copied into itself.
-                            if (files[f].FileName.ToString().ToLower() != "backup")
+                            if (files[f].FileName.ToLower() != "backup")
                             {
                                 if (!VelraraDevice.DeviceFileExists(incommingFilePath + "\\Backup"))
                                     VelraraDevice.CreateDeviceDirectory(incommingFilePath + "\\Backup");
                                 // Device listings return bare names, so this index is normally 0
                                 // and tempFile is the whole name.
-                                int nameIndex = files[f].FileName.ToString().LastIndexOf("\\") + 1;
-                                string tempFile = files[f].FileName.ToString().Substring(nameIndex);
+                                int nameIndex = files[f].FileName.LastIndexOf("\\") + 1;
+                                string tempFile = files[f].FileName.Substring(nameIndex);
                                 if (VelraraDevice.DeviceFileExists(incommingFilePath + "\\Backup\\" + tempFile))
                                 {
                                     VelraraDevice.DeleteDeviceFile(incommingFilePath + "\\Backup\\" + tempFile);
                                     LogActivity(ManualProcess, "deletedevice", "", incommingFilePath + "\\Backup\\" + tempFile);
                                 }
-                                VelraraDevice.CopyFileOnDevice(incommingFilePath + "\\" + files[f].FileName.ToString(), incommingFilePath + "\\Backup\\" + tempFile);
-                                LogActivity(ManualProcess, "devicecopy", incommingFilePath + "\\" + files[f].FileName.ToString(), incommingFilePath + "\\Backup\\" + tempFile);
+                                VelraraDevice.CopyFileOnDevice(incommingFilePath + "\\" + files[f].FileName, incommingFilePath + "\\Backup\\" + tempFile);
+                                LogActivity(ManualProcess, "devicecopy", incommingFilePath + "\\" + files[f].FileName, incommingFilePath + "\\Backup\\" + tempFile);
                             }
                         }
                     }

@@ -36,11 +36,11 @@ namespace PalCom
             this.viewToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.cToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.dataToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-            this.recieveToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.receiveToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.sendToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.sendRcvToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.deviceToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-            this.installPalClentToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.installPalClientToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.syncTimeOnDeviceToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.palClientConfigurationFilesToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.getConfigurationToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
@@ -123,21 +123,21 @@ namespace PalCom
             // dataToolStripMenuItem
             // 
             this.dataToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.recieveToolStripMenuItem,
+            this.receiveToolStripMenuItem,
             this.sendToolStripMenuItem,
             this.sendRcvToolStripMenuItem});
             this.dataToolStripMenuItem.Name = "dataToolStripMenuItem";
             this.dataToolStripMenuItem.Size = new System.Drawing.Size(231, 26);
             this.dataToolStripMenuItem.Text = "Data";
             // 
-            // recieveToolStripMenuItem
+            // receiveToolStripMenuItem
             // 
-            this.recieveToolStripMenuItem.Checked = true;
-            this.recieveToolStripMenuItem.CheckState = System.Windows.Forms.CheckState.Checked;
-            this.recieveToolStripMenuItem.Name = "recieveToolStripMenuItem";
-            this.recieveToolStripMenuItem.Size = new System.Drawing.Size(208, 26);
-            this.recieveToolStripMenuItem.Text = "Receive";
-            this.recieveToolStripMenuItem.Click += new System.EventHandler(this.recieveToolStripMenuItem_Click);
+            this.receiveToolStripMenuItem.Checked = true;
+            this.receiveToolStripMenuItem.CheckState = System.Windows.Forms.CheckState.Checked;
+            this.receiveToolStripMenuItem.Name = "receiveToolStripMenuItem";
+            this.receiveToolStripMenuItem.Size = new System.Drawing.Size(208, 26);
+            this.receiveToolStripMenuItem.Text = "Receive";
+            this.receiveToolStripMenuItem.Click += new System.EventHandler(this.receiveToolStripMenuItem_Click);
             // 
             // sendToolStripMenuItem
             // 
@@ -156,19 +156,19 @@ namespace PalCom
             // deviceToolStripMenuItem
             // 
             this.deviceToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.installPalClentToolStripMenuItem,
+            this.installPalClientToolStripMenuItem,
             this.syncTimeOnDeviceToolStripMenuItem,
             this.palClientConfigurationFilesToolStripMenuItem});
             this.deviceToolStripMenuItem.Name = "deviceToolStripMenuItem";
             this.deviceToolStripMenuItem.Size = new System.Drawing.Size(231, 26);
             this.deviceToolStripMenuItem.Text = "Device";
             // 
-            // installPalClentToolStripMenuItem
+            // installPalClientToolStripMenuItem
             // 
-            this.installPalClentToolStripMenuItem.Name = "installPalClentToolStripMenuItem";
-            this.installPalClentToolStripMenuItem.Size = new System.Drawing.Size(312, 26);
-            this.installPalClentToolStripMenuItem.Text = "Install Pal Program on device";
-            this.installPalClentToolStripMenuItem.Click += new System.EventHandler(this.installPalClentToolStripMenuItem_Click);
+            this.installPalClientToolStripMenuItem.Name = "installPalClientToolStripMenuItem";
+            this.installPalClientToolStripMenuItem.Size = new System.Drawing.Size(312, 26);
+            this.installPalClientToolStripMenuItem.Text = "Install Pal Program on device";
+            this.installPalClientToolStripMenuItem.Click += new System.EventHandler(this.installPalClientToolStripMenuItem_Click);
             // 
             // syncTimeOnDeviceToolStripMenuItem
             // 
@@ -432,7 +432,7 @@ namespace PalCom
         private System.Windows.Forms.ToolStripMenuItem viewToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem cToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem dataToolStripMenuItem;
-        private System.Windows.Forms.ToolStripMenuItem recieveToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem receiveToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem sendToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem advancedOptionsToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem exitToolStripMenuItem;
@@ -458,7 +458,7 @@ namespace PalCom
         private System.Windows.Forms.ToolStripMenuItem exitToolStripMenuItem1;
         private System.Windows.Forms.Label viewFile;
         private System.Windows.Forms.ToolStripMenuItem deviceToolStripMenuItem;
-        private System.Windows.Forms.ToolStripMenuItem installPalClentToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem installPalClientToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem syncTimeOnDeviceToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem palClientConfigurationFilesToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem getConfigurationToolStripMenuItem;

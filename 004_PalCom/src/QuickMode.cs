@@ -68,7 +68,7 @@ namespace PalCom
                         
 
             InitializeComponent();
-            LoadCOnfig();
+            LoadConfig();
             
             NoviceDevice = new RAPI();
             
@@ -236,7 +236,7 @@ namespace PalCom
         /// there from the exe folder. Both ComSettings and EditCfg read the same file. Only EditCfg
         /// collects check box changes, and those are written out when the form closes.
         /// </summary>
-        private void LoadCOnfig()
+        private void LoadConfig()
         {
             PalCom.ComSettings = null;
             PalCom.ComSettings = new CESettings(PalCom.exePath + "\\Configurations\\PalCom.xml");
@@ -402,7 +402,7 @@ namespace PalCom
             // The ticked Data menu item picks the direction. Send/Receive sets both flags.
             if (sendToolStripMenuItem.Checked)
                 ManualSnd = true;
-            if (recieveToolStripMenuItem.Checked)
+            if (receiveToolStripMenuItem.Checked)
                 ManualRcv = true;
             if (sendRcvToolStripMenuItem.Checked)
             {
@@ -558,7 +558,7 @@ namespace PalCom
 
                 }
                 // The settings are reloaded so ComSettings and EditCfg reflect the edited file.
-                LoadCOnfig();
+                LoadConfig();
             }
             if (PalCom.ComSettings.settings["ExeFileName"].ToString() == "") ChkRunSettings.Enabled = false; else ChkRunSettings.Enabled = true;
             if (PalCom.ComSettings.settings["AutoMode"].ToString().ToLower() == "true")
@@ -674,9 +674,9 @@ namespace PalCom
 
         }
         #endregion
-        private void recieveToolStripMenuItem_Click(object sender, EventArgs e)
+        private void receiveToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            recieveToolStripMenuItem.Checked = true; sendToolStripMenuItem.Checked = false; sendRcvToolStripMenuItem.Checked = false;
+            receiveToolStripMenuItem.Checked = true; sendToolStripMenuItem.Checked = false; sendRcvToolStripMenuItem.Checked = false;
             ManualRcv = true;
             ProgressStart();
             RAPI device_RAPI = new RAPI();
@@ -711,7 +711,7 @@ namespace PalCom
         }
         private void sendRcvToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            recieveToolStripMenuItem.Checked = false; sendToolStripMenuItem.Checked = false; sendRcvToolStripMenuItem.Checked = true;
+            receiveToolStripMenuItem.Checked = false; sendToolStripMenuItem.Checked = false; sendRcvToolStripMenuItem.Checked = true;
             // Send/Receive does anything only when HostDirSendAll is "true". Otherwise the menu
             // choice is just recorded for the Transfer button.
             if (PalCom.ComSettings.settings["HostDirSendAll"].ToString().ToLower() == "true")
@@ -1140,11 +1140,11 @@ namespace PalCom
                                 DwnList = new String[DeviceList.Count];
                                 for (int i = 0; i < DeviceList.Count; i++)
                                 {
-                                    if (DeviceList[i].FileName.ToString().ToLower() != "backup")
+                                    if (DeviceList[i].FileName.ToLower() != "backup")
                                     {
                                         if (PalCom.ComSettings.settings["HostUseDir"].ToString() == "True")
                                         {
-                                            fileNameIn = PalCom.ComSettings.settings["HostDirIn"].ToString() + "\\" + PalCom.SerNum + "\\" + DeviceList[i].FileName.ToString();
+                                            fileNameIn = PalCom.ComSettings.settings["HostDirIn"].ToString() + "\\" + PalCom.SerNum + "\\" + DeviceList[i].FileName;
                                             // The device supplies the file name, so the combined
                                             // host path is checked to stay inside HostDirIn before
                                             // any file is written. A rejected name is logged and
@@ -1167,7 +1167,7 @@ namespace PalCom
                                         }
                                         else
                                         {
-                                            fileNameIn = PalCom.ComSettings.settings["HostDirIn"].ToString() + "\\" + DeviceList[i].FileName.ToString();
+                                            fileNameIn = PalCom.ComSettings.settings["HostDirIn"].ToString() + "\\" + DeviceList[i].FileName;
                                             if (!IsInsideFolder(PalCom.ComSettings.settings["HostDirIn"].ToString(), fileNameIn))
                                             {
                                                 PalCom.LogActivity(ManualRcv, "status", "Invalid file name " + fileNameIn, "");
@@ -1176,7 +1176,7 @@ namespace PalCom
                                             DwnList[i] = fileNameIn;
 
                                         }
-                                        fileNameOut = PalCom.DeviceSettings.settings["OutgoingDirectory"].ToString() + "\\" + DeviceList[i].FileName.ToString();
+                                        fileNameOut = PalCom.DeviceSettings.settings["OutgoingDirectory"].ToString() + "\\" + DeviceList[i].FileName;
                                         bool replace;
                                         if (PalCom.ComSettings.settings["HostReplace"].ToString() == "True") replace = true; else replace = false;
 
@@ -1562,7 +1562,7 @@ namespace PalCom
         private void SendAutomatic(RAPI DeviceRapi)
         {
             // The menu ticks are switched to Send, so the next Transfer click repeats a send.
-            recieveToolStripMenuItem.Checked = false; sendToolStripMenuItem.Checked = true; sendRcvToolStripMenuItem.Checked = false;
+            receiveToolStripMenuItem.Checked = false; sendToolStripMenuItem.Checked = true; sendRcvToolStripMenuItem.Checked = false;
             string fileNameIn = "";
 
                 // HostDirOut has to exist. Otherwise an error is shown, as a dialog or as a
@@ -1609,7 +1609,7 @@ namespace PalCom
                                                 {
                                                     for (int j = 0; j < DeviceList.Count; j++)
                                                     {
-                                                        String DeviceFileName = DeviceList[j].FileName.ToString();
+                                                        String DeviceFileName = DeviceList[j].FileName;
                                                         if (DeviceFileName == filenamenopath)
                                                         {
                                                             DeviceRapi.DeleteDeviceFile(fileNameIn + "\\" + DeviceFileName);
@@ -1703,21 +1703,21 @@ namespace PalCom
                         for (int j = 0; j < DeviceList.Count; j++)
                         {
                             // The Backup folder itself is skipped so it is not copied into itself.
-                            if (DeviceList[j].FileName.ToString().ToLower() != "backup")
+                            if (DeviceList[j].FileName.ToLower() != "backup")
                             {
                                 if (!DeviceRapi.DeviceFileExists(fileNameIn + "\\Backup"))
                                     DeviceRapi.CreateDeviceDirectory(fileNameIn + "\\Backup");
                                 // EnumFiles gives bare names, so LastIndexOf returns -1 and the +1
                                 // makes the cut start at 0, keeping the whole name.
-                                int i = DeviceList[j].FileName.ToString().LastIndexOf("\\") + 1;
-                                String BackupFile = DeviceList[j].FileName.ToString().Substring(i);
+                                int i = DeviceList[j].FileName.LastIndexOf("\\") + 1;
+                                String BackupFile = DeviceList[j].FileName.Substring(i);
                                 if (DeviceRapi.DeviceFileExists(fileNameIn + "\\Backup\\" + BackupFile))
                                 {
                                     DeviceRapi.DeleteDeviceFile(fileNameIn + "\\Backup\\" + BackupFile);
                                     PalCom.LogActivity(false, "deletedevice", "", fileNameIn + "\\Backup\\" + BackupFile);
                                 }
-                                DeviceRapi.CopyFileOnDevice(fileNameIn + "\\" + DeviceList[j].FileName.ToString(), fileNameIn + "\\Backup\\" + BackupFile);
-                                PalCom.LogActivity(false, "devicecopy", fileNameIn + "\\" + DeviceList[j].FileName.ToString(), fileNameIn + "\\Backup\\" + BackupFile);
+                                DeviceRapi.CopyFileOnDevice(fileNameIn + "\\" + DeviceList[j].FileName, fileNameIn + "\\Backup\\" + BackupFile);
+                                PalCom.LogActivity(false, "devicecopy", fileNameIn + "\\" + DeviceList[j].FileName, fileNameIn + "\\Backup\\" + BackupFile);
                             }
 
                         }
@@ -1846,7 +1846,7 @@ namespace PalCom
                                         {
                                             for (int j = 0; j < dirContentList.Count; j++)
                                             {
-                                                fileStr = dirContentList[j].FileName.ToString().ToLower();
+                                                fileStr = dirContentList[j].FileName.ToLower();
                                                 
                                                 if (!PalCom.PalDirFound)
                                                 {
@@ -1861,7 +1861,7 @@ namespace PalCom
                                                             if (palDirList == null) continue;
                                                             for (int k = 0; k < palDirList.Count; k++)
                                                             {
-                                                                String palDir = palDirList[k].FileName.ToString().ToLower();
+                                                                String palDir = palDirList[k].FileName.ToLower();
                                                                 if (palDir.IndexOf("pal", 0) > -1)
                                                                 {
                                                                     try
@@ -2129,7 +2129,7 @@ namespace PalCom
             this.Refresh();
         }
 
-        private void installPalClentToolStripMenuItem_Click(object sender, EventArgs e)
+        private void installPalClientToolStripMenuItem_Click(object sender, EventArgs e)
         {
 
             DeviceError = false;
