@@ -20,17 +20,15 @@ namespace PalComUpdate
 
             var finished = false;
             var firstInstance = false;
-            Assembly thisAssmbly = Assembly.GetEntryAssembly();
-            String exePath = Path.GetDirectoryName(thisAssmbly.Location);
-            String exeDir = "file:///" + exePath.Replace('\\', '/') + "/";
-            exeDir = exePath.Replace('\\', '/') + "/";
+            String exePath = Path.GetDirectoryName(Assembly.GetEntryAssembly().Location);
+            String exeDir = exePath.Replace('\\', '/') + "/";
 
             var handle = Program.FindWindow(null, exeDir);
             // 0 is SW_HIDE, which hides the console window whose title matched.
             if (handle != IntPtr.Zero) ShowWindow(handle , 0);
 
             // The parent of this executable's folder is where PalCom.exe is started from. A path
-            // with no backslash gives -1 here and Substring throws.
+            // with neither separator gives -1 here and Substring throws.
             var index = exePath.LastIndexOfAny(new char[] { '\\', '/' });
             var newPath = exePath.Substring(0, index);
             
