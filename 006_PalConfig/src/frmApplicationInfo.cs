@@ -16,7 +16,7 @@ namespace PalConfig
 		public TextBox TBEXE;
 		public TextBox TBArgs;
 		public TextBox DefFileName;
-		public CheckBox cmbEnableApplication;
+		public CheckBox chkEnableApplication;
 		public CheckBox ChkDontAsk;
 		public CheckBox ChkPalApp;
 		public Button BtnExe;
@@ -91,7 +91,7 @@ namespace PalConfig
 			this.Controls.Add(this.BtnExe);
 			this.TBArgs = AddTextBox("Arguments", "TBArgs", 148);
 			this.DefFileName = AddTextBox("Default file", "DefFileName", 148);
-			this.cmbEnableApplication = AddCheckBox("Display", "cmbEnableApplication");
+			this.chkEnableApplication = AddCheckBox("Display", "chkEnableApplication");
 			this.ChkDontAsk = AddCheckBox("Don't ask file name", "ChkDontAsk");
 			this.ChkPalApp = AddCheckBox("Pal application", "ChkPalApp");
 			this.ChkPalApp.Enabled = false;

@@ -47,7 +47,7 @@ namespace PalConfig
 		private ComboBox cmbFldType;
 		private TextBox tbFldPrompt;
 		private CheckBox chkFldOutput;
-		private CheckBox chkFldReqired;
+		private CheckBox chkFldRequired;
 		private CheckBox chkFldLoop;
 		private TextBox tbFldDefault;
 		private Label label5;
@@ -103,7 +103,7 @@ namespace PalConfig
 			this.cmbFldType = new System.Windows.Forms.ComboBox();
 			this.tbFldPrompt = new System.Windows.Forms.TextBox();
 			this.chkFldOutput = new System.Windows.Forms.CheckBox();
-			this.chkFldReqired = new System.Windows.Forms.CheckBox();
+			this.chkFldRequired = new System.Windows.Forms.CheckBox();
 			this.chkFldLoop = new System.Windows.Forms.CheckBox();
 			this.tbFldDefault = new System.Windows.Forms.TextBox();
 			this.label5 = new System.Windows.Forms.Label();
@@ -242,7 +242,7 @@ namespace PalConfig
 			this.chkApplicationID.Size = new System.Drawing.Size(183, 20);
 			this.chkApplicationID.TabIndex = 30;
 			this.chkApplicationID.Text = "Include application ID";
-			this.chkApplicationID.CheckStateChanged += new System.EventHandler(this.ChkDontAdd_CheckStateChanged);
+			this.chkApplicationID.CheckStateChanged += new System.EventHandler(this.chkApplicationID_CheckStateChanged);
 			// 
 			// tabPage2
 			// 
@@ -262,7 +262,7 @@ namespace PalConfig
 			this.panel1.Controls.Add(this.cmbFldType);
 			this.panel1.Controls.Add(this.tbFldPrompt);
 			this.panel1.Controls.Add(this.chkFldOutput);
-			this.panel1.Controls.Add(this.chkFldReqired);
+			this.panel1.Controls.Add(this.chkFldRequired);
 			this.panel1.Controls.Add(this.chkFldLoop);
 			this.panel1.Controls.Add(this.tbFldDefault);
 			this.panel1.Controls.Add(this.label5);
@@ -300,7 +300,7 @@ namespace PalConfig
 			this.cmbFldDefault.Size = new System.Drawing.Size(98, 23);
 			this.cmbFldDefault.TabIndex = 28;
 			this.cmbFldDefault.Visible = false;
-			this.cmbFldDefault.SelectedValueChanged += new System.EventHandler(this.comboBox1_SelectedValueChanged);
+			this.cmbFldDefault.SelectedValueChanged += new System.EventHandler(this.cmbFldDefault_SelectedValueChanged);
 			// 
 			// cmbFldType
 			// 
@@ -337,15 +337,15 @@ namespace PalConfig
 			this.chkFldOutput.Visible = false;
 			this.chkFldOutput.CheckedChanged += new System.EventHandler(this.chkFldOutput_CheckStateChanged);
 			// 
-			// chkFldReqired
+			// chkFldRequired
 			// 
-			this.chkFldReqired.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
-			this.chkFldReqired.Location = new System.Drawing.Point(121, 148);
-			this.chkFldReqired.Name = "chkFldReqired";
-			this.chkFldReqired.Size = new System.Drawing.Size(82, 20);
-			this.chkFldReqired.TabIndex = 16;
-			this.chkFldReqired.Text = "Required";
-			this.chkFldReqired.CheckedChanged += new System.EventHandler(this.CBReq_CheckStateChanged);
+			this.chkFldRequired.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
+			this.chkFldRequired.Location = new System.Drawing.Point(121, 148);
+			this.chkFldRequired.Name = "chkFldRequired";
+			this.chkFldRequired.Size = new System.Drawing.Size(82, 20);
+			this.chkFldRequired.TabIndex = 16;
+			this.chkFldRequired.Text = "Required";
+			this.chkFldRequired.CheckedChanged += new System.EventHandler(this.CBReq_CheckStateChanged);
 			// 
 			// chkFldLoop
 			// 
@@ -853,7 +853,7 @@ namespace PalConfig
                 // Apps added here are never Pal apps; that flag can only be set from the edit
                 // dialog.
                 drNew["PalApp"] = false.ToString();
-				if (frmAppInfo.cmbEnableApplication.Checked)
+				if (frmAppInfo.chkEnableApplication.Checked)
 					drNew["Display"] = true.ToString();
 				else
 					drNew["Display"] = false.ToString();
@@ -885,9 +885,9 @@ namespace PalConfig
 			frmAppInfo.TBArgs.Text = tmp["CmndArgs"].ToString();
 			frmAppInfo.DefFileName.Text = tmp["DefaultFile"].ToString();
 			if (tmp["Display"].ToString() == "True")
-				frmAppInfo.cmbEnableApplication.Checked = true;
+				frmAppInfo.chkEnableApplication.Checked = true;
 			else
-				frmAppInfo.cmbEnableApplication.Checked = false;
+				frmAppInfo.chkEnableApplication.Checked = false;
 
 			if (tmp["DontAsk"].ToString() == "True")
 				frmAppInfo.ChkDontAsk.Checked = true;
@@ -917,7 +917,7 @@ namespace PalConfig
 				drNew["CmndArgs"] = frmAppInfo.TBArgs.Text;
 				drNew["DefaultFile"] = frmAppInfo.DefFileName.Text;
 				
-				if (frmAppInfo.cmbEnableApplication.Checked)
+				if (frmAppInfo.chkEnableApplication.Checked)
 					drNew["Display"] = true.ToString();
 				else
 					drNew["Display"] = false.ToString();
@@ -986,7 +986,7 @@ namespace PalConfig
 				cmbInfoDefaultSize.Enabled = true;
 				cmbDelimiter.Enabled = true;
 				chkFldLoop.Enabled = !m_bIsLookUpApp;
-				chkFldReqired.Enabled = true;
+				chkFldRequired.Enabled = true;
 				chkFldOutput.Enabled = m_bIsLookUpApp;
 				cmbFldType.Enabled = !m_bIsLookUpApp;
 				chkApplicationID.Enabled = true;
@@ -1123,11 +1123,11 @@ namespace PalConfig
                 // Required applies only to Text and Number fields. For other types the box is
                 // cleared and disabled.
                 if (lvPalAppFields.Items[index].SubItems[2].Text == "Text" || lvPalAppFields.Items[index].SubItems[2].Text == "Number") {
-                    chkFldReqired.Enabled = true;
-                    chkFldReqired.Checked = (lvPalAppFields.Items[index].SubItems[6].Text == "True");
+                    chkFldRequired.Enabled = true;
+                    chkFldRequired.Checked = (lvPalAppFields.Items[index].SubItems[6].Text == "True");
                 } else {
-                    chkFldReqired.Enabled = false;
-                    chkFldReqired.Checked = false;
+                    chkFldRequired.Enabled = false;
+                    chkFldRequired.Checked = false;
                 }
 				// Yes/No fields take their default from the True/False combo. Other types use the
 				// free text box, which sits in the same place.
@@ -1274,10 +1274,10 @@ namespace PalConfig
                 // Switching to a type other than Text or Number also clears Required. The same is
                 // done in the list item, so reselecting the field shows it cleared.
                 if (cmbFldType.Text == "Text" || cmbFldType.Text == "Number") {
-                    chkFldReqired.Enabled = true;
+                    chkFldRequired.Enabled = true;
                 } else {
-                    chkFldReqired.Enabled = false;
-                    chkFldReqired.Checked = false;
+                    chkFldRequired.Enabled = false;
+                    chkFldRequired.Checked = false;
                     lvPalAppFields.Items[index].SubItems[6].Text = false.ToString();
                 }
 
@@ -1306,7 +1306,7 @@ namespace PalConfig
 			}
 		}
 
-		void comboBox1_SelectedValueChanged(object sender, System.EventArgs e)
+		void cmbFldDefault_SelectedValueChanged(object sender, System.EventArgs e)
 		{
 			if (lvPalAppFields.SelectedIndices.Count > 0)
 			{
@@ -1476,7 +1476,7 @@ namespace PalConfig
 			}
 		}
 
-		private void ChkDontAdd_CheckStateChanged(object sender, System.EventArgs e)
+		private void chkApplicationID_CheckStateChanged(object sender, System.EventArgs e)
 		{
 			if (cmbPalApps.Text != "")
 			{
