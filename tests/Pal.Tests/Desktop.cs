@@ -23,7 +23,7 @@ namespace Pal.Tests
 		/// <summary>The repository's top folder, above the test's output folder.</summary>
 		public static readonly string Top = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(Desktop).Assembly.Location), "../../../.."));
 
-		/// <summary>Copies a part's build output (for example "003_Pal") into dir.</summary>
+		/// <summary>Copies a part's build output (for example "Pal") into dir.</summary>
 		public static string CopyProgram(string dir, string part)
 		{
 			foreach (string file in Directory.GetFiles(Path.Combine(Top, part, "bin", "Release")))

@@ -40,7 +40,7 @@ namespace Pal.Tests
 			File.WriteAllText(xml, File.ReadAllText(Path.Combine(Desktop.Top, "004_PalCom/install/Configurations/PalCom.xml"))
 				.Replace("/tmp/PalCom/LocalStorage", dir).Replace("/tmp/PalCom/", dir + "/"));
 			global::PalCom.PalCom.ComSettings = new CESettings(xml);
-			global::PalCom.PalCom.PalSettings = new CESettings(Path.Combine(Desktop.Top, "003_Pal/data/Pal.xml"));
+			global::PalCom.PalCom.PalSettings = new CESettings(Path.Combine(Desktop.Top, "Pal/data/Pal.xml"));
 
 			using (global::PalCom.Config config = new global::PalCom.Config())
 			{

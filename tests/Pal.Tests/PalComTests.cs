@@ -76,7 +76,7 @@ namespace Pal.Tests
 				Directory.CreateDirectory(Path.Combine(staged, "tmp", "Pal", "Outgoing"));  // Pal.xml's folders
 				Directory.CreateDirectory(Path.Combine(staged, "tmp", "Pal", "Incoming"));
 				foreach (string file in new[] { "Pal.xml", "ApplicationList.xml" })
-					File.Copy(Path.Combine(Desktop.Top, "003_Pal", "data", file), Path.Combine(pal, file));
+					File.Copy(Path.Combine(Desktop.Top, "Pal", "data", file), Path.Combine(pal, file));
 				File.WriteAllText(Path.Combine(pal, "DeviceId.txt"), "SN4711\r\nBinVersion = 2.5\r\n");
 			}
 			for (int i = 0; i < files.Length; i += 2)   // device path, text
@@ -374,7 +374,7 @@ namespace Pal.Tests
 			string pal = Path.Combine(device, "Program Files", "Velrara", "Pal");
 			Directory.CreateDirectory(pal);
 			foreach (string file in new[] { "Pal.xml", "ApplicationList.xml" })
-				File.Copy(Path.Combine(Desktop.Top, "003_Pal", "data", file), Path.Combine(pal, file));
+				File.Copy(Path.Combine(Desktop.Top, "Pal", "data", file), Path.Combine(pal, file));
 			File.WriteAllText(Path.Combine(pal, "DeviceId.txt"), "SN4711\r\n");
 			File.WriteAllText(Path.Combine(pal, "PalConfig.exe"), "");
 			File.WriteAllText(Path.Combine(pal, "..", "Setup.log"), "");   // the wizard waits for two entries

@@ -16,12 +16,12 @@ namespace Pal.Tests
 
 		public PalTests()
 		{
-			Desktop.CopyProgram(dir, "003_Pal");
+			Desktop.CopyProgram(dir, "Pal");
 			string xml = Path.Combine(dir, "Pal.xml");
 			File.WriteAllText(xml, File.ReadAllText(xml).Replace("/tmp/Pal/", dir + "/"));
 			outgoing = Path.Combine(dir, "Outgoing");
 			Directory.CreateDirectory(Path.Combine(dir, "Incoming"));
-			File.Copy(Path.Combine(Desktop.Top, "003_Pal/data/Products.txt"), Path.Combine(dir, "Incoming", "Products.txt"));
+			File.Copy(Path.Combine(Desktop.Top, "Pal/data/Products.txt"), Path.Combine(dir, "Incoming", "Products.txt"));
 		}
 
 		public void Dispose()
