@@ -17,7 +17,7 @@ namespace Pal.Tests
 
 		public PalConfigTests()
 		{
-			Desktop.CopyProgram(dir, "006_PalConfig");
+			Desktop.CopyProgram(dir, "PalConfig");
 			string xml = Path.Combine(dir, "Pal.xml");
 			File.WriteAllText(xml, File.ReadAllText(xml).Replace("/tmp/Pal/", dir + "/"));
 			config = Desktop.Start(Path.Combine(dir, "PalConfig.exe"), "");
