@@ -37,7 +37,7 @@ namespace Pal.Tests
 			string dir = Desktop.NewFolder();
 			string xml = Path.Combine(dir, "Configurations", "PalCom.xml");
 			Directory.CreateDirectory(Path.GetDirectoryName(xml));
-			File.WriteAllText(xml, File.ReadAllText(Path.Combine(Desktop.Top, "004_PalCom/install/Configurations/PalCom.xml"))
+			File.WriteAllText(xml, File.ReadAllText(Path.Combine(Desktop.Top, "PalCom/install/Configurations/PalCom.xml"))
 				.Replace("/tmp/PalCom/LocalStorage", dir).Replace("/tmp/PalCom/", dir + "/"));
 			global::PalCom.PalCom.ComSettings = new CESettings(xml);
 			global::PalCom.PalCom.PalSettings = new CESettings(Path.Combine(Desktop.Top, "Pal/data/Pal.xml"));

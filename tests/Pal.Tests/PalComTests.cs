@@ -16,11 +16,11 @@ namespace Pal.Tests
 
 		public PalComTests()
 		{
-			Desktop.CopyProgram(dir, "004_PalCom");
+			Desktop.CopyProgram(dir, "PalCom");
 			foreach (string sub in new[] { "Configurations", "Cabs", "Utilities", "Images", "Documentation" })
 			{
 				Directory.CreateDirectory(Path.Combine(dir, sub));
-				foreach (string file in Directory.GetFiles(Path.Combine(Desktop.Top, "004_PalCom/bin/Release", sub)))
+				foreach (string file in Directory.GetFiles(Path.Combine(Desktop.Top, "PalCom/bin/Release", sub)))
 					File.Copy(file, Path.Combine(dir, sub, Path.GetFileName(file)));
 			}
 			string xml = Path.Combine(dir, "Configurations", "PalCom.xml");

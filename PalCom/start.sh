@@ -1,5 +1,5 @@
 #!/usr/bin/env bash
-# Starts Pal Communicator from its build output: "./004_PalCom/start.sh [settings|transfer]".
+# Starts Pal Communicator from its build output: "./PalCom/start.sh [settings|transfer]".
 # RAPI_DEVICE_ROOT is the folder that stands for the docked handheld (default /tmp/device).
 cd "$(dirname "$0")/bin/Release"
 export MONO_IOMAP=all RAPI_DEVICE_ROOT="${RAPI_DEVICE_ROOT:-/tmp/device}"
