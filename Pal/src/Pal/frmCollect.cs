@@ -359,9 +359,8 @@ namespace Pal
 
                     ShowNextFieldCTRL(CurItmNum);
                 }
-                catch (Exception ex)
+                catch (Exception)
                 {
-                    string exception = ex.Message;
                     MessageBox.Show("This value must be Numeric", "Invalid Input", MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1);
                 }
             }
@@ -522,13 +521,12 @@ namespace Pal
                             case "Display":
                                 // Same one-based column number as in CheckRefFile. "Column2" reads
                                 // szRefValues[1].
-                                int index = Convert.ToInt16(szReference.Substring(6).ToString());
+                                int index = Convert.ToInt16(szReference.Substring(6));
                                 if (!bOverRide)
                                 {
                                         if (szRefValues[index-1] != "")
                                         {
-                                            string keysSend = szRefValues[index-1] + "\r";
-                                            Keyboard.SendKeys(keysSend);
+                                            Keyboard.SendKeys(szRefValues[index-1] + "\r");
                                         }
                                         break;
                                     }
@@ -536,8 +534,7 @@ namespace Pal
                                 {
                                     if (szRefValues[index-1] != "")
                                     {
-                                        string keysSend = szRefValues[index-1];
-                                        Keyboard.SendKeys(keysSend);
+                                        Keyboard.SendKeys(szRefValues[index-1]);
                                     }
                                 }
                                 break;
@@ -1303,7 +1300,7 @@ namespace Pal
                             {
                                 // The number after the six-character "Column" prefix is one-based.
                                 // For example, "Column3" gives index 3 and reads szRefValues[2].
-                                int index = Convert.ToInt16(szReference.Substring(6).ToString());
+                                int index = Convert.ToInt16(szReference.Substring(6));
                                 if(senderText == szRefValues[index-1].ToString())
                                 {
                                     bCanGoBack = true;
