@@ -126,7 +126,7 @@ namespace PalCom
             this.GetAll.TabIndex = 9;
             this.GetAll.Text = "Get all files from device";
             this.GetAll.UseVisualStyleBackColor = true;
-            this.GetAll.CheckedChanged += new System.EventHandler(this.GetAll_CheckedChanged_1);
+            this.GetAll.CheckedChanged += new System.EventHandler(this.GetAll_CheckedChanged);
             // 
             // LocDirIn
             // 
@@ -266,7 +266,7 @@ namespace PalCom
             this.SendAll.TabIndex = 11;
             this.SendAll.Text = "Send all files to device";
             this.SendAll.UseVisualStyleBackColor = true;
-            this.SendAll.CheckedChanged += new System.EventHandler(this.SendAll_CheckedChanged_1);
+            this.SendAll.CheckedChanged += new System.EventHandler(this.SendAll_CheckedChanged);
             // 
             // LocDirOut
             // 
@@ -388,7 +388,7 @@ namespace PalCom
             this.MinimizeBox = false;
             this.Name = "Config";
             this.Text = "Automatic Mode Configuration";
-            this.Load += new System.EventHandler(this.Utils_Load);
+            this.Load += new System.EventHandler(this.Config_Load);
             this.Leave += new System.EventHandler(this.Config_Leave);
             this.panel1.ResumeLayout(false);
             this.panel1.PerformLayout();

@@ -16,7 +16,7 @@ namespace PalCom
             InitializeComponent();
         }
 
-        private void Utils_Load(System.Object sender, System.EventArgs e)
+        private void Config_Load(System.Object sender, System.EventArgs e)
         {
             // The flag is raised for the whole load so the folder handlers do not validate or
             // prompt while stored values are copied in. It does not stop the checkbox
@@ -136,7 +136,7 @@ namespace PalCom
         /// Each option handler stores the new flag and writes the whole of PalCom.xml at once, so
         /// no separate save step exists.
         /// </summary>
-        private void SendAll_CheckedChanged_1(System.Object sender, System.EventArgs e)
+        private void SendAll_CheckedChanged(System.Object sender, System.EventArgs e)
         {
             if (SendAll.Checked)
                 PalCom.ComSettings.setsetting("HostDirSendAll", "True");
@@ -145,7 +145,7 @@ namespace PalCom
             PalCom.ComSettings.writeSettings(PalCom.LocalStorage + "\\Configurations\\PalCom.xml");
         }
 
-        private void GetAll_CheckedChanged_1(System.Object sender, System.EventArgs e)
+        private void GetAll_CheckedChanged(System.Object sender, System.EventArgs e)
         {
             if (GetAll.Checked)
                 PalCom.ComSettings.setsetting("HostDirGetAll", "True");

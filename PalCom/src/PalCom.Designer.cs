@@ -271,7 +271,7 @@ namespace PalCom
             this.aboutToolStripMenuItem.Size = new System.Drawing.Size(12, 36);
             this.aboutToolStripMenuItem.Text = "About";
             this.aboutToolStripMenuItem.TextImageRelation = System.Windows.Forms.TextImageRelation.Overlay;
-            this.aboutToolStripMenuItem.Click += new System.EventHandler(this.abToolStripMenuItem_Click);
+            this.aboutToolStripMenuItem.Click += new System.EventHandler(this.aboutToolStripMenuItem_Click);
             // 
             // DeviceInfo
             // 
@@ -678,7 +678,7 @@ namespace PalCom
             this.Margin = new System.Windows.Forms.Padding(4);
             this.Name = "PalCom";
             this.Text = "Pal Communicator";
-            this.Load += new System.EventHandler(this.Form1_Load);
+            this.Load += new System.EventHandler(this.PalCom_Load);
             this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.PalCom_FormClosed);
             this.Resize += new System.EventHandler(this.PalCom_Resize);
             this.MenuTaskBar.ResumeLayout(false);

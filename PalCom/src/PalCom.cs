@@ -32,7 +32,7 @@ namespace PalCom
         public static bool SettingsDisplay = false;
         public static bool PalDirFound = false;
         /// <summary>
-        /// True until Form1_Load finishes, while dock and resize events are ignored.
+        /// True until PalCom_Load finishes, while dock and resize events are ignored.
         /// </summary>
         public static bool LoadFrom = true;
         public static bool ProcessErrors = false;
@@ -68,7 +68,7 @@ namespace PalCom
         public PalCom()
         {
             // The window state is captured before InitializeComponent. "0" means normal and "1"
-            // means minimized. Form1_Load reads it when deciding whether to disable the tray Open
+            // means minimized. PalCom_Load reads it when deciding whether to disable the tray Open
             // item.
             switch (this.WindowState)
             {
@@ -200,7 +200,7 @@ namespace PalCom
 
         /// <summary>
         /// ActiveSync raises this off the UI thread, so every control change here and in
-        /// DeviceIsConnected goes through Invoke. LoadFrom keeps docking during Form1_Load from
+        /// DeviceIsConnected goes through Invoke. LoadFrom keeps docking during PalCom_Load from
         /// starting a second pass.
         /// </summary>
         private void ActiveSync_Active()
@@ -213,7 +213,7 @@ namespace PalCom
             }
         }
 
-        private void Form1_Load(object sender, EventArgs e)
+        private void PalCom_Load(object sender, EventArgs e)
         {
             ConfigMenuItem.Visible = false;
             ConfigMenuItem.Enabled = false;
@@ -2241,10 +2241,10 @@ namespace PalCom
             return palExe;
         }
 
-        private void abToolStripMenuItem_Click(object sender, EventArgs e)
+        private void aboutToolStripMenuItem_Click(object sender, EventArgs e)
         {
             ClearStatusLine();
-            AboutBox1 abBox = new AboutBox1();
+            AboutBox abBox = new AboutBox();
             abBox.ShowDialog();
         }
 
@@ -2262,7 +2262,7 @@ namespace PalCom
         private void aboutToolStripMenuItem1_Click(object sender, EventArgs e)
         {
             ClearStatusLine();
-            AboutBox1 abBox = new AboutBox1();
+            AboutBox abBox = new AboutBox();
             abBox.ShowDialog();
 
         }
@@ -3201,7 +3201,7 @@ namespace PalCom
                 {
                     ProcessNotification.Visible = true;
                     // Minimizing is remembered in PalCom.xml as RunState "1". The next start then
-                    // goes straight to the tray, as handled at the end of Form1_Load.
+                    // goes straight to the tray, as handled at the end of PalCom_Load.
                     ComSettings.setsetting("RunState", "1");
                     ComSettings.writeSettings(LocalStorage + "\\Configurations\\PalCom.xml");
                     this.Hide();

@@ -19,7 +19,7 @@ namespace PalCom
         public static bool DeviceError = false;
         public static bool AdvanceDisplay = false;
         public static bool SettingsDisplay = false;
-        public static bool FiledisplayOnce = false;
+        public static bool FileDisplayOnce = false;
         public static bool FileErrorOnce = false;
         public static bool ProcessError = false;
         public static bool LoadForm = true;
@@ -571,7 +571,7 @@ namespace PalCom
 
         private void aboutToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            AboutBox1 nbox = new AboutBox1();
+            AboutBox nbox = new AboutBox();
             nbox.ShowDialog();
         }
 
@@ -663,7 +663,7 @@ namespace PalCom
             Vlog.ShowDialog();
         }
 
-        private void cToolStripMenuItem_Click(object sender, EventArgs e)
+        private void clearToolStripMenuItem_Click(object sender, EventArgs e)
         {
             if (MessageBox.Show("Removing Log File.  Do you want to continue?", "Remove Log", MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1) == DialogResult.Yes)
                 if (File.Exists(PalCom.LogLocation + "\\Pal.log"))
@@ -797,11 +797,11 @@ namespace PalCom
                 if (QuickMode.ManualRcv) msg = "Receiving files progress";
                 if (QuickMode.ManualSnd) msg = "Sending files progress";
                 // When minimised, only one balloon is shown per run. ProgressReset clears
-                // FiledisplayOnce so the next transfer can show one again.
-                if (!QuickMode.FiledisplayOnce)
+                // FileDisplayOnce so the next transfer can show one again.
+                if (!QuickMode.FileDisplayOnce)
                 {
                     ChangeNotifyIcon("info", "Processing Files", msg);
-                    QuickMode.FiledisplayOnce = true;
+                    QuickMode.FileDisplayOnce = true;
                 }
             }
                 
@@ -836,7 +836,7 @@ namespace PalCom
             fileToolStripMenuItem.Enabled = true;
             BtnTransfer.Enabled = true;
             settingsToolStripMenuItem.Enabled = true;
-            QuickMode.FiledisplayOnce=false;
+            QuickMode.FileDisplayOnce=false;
 
         }
 
@@ -1578,7 +1578,7 @@ namespace PalCom
                             if (fileList.Length > 0)
                             {
                                 DeviceRapi.Connect(true);
-                                FiledisplayOnce = false;
+                                FileDisplayOnce = false;
                                 foreach (String filename in fileList)
                                 {
                                     int i = filename.LastIndexOfAny(new char[] { '\\', '/' }) + 1;

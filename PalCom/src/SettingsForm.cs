@@ -26,7 +26,7 @@ namespace PalCom
         private System.Windows.Forms.Button BtnOK;
         private System.Windows.Forms.GroupBox AutoGroup;
         private System.Windows.Forms.CheckBox ChkAutoExe;
-        private System.Windows.Forms.Button BrnExeBrowse;
+        private System.Windows.Forms.Button BtnExeBrowse;
         private System.Windows.Forms.TextBox ExecArguments;
         private System.Windows.Forms.TextBox ExecFileName;
         private System.Windows.Forms.Button BtnTest;
@@ -49,7 +49,7 @@ namespace PalCom
         private System.Windows.Forms.Label label6;
         private System.Windows.Forms.Label label5;
         private System.Windows.Forms.TextBox DevicePutDir;
-        private System.Windows.Forms.Button BrnSendFolder;
+        private System.Windows.Forms.Button BtnSendFolder;
         private System.Windows.Forms.TextBox HostGetDir;
         private System.Windows.Forms.CheckBox ChkDeviceSndCopyDup;
         private System.Windows.Forms.CheckBox ChkSndDeviceRmDup;
@@ -660,12 +660,12 @@ namespace PalCom
         /// Wired to Leave, so a typed name is checked when focus leaves the box. The result is
         /// ignored here, and OK checks it again while exeFileTxtChanged is still set.
         /// </summary>
-        private void ExecFileName_TextChanged(object sender, EventArgs e)
+        private void ExecFileName_Leave(object sender, EventArgs e)
         {
             UpdateExeFile();
         }
 
-        private void FileTexChange(object sender, EventArgs e)
+        private void ExecFileName_TextChanged(object sender, EventArgs e)
         {
             exeFileTxtChanged = true;
         }
@@ -751,7 +751,7 @@ namespace PalCom
             this.label1 = new System.Windows.Forms.Label();
             this.BtnTest = new System.Windows.Forms.Button();
             this.ChkAutoExe = new System.Windows.Forms.CheckBox();
-            this.BrnExeBrowse = new System.Windows.Forms.Button();
+            this.BtnExeBrowse = new System.Windows.Forms.Button();
             this.ExecArguments = new System.Windows.Forms.TextBox();
             this.ExecFileName = new System.Windows.Forms.TextBox();
             this.GrpDataTfer = new System.Windows.Forms.GroupBox();
@@ -760,7 +760,7 @@ namespace PalCom
             this.ChkDeviceSndCopyDup = new System.Windows.Forms.CheckBox();
             this.ChkSndDeviceRmDup = new System.Windows.Forms.CheckBox();
             this.ChkSendAll = new System.Windows.Forms.CheckBox();
-            this.BrnSendFolder = new System.Windows.Forms.Button();
+            this.BtnSendFolder = new System.Windows.Forms.Button();
             this.HostGetDir = new System.Windows.Forms.TextBox();
             this.DevicePutDir = new System.Windows.Forms.TextBox();
             this.label6 = new System.Windows.Forms.Label();
@@ -878,7 +878,7 @@ namespace PalCom
             this.AutoGroup.Controls.Add(this.label1);
             this.AutoGroup.Controls.Add(this.BtnTest);
             this.AutoGroup.Controls.Add(this.ChkAutoExe);
-            this.AutoGroup.Controls.Add(this.BrnExeBrowse);
+            this.AutoGroup.Controls.Add(this.BtnExeBrowse);
             this.AutoGroup.Controls.Add(this.ExecArguments);
             this.AutoGroup.Controls.Add(this.ExecFileName);
             this.AutoGroup.Location = new System.Drawing.Point(2, 86);
@@ -927,16 +927,16 @@ namespace PalCom
             this.ChkAutoExe.UseVisualStyleBackColor = true;
             this.ChkAutoExe.CheckedChanged += new System.EventHandler(this.ChkAutoExe_CheckedChanged);
             //
-            // BrnExeBrowse
+            // BtnExeBrowse
             //
-            this.BrnExeBrowse.AutoSize = true;
-            this.BrnExeBrowse.Location = new System.Drawing.Point(399, 18);
-            this.BrnExeBrowse.Name = "BrnExeBrowse";
-            this.BrnExeBrowse.Size = new System.Drawing.Size(69, 27);
-            this.BrnExeBrowse.TabIndex = 2;
-            this.BrnExeBrowse.Text = "Browse";
-            this.BrnExeBrowse.UseVisualStyleBackColor = true;
-            this.BrnExeBrowse.Click += new System.EventHandler(this.BrnExeBrowse_Click);
+            this.BtnExeBrowse.AutoSize = true;
+            this.BtnExeBrowse.Location = new System.Drawing.Point(399, 18);
+            this.BtnExeBrowse.Name = "BtnExeBrowse";
+            this.BtnExeBrowse.Size = new System.Drawing.Size(69, 27);
+            this.BtnExeBrowse.TabIndex = 2;
+            this.BtnExeBrowse.Text = "Browse";
+            this.BtnExeBrowse.UseVisualStyleBackColor = true;
+            this.BtnExeBrowse.Click += new System.EventHandler(this.BrnExeBrowse_Click);
             //
             // ExecArguments
             //
@@ -952,8 +952,8 @@ namespace PalCom
             this.ExecFileName.Name = "ExecFileName";
             this.ExecFileName.Size = new System.Drawing.Size(130, 22);
             this.ExecFileName.TabIndex = 0;
-            this.ExecFileName.TextChanged += new System.EventHandler(this.FileTexChange);
-            this.ExecFileName.Leave += new System.EventHandler(this.ExecFileName_TextChanged);
+            this.ExecFileName.TextChanged += new System.EventHandler(this.ExecFileName_TextChanged);
+            this.ExecFileName.Leave += new System.EventHandler(this.ExecFileName_Leave);
             //
             // GrpDataTfer
             //
@@ -972,7 +972,7 @@ namespace PalCom
             this.GrpSendData.Controls.Add(this.ChkDeviceSndCopyDup);
             this.GrpSendData.Controls.Add(this.ChkSndDeviceRmDup);
             this.GrpSendData.Controls.Add(this.ChkSendAll);
-            this.GrpSendData.Controls.Add(this.BrnSendFolder);
+            this.GrpSendData.Controls.Add(this.BtnSendFolder);
             this.GrpSendData.Controls.Add(this.HostGetDir);
             this.GrpSendData.Controls.Add(this.DevicePutDir);
             this.GrpSendData.Controls.Add(this.label6);
@@ -1028,15 +1028,15 @@ namespace PalCom
             this.ChkSendAll.UseVisualStyleBackColor = true;
             this.ChkSendAll.CheckedChanged += new System.EventHandler(this.ChkSendAll_CheckedChanged);
             //
-            // BrnSendFolder
+            // BtnSendFolder
             //
-            this.BrnSendFolder.Location = new System.Drawing.Point(186, 37);
-            this.BrnSendFolder.Name = "BrnSendFolder";
-            this.BrnSendFolder.Size = new System.Drawing.Size(64, 23);
-            this.BrnSendFolder.TabIndex = 7;
-            this.BrnSendFolder.Text = "Browse";
-            this.BrnSendFolder.UseVisualStyleBackColor = true;
-            this.BrnSendFolder.Click += new System.EventHandler(this.BrnSendFolder_Click);
+            this.BtnSendFolder.Location = new System.Drawing.Point(186, 37);
+            this.BtnSendFolder.Name = "BtnSendFolder";
+            this.BtnSendFolder.Size = new System.Drawing.Size(64, 23);
+            this.BtnSendFolder.TabIndex = 7;
+            this.BtnSendFolder.Text = "Browse";
+            this.BtnSendFolder.UseVisualStyleBackColor = true;
+            this.BtnSendFolder.Click += new System.EventHandler(this.BrnSendFolder_Click);
             //
             // HostGetDir
             //

@@ -44,7 +44,7 @@ namespace Pal.Tests
 
 			using (global::PalCom.Config config = new global::PalCom.Config())
 			{
-				Invoke(config, "Utils_Load");
+				Invoke(config, "Config_Load");
 				Func<string, Control> control = name => config.Controls.Find(name, true)[0];
 				Assert.Equal("/tmp/Pal/Outgoing", control("DeviceDirIn").Text);
 				Assert.Equal(dir + "/In", control("LocDirIn").Text);

@@ -8,9 +8,9 @@ namespace PalCom
     /// <summary>
     /// Program name, version, copyright and description, read from the assembly; OK closes it.
     /// </summary>
-    public class AboutBox1 : Form
+    public class AboutBox : Form
     {
-        public AboutBox1()
+        public AboutBox()
         {
             Assembly assembly = Assembly.GetExecutingAssembly();
             string title = Attribute<AssemblyTitleAttribute>(assembly, a => a.Title) ?? assembly.GetName().Name;
